@@ -1,0 +1,76 @@
+/// <summary>
+/// Member names are the lowercase language codes.
+/// </summary>
+public enum LangType
+{
+	en,
+	ru,
+}
+
+public enum StateFade
+{
+	None,
+	FadeOut,
+	FadeIn,
+}
+
+public enum StateMenu
+{
+	Main,
+	Settings,
+	Skins,
+	Shop,
+	Multiplayer,
+	Everyday,
+	Game,
+	SelectLevel,
+	Facebook,
+	DailyChallenge,
+}
+
+public enum StateTimerGameBooster
+{
+	None,
+	Level,
+	Time,
+}
+
+public enum TypeBonusLevel
+{
+	Random,
+	Left5Lines,
+	LeftRandom,
+}
+
+public enum TypeDailyMission
+{
+	HiScore,
+	SumScoreDaily,
+	Level,
+	OneColor,
+	TopScore,
+}
+
+public enum TypeGame
+{
+	Singleplayer,
+	DailyChallenge,
+	Multiplayer,
+	MultiplayerEnemy,
+}
+
+public enum TypeRequestAd
+{
+	All,
+	Rewarded,
+	Interstitial,
+	Banner,
+}
+
+public enum TypeWinDailyMission
+{
+	Coins,
+	Booster,
+	Skin,
+	LineGame,
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace GooglePlayGames
+{
+	/// <summary>
+	/// Reports progress for an id, and the callback receives a bool result.
+	/// </summary>
+	internal delegate void ReportProgress(string id, double progress, Action<bool> callback);
+}
