@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LangType { en, ru }
-
 /// <summary>
 /// Holds interface text for each language and returns it by key; both tables are built in Awake, so
 /// lookups made before Awake has run will fail.

@@ -1,0 +1,141 @@
+// Stand-in for the Google Play Games plugin (and its Play services wrappers): the platform is Unity's Local one,
+// so sign-in gives the local player and achievements, scores and events are kept and reported.
+using System;
+using System.Collections.Generic;
+using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.Events;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+namespace GooglePlayGames
+{
+    public class PlayGamesPlatform : Local, IEventsClient
+    {
+        static PlayGamesPlatform instance;
+
+        public PlayGamesClientConfiguration configuration = PlayGamesClientConfiguration.DefaultConfiguration;
+        // Steps incremented per event id.
+        public Dictionary<string, uint> events = new Dictionary<string, uint>();
+
+        public static PlayGamesPlatform Instance
+        {
+            get { return instance ?? (instance = new PlayGamesPlatform()); }
+        }
+
+        public static void InitializeInstance(PlayGamesClientConfiguration configuration)
+        {
+            Instance.configuration = configuration;
+        }
+
+        public static PlayGamesPlatform Activate()
+        {
+            Social.Active = Instance;
+            return Instance;
+        }
+
+        public IEventsClient Events
+        {
+            get { return this; }
+        }
+
+        public void Authenticate(Action<bool> callback, bool silent)
+        {
+            localUser.Authenticate(callback);
+        }
+
+        public bool IsAuthenticated()
+        {
+            return localUser.authenticated;
+        }
+
+        public void SignOut()
+        {
+            user.authenticated = false;
+            Engine.Report("social: signed out");
+        }
+
+        public void ShowLeaderboardUI(string leaderboardId)
+        {
+            ShowLeaderboardUI();
+        }
+
+        public void IncrementEvent(string eventId, uint stepsToIncrement)
+        {
+            if (!IsAuthenticated())
+                return;
+            events[eventId] = events.GetValueOrDefault(eventId) + stepsToIncrement;
+            Engine.Report("social: event " + eventId + " +" + stepsToIncrement);
+        }
+    }
+}
+
+namespace GooglePlayGames.BasicApi
+{
+    public struct PlayGamesClientConfiguration
+    {
+        public static readonly PlayGamesClientConfiguration DefaultConfiguration = new Builder().Build();
+
+        public class Builder
+        {
+            public PlayGamesClientConfiguration Build()
+            {
+                return new PlayGamesClientConfiguration();
+            }
+        }
+    }
+
+    public enum CommonStatusCodes
+    {
+        SuccessCached = -1,
+        Success = 0,
+        SignInRequired = 4,
+        NetworkError = 7,
+        InternalError = 8,
+        Timeout = 15,
+        Canceled = 16,
+    }
+
+    // Named by src/GooglePlayGames/IClientImpl.cs only.
+    public class PlayerStats
+    {
+    }
+}
+
+namespace GooglePlayGames.BasicApi.Events
+{
+    public interface IEventsClient
+    {
+        void IncrementEvent(string eventId, uint stepsToIncrement);
+    }
+}
+
+namespace GooglePlayGames.Native.PInvoke
+{
+    // Named by src/GooglePlayGames/IClientImpl.cs only.
+    public class PlatformConfiguration
+    {
+    }
+}
+
+// The Play services wrappers named by src/Com/Google/Android/Gms/*; no Java side runs here.
+namespace Com.Google.Android.Gms.Common.Api
+{
+    public class Status
+    {
+    }
+
+    public class GoogleApiClient
+    {
+    }
+
+    public class PendingResult<R>
+    {
+    }
+}
+
+namespace Com.Google.Android.Gms.Games.Stats
+{
+    public class Stats_LoadPlayerStatsResultObject
+    {
+    }
+}
