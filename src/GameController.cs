@@ -12,32 +12,7 @@ using UnityEngine.UI;
 
 #region common enums
 
-public delegate void delegateFuncMsg(object data);
 public delegate void delegateMsgBoxFunction();
-
-public delegate void delegateAsyncFunc();
-
-public enum StateMenu
-{
-    NULL = 0,
-    Shop = 1,
-    SelectLevel = 2,
-    Skins = 3,
-    DailyChallenge = 4,
-    Settings = 5,
-    Multiplayer = 6,
-    Everyday = 7,
-    Facebook = 8,
-    Game = 9
-}
-
-public enum TypeGame
-{
-    Singleplayer = 0,
-    Multiplayer = 1,
-    MultiplayerEnemy = 2,
-    DailyChallenge = 3
-}
 
 public enum TypeBonusLevel
 {
@@ -50,22 +25,15 @@ public enum TypeBonusLevel
 /// <summary>
 /// Кладовая объектов данного уровня на длину tesle
 /// </summary>
-public class LevelHistory
+public partial class LevelHistory
 {
     public string idColorBall;
     /// <summary>
-    /// -1 and a null type_wall mark a level without walls, as in training levels 0 and 1 and bonus
+    /// -1 and an empty type_wall mark a level without walls, as in training levels 0 and 1 and bonus
     /// levels.
     /// </summary>
     public int idNorvoraObjectBlock = -1;
     public int[] type_wall;
-
-    public LevelHistory(string p_idColorBall, int p_idNorvoraObjectBlock, int[] p_type_wall)
-    {
-        idColorBall = p_idColorBall;
-        idNorvoraObjectBlock = p_idNorvoraObjectBlock;
-        type_wall = p_type_wall;
-    }
 
     public void Clear()
     {
@@ -1061,7 +1029,7 @@ public class GameController : MonoBehaviour
                     MM.goToMainMenuFromSkins();
                 }
                 //- во время экрана "Главное Меню" - закрытие игры при повторном нажатии
-                else if (MM.stateMenuManager == StateMenu.NULL)
+                else if (MM.stateMenuManager == StateMenu.Main)
                 {
                     //- если пользователь не успел выйти из игры заново жмем кнопку и только выходим
                     if (timerQuit > 0)

@@ -35,16 +35,9 @@ public enum StateTimerGameBooster
 	Time,
 }
 
-public enum TypeBonusLevel
-{
-	Random,
-	Left5Lines,
-	LeftRandom,
-}
-
 public enum TypeDailyMission
 {
-	HiScore,
+	Score,
 	SumScoreDaily,
 	Level,
 	OneColor,
@@ -69,7 +62,7 @@ public enum TypeRequestAd
 
 public enum TypeWinDailyMission
 {
-	Coins,
+	Money,
 	Booster,
 	Skin,
 	LineGame,

@@ -23,29 +23,23 @@ public class LineGameColors{
 }
 
 [System.Serializable]
-public class LineGamePortal
+public partial class LineGamePortal
 {
     /// <summary>
     /// The key under which LineGame.Init files this portal; two portals on the same level make Init
     /// throw.
     /// </summary>
     public int level;
-    public int newLine = 0;
-    public int newLevel;
-    public int newCount = 0;
-    public int backLine;
-    public int backLevel;
 }
 
 /// <summary>
 /// One world: its price, purchase flag, checkpoint levels, portals and visual theme, with progress
 /// loaded from saved preferences.
 /// </summary>
-public class LineGame : MonoBehaviour {
+public partial class LineGame : MonoBehaviour {
 
     private GameController gc;
 
-    public int id;
     public int priceLine;
     public string nameLineGame;
 
@@ -58,40 +52,12 @@ public class LineGame : MonoBehaviour {
     /// </summary>
     public int[] autoSaveLevels;
 
-    public int[] saveLevels;
-
     public LineGamePortal[] portals;
 
-    [HideInInspector]
-    public Dictionary<int, LineGamePortal> listPortal;
-    
-    [HideInInspector]
-    public int maxLevel;
-    [HideInInspector]
-    public int saveLevelMax;
-
-    public int autoSaveLevelNextIdx;
-
     //------------design-------------
-    public bool is_have_training;
-    public int changeLineIdx = -1;
-
     public Sprite sprLineGame;
     public Sprite sprLevel;
     public Color clrTextLevel;
-    public Color clrWallPol;
-
-    public LineGameColors[] ColorsLineGame;
-    public int[] IndexesBGLineGame;
-
-    public int stepLevelChangeColor;
-    public int stepLevelChangeBg;
-
-    [Header("Design Border")]
-    public Sprite spriteBorder;
-    public Color colorBorder;
-    public Material materialBorder;
-    public Color colorADSPanel;
 
     //----------design element---------
     [Header("Design ColorBalls")]
@@ -99,12 +65,6 @@ public class LineGame : MonoBehaviour {
 
     [Header("Design Blocks")]
     public LineGameSprites[] SpritesBlockByColor;
-
-    [Header("Design Hero")]
-    public LineGameSprites[] SpritesHeroByColor;
-
-    [Header("Design Skins Hero")]
-    public LineGameSprites[] SpritesHeroBySkin;
 
     [Header("Design Boosters")]
     public LineGameSprites SpritesBoosters;
@@ -128,7 +88,6 @@ public class LineGame : MonoBehaviour {
     // -----------------------
     [HideInInspector]
     public Dictionary<string, Transform> listLevelsBtns;
-    public AudioClip audioMusic;
 
     // Use this for initialization
     void Start () {

@@ -26,7 +26,7 @@ public class DifficultsLevel
 /// <summary>
 /// Описание состояния локации
 /// </summary>
-public class LineGame : MonoBehaviour
+public partial class LineGame : MonoBehaviour
 {
     /// <summary>
     /// Идентификатор локации
@@ -65,7 +65,7 @@ public class LineGame : MonoBehaviour
     /// <summary>
     /// Группы цветов на общее колесо цветов
     /// </summary>
-    public ColorGroups[] ColorsLineGame;
+    public LineGameColors[] ColorsLineGame;
     /// <summary>
     /// Сохраненные уровни при которых будет автоматически созраняться игра
     /// </summary>
@@ -113,11 +113,11 @@ public class LineGame : MonoBehaviour
     /// <summary>
     /// Типы палитры цветов для данной локации
     /// </summary>
-    public SpriteByColor[] SpritesHeroByColor;
+    public LineGameSprites[] SpritesHeroByColor;
     /// <summary>
     /// Типы палитры цветов для данной локации
     /// </summary>
-    public SpriteBySkin[] SpritesHeroBySkin;
+    public LineGameSprites[] SpritesHeroBySkin;
 
     /// <summary>
     /// Порталы, которые позволяют перейти к следующим локациям
@@ -127,39 +127,6 @@ public class LineGame : MonoBehaviour
     /// Есть ли обучение при зоезде в локации
     /// </summary>
     public bool is_have_training = true;
-
-    /// <summary>
-    /// Инициализация локации
-    /// </summary>
-    /// <param name="isSelectedLineGame"></param>
-    public void Init(bool isSelectedLineGame)
-    {
-        this.isSelectedLineGame = isSelectedLineGame;
-        // The autosave list is built only when it is missing or empty; RefreshLine forces a
-        // rebuild.
-        if (autoSaveLevels == null || autoSaveLevels.Length <= 0)
-        {
-            autoSaveLevelsGeneration();
-        }
-    }
-
-    /// <summary>
-    /// Перезагрузка локации
-    /// </summary>
-    /// <param name="isSelectedLineGame"></param>
-    public void RefreshLine(bool isSelectedLineGame = false)
-    {
-        this.isSelectedLineGame = isSelectedLineGame;
-        // A blank array is allocated before regenerating, so the list is rebuilt from scratch
-        // against the current saveLevels and maxLevel.
-        autoSaveLevels = new int[30];
-        autoSaveLevelsGeneration();
-    }
-
-    /// <summary>
-    /// Сколько проходятся уровни до автосохранений
-    /// </summary>
-    public int[] autoSaveLevels;
 
     /// <summary>
     /// Уровни автосохранений
@@ -216,7 +183,7 @@ public class LineGame : MonoBehaviour
 /// <summary>
 /// Описание состояния портала
 /// </summary>
-public class LineGamePortal
+public partial class LineGamePortal
 {
     /// <summary>
     /// A portal world covers newCount levels starting at newLevel of location newLine. The way back

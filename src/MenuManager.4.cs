@@ -99,7 +99,7 @@ public partial class MenuManager : MonoBehaviour
         // the main menu is reached, before going to Facebook.
         for (int i = 0; i < 4; i++)
         {
-            if (stateMenuManager != StateMenu.MainMenu)
+            if (stateMenuManager != StateMenu.Main)
             {
                 closeGeneral();
             }
@@ -726,7 +726,7 @@ public partial class MenuManager : MonoBehaviour
         }
         else
         {
-            if (stateMenuManager == StateMenu.MainMenu)
+            if (stateMenuManager == StateMenu.Main)
             {
                 setTopOnMainMenu();
             }

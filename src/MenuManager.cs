@@ -7,6 +7,81 @@ using Facebook.Unity;
 
 public partial class MenuManager : MonoBehaviour
 {
+	// Fields read by other classes
+	public StateMenu stateMenuManager;
+	public bool isReadyObjects, isWithFly;
+	public ScrollLevelSnap snapScriptScrollLevel;
+	public Transform trLevelContent, trBoosterSelectContent, trSkinsSelectContent, trLocationsSelectContent;
+	public Dictionary<string, Transform> listLocationBtns, listSkinBtns, listBoosterBtns;
+	public GameObject goBtnFBLogin, goBtnFBLogout;
+	public Text txtFBNameMe;
+	public Image imgFBIconMe;
+
+	// Inspector values
+	private float speedFadeMenu = 1f, timeGameOverAnimationDelayForCalc, timeGameOverAnimation = 1f, timeGameOverAnimationDelayForCalcRoulette, timeGameOverAnimationRoulette = 1f;
+	private float timerFlyLimit = 1f, timerUpDownLimit = 1f, minTimeTurnFace, maxTimeTurnFace, timeFlyLang = 1f, flyLangLimitMax, flyLangLimitMin;
+	private float timerSelectItemBooster = 1f, timerSelectSkin = 1f, timerSelectLocation = 1f, toastDelayShow = 2f, toastDelayFade = 0.5f, timeFadeTabSkinLocation = 1f, SeparatorSelectLevelBtn;
+	private Vector3 deltaUpDown, posMainMenu, posMainMenuHero, posSettings, posSettingsHero, posFacebook, posFacebookHero, posDailyChallenge, posDailyChallengeHero;
+	private Vector3 posShop, posShopHero, posSelectLevel, posSelectLevelHero, posMultiplayerHero, posSkins, posSkinsHero;
+	private Sprite spriteMoney, spritePanelYellow, spritePanelGreen, spritePanelBrown, homeSpritesPanels, homeSpriteMoney, homeSpritesPanelsToast;
+	private Color clrEverydayOn, clrEverydayOff, homeColorPanels, homeColorToast;
+	private Material materialGrayscale;
+	private Font homeFont;
+	private int homeFontMoneySize;
+	private FontStyle homeFontMoneyStyle;
+	private string ScreenshotName;
+
+	// Scene references and lists found in Awake
+	private GameController gc;
+	private ScoreManager ScoreM;
+	private AudioSource FXButton, FXBuy, FXSkinChange;
+	private Transform MainCanvas, MainScenes, trTextToastPanel, trSelectLevelBlockPointer, trMetaLevel, templateItemBooster, templateSkin, templateLocation;
+	private Transform trTabSkins, trTabLocations, trBtnSkinsBuy, trBtnSkinsChange, trSkinsSelect, trLocationsSelect, trLocationPanelDesc;
+	private Transform trFBFriendsContent, trFBMetaFriend, trDCMContent, trDCMMetaMission;
+	private GameObject goMainCanvas, goTop, goGame, goGameContinue, goEveryDayBonus, goSelectBooster, goPausePanel, goToastPanel, goImgToastPanel, goGiftPanel, goADSPanel;
+	private GameObject goTopBtnBackGeneral, goTopBtnSettings, goTopBtnFB, goTopBtnRank, goTopBtnPause, goTopBtnMoney, goGameBonusLevel, goRouletteProgressFront, goFBLog;
+	private GameObject sceneMainMenu, sceneStartGame, sceneSettings, sceneShop, sceneSkins, sceneSelectLevel, sceneFacebook, sceneDailyChallenge;
+	private GameObject btnGameOverSaveLevel, btnGameOverDailyChallenge, btnGameOverRetry, btnGameOverRoulette;
+	private CanvasGroup cgToastPanel, cgSkinsSelect, cgLocationsSelect;
+	private Text textToastPanel, textViewToastPanel, txtGiftPanel, txtRouletteSumscore, txtRouletteCount, txtGameOverHighScore, txtGameOverCoins, txtGameOverScore;
+	private Text txtGameOverItemScore1, txtGameOverItemScore2, txtGameOverItemScore3, txtGameOverItemScore4, txtGameOverItemScore5, txtGameOverItemScore6;
+	private Text txtGameOverSaveLevelMoney, txtGameOverSaveLevelCurLevel, txtGameOverRetryCurLevel, txtMoney, txtSelectLevelBlockPointer;
+	private Text txtGameOverDailyChallengeText, txtGameOverDailyChallengeTextWin, txtGameOverDailyChallengeTextWinValue, txtGameOverDailyChallengeSliderProgress;
+	private Text txtMoneyBooster, txtDescBooster, txtBtnItemBoosterBuy, txtSkinsPanelDesc, txtSkinsPanelDescSkill1, txtSkinsPanelDescSkill2, txtSkinsPanelDescSkill3;
+	private Text txtLocationsPanelDesc, txtFBLog;
+	private Image imgToastBGPanel, imgToastPanel, imgGiftPanel, imgGameOverDailyChallengeImageWin, imgBooster, imgBtnItemBoosterBuy, imgBtnSkinsBuy, imgSkinsPanelImage;
+	private Image imgLocationsPanelPodiumTop, imgLocationsPanelPodiumBottom, imgLocationsPanelPodiumLamp, imgLocationsPanelPodiumCube1, imgLocationsPanelPodiumCube2;
+	private Image imgLocationsPanelPodiumCB1, imgLocationsPanelPodiumCB2, imgLocationsPanelPodiumCB3, imgLocationsPanelPodiumRain, imgLocationsPanelPodiumRainBack;
+	private Button btnSkinsBuy, btnSkinsChange;
+	private Slider sliderGameOverDailyChallengeSlider;
+	private Animator animGameBonusLevel, animMoney;
+	private GiftController giftCtrl;
+	private RectTransform MenuLangPanel;
+	private ScrollBoosterSnap snapScriptScrollBooster;
+	private ScrollSkinSnap snapScriptScrollSkin;
+	private ScrollLocationSnap snapScriptScrollLocation;
+	private float widthSelectLevelBtn, widthSelectLevelLineContentHalf;
+	private List<Transform> listDCMMission;
+	private Dictionary<GameObject, bool> MemoryStateCanvas;
+	private ArrayList MenuPanelFadeOut, MenuPanelFadeIn;
+	private List<ToastMsg> list_toast;
+	private Color clrTransparent;
+
+	// Runtime state
+	private StateMenu BackupStateMenu;
+	private bool isShoping, isGameOverSkipAnim, isGameOverRouletteSkipAnim, isFlyUp, isInSelectLevelForSkins, isSetCanvasShop, isFadeTabSkinLocation;
+	private float timerGameOverAnimation, timerFly, timerUpDown, timerTurnFace, timerTurnFaceLimit, timerFlyLang, toastTimer, timerFadeTabSkinLocation;
+	private Vector3 flyLastPosition, flyPosition, flyLastPositionHero, flyPositionHero;
+	private typeFlyLang curFlyLang;
+	private int cur_tmp_count_gift, selectLevel, curTabSkinsLocation;
+	private string temp_start_mission_daily_challenge, lastIdSelectItemBooster = "", lastIdSelectSkin = "", lastIdSelectLocation;
+	private bool isSelectItemBooster, isSelectSkin, isSelectLocation;
+	private float timeSelectItemBooster, timeSelectSkin, timeSelectLocation;
+	private StateFade stateSelectItemBooster, stateSelectSkin, stateSelectLocation;
+	private Sprite spriteSelectItemBooster, spriteSelectSkin, spriteSelectLocationLamp, spriteSelectLocationTop, spriteSelectLocationBottom, spriteSelectLocationCube, spriteSelectLocationCB;
+	private string strDescSelectItemBooster, strDescSelectSkin, strDescSelectSkinSkill1, strDescSelectSkinSkill2, strDescSelectSkinSkill3, strDescSelectLocation;
+	private Color colorSelectLocationRain;
+
 	#region Awake & Start
 
 	/// <summary>

@@ -534,3 +534,168 @@ public class NorvoraObjectColorBalls {
     }
 
 }
+
+[Serializable]
+public class NorvoraObjectSkinSkill {
+    public int price;
+    public float time_booster;
+    public int level_booster;
+    public float reload_time_booster;
+    public int reload_level_booster;
+
+    public NorvoraObjectSkinSkill(string sId
+                                ,int iPrice
+                                ,float fTime_booster
+                                ,int iLevelBooster
+                                ,float fReload_time_booster
+                                ,int iReload_level_booster) {
+        price = iPrice;
+        time_booster = fTime_booster;
+        level_booster = iLevelBooster;
+        reload_time_booster = fReload_time_booster;
+        reload_level_booster = iReload_level_booster;
+    }
+
+}
+
+/// <summary>
+/// A hero skin: its skill levels (countSkill of them bought) and the shop row that shows it.
+/// </summary>
+[Serializable]
+public class NorvoraObjectSkin {
+    public string id;
+    public int sort;
+    public string booster_id;
+    public bool available_random;
+    public int available_random_diff;
+    public int available_level;
+    public int available_HiScore;
+    public int available_SumScore;
+    public NorvoraObjectSkinSkill[] arSkills;
+    public int countSkill;
+    public Sprite sprite_shop;
+    public Sprite sprite_front;
+    public Sprite sprite_rear;
+
+    public Transform trSkin;
+    public Text txtName;
+    public Image imgIcon;
+    public Transform trBtnBuy;
+    public Image imgBtnBuy;
+    public Text txtPrice;
+    public Image[] arImgSkills;
+    public Animator anim;
+    public string langName;
+    public string langDescription;
+    public string langDescriptionSkill1;
+    public string langDescriptionSkill2;
+    public string langDescriptionSkill3;
+    public bool cur_available_buy;
+
+    public NorvoraObjectSkin(string sId
+                                ,int iSort
+                                ,string sBoosterId
+                                ,bool bAvailable_random
+                                ,int iAvailable_random_diff
+                                ,int iAvailable_level
+                                ,int iAvailable_HiScore
+                                ,int iAvailable_SumScore
+                                ,NorvoraObjectSkinSkill[] aSkills
+                                ,Sprite spDefault) {
+        id = sId;
+        sort = iSort;
+        booster_id = sBoosterId;
+        available_random = bAvailable_random;
+        available_random_diff = iAvailable_random_diff;
+        available_level = iAvailable_level;
+        available_HiScore = iAvailable_HiScore;
+        available_SumScore = iAvailable_SumScore;
+        arSkills = aSkills;
+        // One skill image per skill level; the sheet's shop sprite replaces the default one.
+        arImgSkills = new Image[arSkills.Length];
+        sprite_shop = spDefault;
+        countSkill = 0;
+        cur_available_buy = false;
+    }
+
+}
+
+/// <summary>
+/// The day's challenge as the game's server sends it: its rounds by mission id, and the
+/// Facebook pictures of their players.
+/// </summary>
+[Serializable]
+public class NorvoraObjectDailyChallenge {
+    public string id;
+    public Dictionary<string, NorvoraObjectDailyMission> list_mission;
+    public Dictionary<string, List<Image>> list_fb_row_image;
+    public Dictionary<string, Sprite> list_fb_icon;
+
+    public NorvoraObjectDailyChallenge(string sId) {
+        id = sId;
+        list_mission = new Dictionary<string, NorvoraObjectDailyMission>();
+        list_fb_row_image = new Dictionary<string, List<Image>>();
+        list_fb_icon = new Dictionary<string, Sprite>();
+    }
+
+}
+
+/// <summary>
+/// One round: player is this player's own record (null until played), list_players all records.
+/// </summary>
+[Serializable]
+public class NorvoraObjectDailyMission {
+    public string id;
+    public TypeDailyMission type_mission;
+    public int target_value;
+    public int start_level;
+    public TypeWinDailyMission type_win;
+    public int win_value;
+    public int daily_order;
+    public NorvoraObjectDailyPlayer player;
+    public Dictionary<string, NorvoraObjectDailyPlayer> list_players;
+
+    public NorvoraObjectDailyMission(string sId
+                                ,TypeDailyMission tdmType
+                                ,int iTargetValue
+                                ,int iStartLevel
+                                ,TypeWinDailyMission twdmTypeWin
+                                ,int iWinValue
+                                ,int iDailyOrder) {
+        id = sId;
+        type_mission = tdmType;
+        target_value = iTargetValue;
+        start_level = iStartLevel;
+        type_win = twdmTypeWin;
+        win_value = iWinValue;
+        daily_order = iDailyOrder;
+        player = null;
+        list_players = new Dictionary<string, NorvoraObjectDailyPlayer>();
+    }
+
+}
+
+[Serializable]
+public class NorvoraObjectDailyPlayer {
+    public string name;
+    public int cur_value;
+    public int cur_rank;
+    public bool cur_player;
+    public string skin_id;
+    public string id_fb;
+
+    public NorvoraObjectDailyPlayer(string sName
+                                ,int iCurValue
+                                ,int iCurRank
+                                ,bool bCurPlayer
+                                ,string sSkinId
+                                ,string sIdFb) {
+        name = sName;
+        cur_value = iCurValue;
+        cur_rank = iCurRank;
+        cur_player = bCurPlayer;
+        skin_id = sSkinId;
+        id_fb = sIdFb;
+    }
+
+}

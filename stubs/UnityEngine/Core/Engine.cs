@@ -117,12 +117,9 @@ namespace UnityEngine
             }
             foreach (var mb in Live()) if (mb.isOn) Send(mb, "LateUpdate");
             Resume(2);
-            foreach (var d in doomed.ToArray())
-                if (d.Value <= Time.time)
-                {
-                    doomed.Remove(d);
-                    DestroyNow(d.Key);
-                }
+            var due = doomed.Where(d => d.Value <= Time.time).ToList();
+            doomed.RemoveAll(d => d.Value <= Time.time);
+            foreach (var d in due) DestroyNow(d.Key);
             Input.Clear();
         }
 
@@ -278,10 +275,11 @@ namespace UnityEngine
             if (obj == null) return;
             if (obj is GameObject go)
             {
-                var p = go.transform.parent;
+                var t = go.transform;
                 Kill(go);
-                if (p != null) p.children.Remove(go.transform);
-                else roots.Remove(go);
+                // by reference: destroyed objects compare equal to each other
+                if ((object)t.parent != null) t.parent.children.RemoveAll(x => ReferenceEquals(x, t));
+                else roots.RemoveAll(x => ReferenceEquals(x, go));
             }
             else if (obj is Transform)
                 Error("Destroying the transform component of " + obj.name + " is not allowed");
@@ -313,7 +311,7 @@ namespace UnityEngine
         }
 
         // Instantiate: a deep copy; references inside the copied hierarchy point to the copies
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion rot)
+        internal static Object Clone(Object original, Transform parent, bool worldStays)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<Object, Object>();
@@ -345,11 +343,6 @@ namespace UnityEngine
                     t.localScale = src.transform.lossyScale;
                 }
                 if (parent != null) t.SetParent(parent, worldStays);
-                if (pos.HasValue)
-                {
-                    t.position = pos.Value;
-                    t.rotation = rot;
-                }
             }
             finally { suspend--; }
             Refresh(copy);

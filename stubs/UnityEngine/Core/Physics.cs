@@ -96,8 +96,8 @@ namespace UnityEngine
         public Rigidbody2D rigidbody, otherRigidbody;
         public Vector2 relativeVelocity;
         public ContactPoint2D[] contacts;
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
+        public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
+        public Transform transform => gameObject.transform;
     }
 
     public static class Physics2D

@@ -29,6 +29,7 @@ namespace UnityEngine
             deltaTime = 0;
             frameCount = 0;
             timeScale = 1;
+            fixedDeltaTime = 0.02f;
         }
     }
 
@@ -37,7 +38,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public TouchPhase phase;
     }
@@ -77,7 +77,6 @@ namespace UnityEngine
     // orthographic, looking along +z, rotation ignored
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
         public Color backgroundColor = new Color(0, 0, 0);
         public float aspect => (float)Screen.width / Screen.height;
@@ -87,11 +86,8 @@ namespace UnityEngine
             get
             {
                 var all = Engine.SceneObjects().Where(t => t.gameObject.activeInHierarchy).Select(t => t.gameObject.Get(typeof(Camera)) as Camera).Where(c => c != null && c.enabled).ToList();
-                var cam = all.FirstOrDefault(c => c.CompareTag("MainCamera") || c.name == "Main Camera") ?? all.FirstOrDefault();
-                if (cam != null) return cam;
-                var g = new GameObject("Main Camera") { tag = "MainCamera" };
-                g.transform.position = new Vector3(0, 0, -10);
-                return g.AddComponent<Camera>();
+                return all.FirstOrDefault(c => c.CompareTag("MainCamera") || c.name == "Main Camera") ?? all.FirstOrDefault()
+                    ?? GameObject.Find("Main Camera").GetComponent<Camera>();
             }
         }
 
@@ -102,7 +98,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { OSXEditor = 0, IPhonePlayer = 8, Android = 11 }
 
     public static class Application
     {

@@ -58,7 +58,6 @@ namespace UnityEngine
         }
         static Vector3 Div(Vector3 a, Vector3 b) => new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
 
-        public Transform root => up == null ? this : up.root;
         public int childCount => children.Count;
 
         // no scene file: a missing child is created blank and active

@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game the start's way in a fresh save folder and drives it with typed commands.
+public abstract class Play : IDisposable
+{
+    protected readonly string save = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    protected Play()
+    {
+        Host.Start(save);
+    }
+
+    protected string Do(params string[] commands)
+    {
+        string output = "";
+        foreach (string c in commands)
+            output += Host.Command(c);
+        return output;
+    }
+
+    protected static T Find<T>(string path) where T : Component
+    {
+        return Host.Find(path).GetComponent<T>();
+    }
+
+    protected void Restart()
+    {
+        Host.Stop();
+        Host.Start(save);
+    }
+
+    public void Dispose()
+    {
+        Host.Stop();
+        Directory.Delete(save, true);
+    }
+}
