@@ -12,6 +12,7 @@ public abstract class Play : IDisposable
 
     protected Play()
     {
+        UnityEngine.Random.InitState(1);
         Host.Start(save);
     }
 
