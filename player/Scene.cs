@@ -46,13 +46,15 @@ public static class Scene
         Obj("MetaMission", Obj("SceneDailyChallenge", scenes).transform.Find("ScrollView/Viewport/Content"), false);
         Transform skins = Obj("SceneSkins", scenes).transform;
         Obj("ScrollViewSkins", Obj("SkinsSelect", skins).transform, typeof(ScrollSkinSnap)).GetComponent<ScrollSkinSnap>().GOMenuManager = mm;
-        Obj("ScrollViewLocations", Obj("LocationsSelect", skins).transform, typeof(ScrollLocationSnap)).GetComponent<ScrollLocationSnap>().GOMenuManager = mm;
+        Obj("ScrollViewLocations", Obj("LocationsSelect", skins, false).transform, typeof(ScrollLocationSnap)).GetComponent<ScrollLocationSnap>().GOMenuManager = mm;
 
         // panels the menu fades in start hidden
         foreach (string p in new[] { "GameContinue", "EveryDayBonus", "BoosterSelect", "PausePanel", "ToastPanel", "MessageBox", "GiftPanel" })
             canvas.Find(p).GetComponent<CanvasGroup>().alpha = 0;
         foreach (string p in new[] { "SceneSelectLevel", "SceneSettings", "SceneShop", "SceneSkins", "SceneFacebook", "SceneDailyChallenge" })
             scenes.Find(p).GetComponent<CanvasGroup>().alpha = 0;
+        // the level select starts inactive (ClearMenu leaves it as it is): a menu restored over it would show it too
+        scenes.Find("SceneSelectLevel").gameObject.SetActive(false);
 
         // the pools; the line's prefabs are put into them when a world is set
         Pool(Obj("Background", null), 3, Prefab("BG_0", typeof(SpriteRenderer)), Prefab("BG_1", typeof(SpriteRenderer)));
@@ -92,6 +94,12 @@ public static class Scene
         gc.listMainBackgroundSprites = Sprites("fon_", 4);
         gc.listBackgroundSpritesPixelDynamic = Sprites("fon_pixel_dynamic_", 2);
         gc.listBackgroundSpritesPixelStatic = Sprites("fon_pixel_static_", 2);
+        // a rewarded video pays what the shop's video button shows
+        gc.moneyAD = gc.scoreByShowAds = 100;
+        gc.moneyInviteFB = 500;
+        // saving the level of a death costs coins, more every 50 levels from 100
+        gc.moneySaveLevel = 100;
+        gc.moneySaveLevelStep = 50;
 
         // what the code loads through Resources
         Engine.RegisterResource("Music/07_main", new AudioClip { name = "07_main" });
@@ -289,7 +297,7 @@ public static class Scene
             lg.ColorsLineGame[k] = new LineGameColors { Colors = new LineGameColorsObjects[palette.Length] };
             for (int c = 0; c < palette.Length; c++)
             {
-                Color b = Color.Lerp(palette[c], Color.white, 0.3f * k);
+                Color b = Color.Lerp(palette[c], Color.white, 0.3f * k + 0.1f * n);
                 lg.ColorsLineGame[k].Colors[c] = new LineGameColorsObjects { Block = b, Bg_0 = b, Bg_1 = b, Bg_2 = b, Bg_3 = b };
             }
         }

@@ -34,6 +34,7 @@ public class FBScript : MonoBehaviour
             must_LoadFBIconDailyChallenge = false;
             mm.LoadFBIconDailyChallenge();
         }
+        refreshPanel();
     }
 
     public bool getInit()

@@ -1675,7 +1675,8 @@ public class GameController : MonoBehaviour
                 }
 
                 //- автосохранение уровней и вывод анимации и стрелки при далнешем просмотре
-                if (curLevel >= curLineGame.autoSaveLevels[curLineGame.autoSaveLevelNextIdx])
+                if (curLineGame.autoSaveLevelNextIdx < curLineGame.autoSaveLevels.Length
+                    && curLevel >= curLineGame.autoSaveLevels[curLineGame.autoSaveLevelNextIdx])
                 {
                     // When the autosave threshold is reached, the threshold level itself is saved
                     // free of charge and the index advances by exactly one.

@@ -159,14 +159,14 @@ public class ItemGameBooster : MonoBehaviour
 		#endregion
 
 		#region Timers_SKINS
-		// The skin timers follow the same rules as the booster timers but draw on imgTimerSkin and
-		// never call actionAfter.
+		// The skin timers follow the same rules as the booster timers but draw on imgTimerSkin.
 		if (timersBoosterSkin.stateFade == StateFade.FadeOut) {
 			if(timersBoosterSkin.stateTimer[0] == StateTimerGameBooster.Time) {
 				timersBoosterSkin.timerFadeTime[0] += Time.deltaTime;
 				if (timersBoosterSkin.timerFadeTime [0] < timersBoosterSkin.timeFadeTime [0]) {
 					imgTimerSkin.fillAmount = 1 - timersBoosterSkin.timerFadeTime [0] / timersBoosterSkin.timeFadeTime [0];
 				} else {
+					actionAfter ();
 					imgTimerSkin.fillAmount = 0;
 					timersBoosterSkin.timerFadeTime[0] = 0;
 					if(timersBoosterSkin.stateTimer[1] == StateTimerGameBooster.Time) {
@@ -343,7 +343,7 @@ public class ItemGameBooster : MonoBehaviour
 			else if(timersBooster.stateFade == StateFade.None && lob.count > 0)
 			{
 				gc.applyItemBooster (lob, false, timersBooster.timeFadeTime [0], timersBooster.timeFadeLevel [0]);
-				if (lob.count > 0 || timersBoosterSkin.stateTimer[0] != StateTimerGameBooster.None)
+				// the timer runs for the last one too, or its effect would never end
 				{
 					if (timersBooster.stateTimer[0] == StateTimerGameBooster.Time)
 					{

@@ -43,6 +43,14 @@ public class LoaderController : MonoBehaviour
                 // Nothing else starts the first idle: it opens the main menu, or the level select
                 // and the first run on the very first start.
                 gc.idleGame(true);
+                // the top shows the saved money from the start (otherwise only a change paints it)
+                gc.repaintMoney();
+                // idleGame checks the bonuses only on the very first start; later starts check them here.
+                if (!gc.PM.isFirstestStartGame)
+                {
+                    gc.PM.checkEvery3Hour();
+                    gc.PM.checkEverydayBonus();
+                }
                 isStarted = true;
                 bReady = true;
                 goLoader.SetActive(false);

@@ -462,7 +462,7 @@ public partial class MenuManager : MonoBehaviour
 		if (isWithFly)
 		{
 			flyLastPosition = gc.transform.position;
-			flyPosition = posSettings;
+			flyPosition = posFacebook;
 			sceneFacebook.transform.position = posFacebook;
 			gc.Hero.GetComponent<HeroController>().setSide(false);
 			flyLastPositionHero = gc.Hero.transform.position;
@@ -633,7 +633,7 @@ public partial class MenuManager : MonoBehaviour
 				int next_sum = ScoreM.getNextSumScoreLevel(ss);
 				txtRouletteSumscore.text = ss + "  /  " + next_sum;
 				Vector2 vpos = goRouletteProgressFront.transform.GetComponent<RectTransform>().anchorMax;
-				float sss = (next_sum - ss) / (float)ScoreM.koef_gift_by_score;
+				float sss = 1f - (next_sum - ss) / (float)ScoreM.koef_gift_by_score;
 
 				txtRouletteCount.text = "x " + ScoreM.count_gift;
 				goRouletteProgressFront.transform.GetComponent<RectTransform>().anchorMax = new Vector2(sss, vpos.y);

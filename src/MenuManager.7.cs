@@ -10,7 +10,7 @@ public partial class MenuManager : MonoBehaviour {
 
     public void refreshDailyChallenge()
     {
-        // Refresh booster names first, because the booster reward panel shows booster.langName in
+        // Refresh booster and skin names first, because the reward panels show their langName in
         // the current language.
         refreshLangListObjects();
         if (gc.ObjectsM.ObjectDailyChallenge != null)
@@ -255,6 +255,10 @@ public partial class MenuManager : MonoBehaviour {
             booster.langName = lang["booster_name_" + booster.id].ToUpper();
             booster.langDescription = lang["booster_desc_" + booster.id].ToUpper();
         }
+        foreach (NorvoraObjectSkin skin in gc.ObjectsM.ObjectsSkins.Values)
+        {
+            skin.langName = lang["skin_name_" + skin.id].ToUpper();
+        }
     }
 
 
@@ -419,6 +423,8 @@ public partial class MenuManager : MonoBehaviour {
 
     public void refreshSettingsSigns()
     {
+        sceneSettings.transform.Find("BtnLogin").gameObject.SetActive(!gc.SM.bAuth);
+        sceneSettings.transform.Find("BtnLogout").gameObject.SetActive(gc.SM.bAuth);
     }
 
     void setCanvasMultiplayer()

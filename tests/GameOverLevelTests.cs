@@ -1,0 +1,122 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class GameOverLevelTests : Play
+{
+    const string Over = "Canvas/GameContinue/", Content = "MenuScenes/SceneSelectLevel/ScrollLine/Viewport/Content/";
+    GameController gc => GameObject.Find("GameController").GetComponent<GameController>();
+
+    static string Text(string path) => Find<Text>(path).text;
+
+    // the training run: jump the lava and keep jumping until a wrong colour ends it; without the jump the lava does
+    void Die(bool jump)
+    {
+        Do("run 180", "tap", "run 40", "tap");
+        if (jump)
+            Do("run 53", "tap");
+        for (int i = 0; i < 100 && !gc.isContinueGameOver; i++)
+        {
+            Do("run 9");
+            if (jump && !gc.isContinueGameOver)
+                Do("tap");
+        }
+    }
+
+    [Fact]
+    public void GameOverTalliesTheRunSavesItsLevelSpinsTheRouletteAndGoesHome()
+    {
+        gc.ScoreM.sum_score = 980;
+        Die(true);
+        int score = gc.ScoreM.current_score, level = gc.curLevel, money = gc.PM.CurMoney;
+        Assert.True(score > 20 && level > 0);
+        Assert.True(int.Parse(Text(Over + "PanelCalculate/PanelScore/PanelValue/TextValue")) < score);
+        Do("run 110");
+        Assert.Equal("" + score, Text(Over + "PanelCalculate/PanelScore/PanelValue/TextValue"));
+        Assert.Equal("" + gc.ScoreM.curScoreByLevel, Text(Over + "PanelCalculate/PanelitemScore1/PanelValue/TextValue"));
+        Assert.Equal(980 + score + "  /  2000", Text(Over + "BtnRoulette/TextSumScore"));
+        Assert.Equal("x 1", Text(Over + "BtnRoulette/TextCount"));
+        Assert.Equal((980 + score - 1000) / 1000f, Host.Find(Over + "BtnRoulette/ProgressFront").GetComponent<RectTransform>().anchorMax.x, 3);
+
+        Assert.Equal("100", Text(Over + "BtnSave/Score"));
+        Do("press MenuManager.buyCustomSaveLevel");
+        Assert.Contains("ВЫ ОТКРЫЛИ УРОВЕНЬ " + level, Host.Screen());
+        Assert.Equal(money - 100, gc.PM.CurMoney);
+        Assert.Contains(level, gc.PM.getSaveLevels(0));
+        Assert.Equal("" + level, Text(Over + "BtnRetry/TextLevel"));
+        Assert.False(Find<Button>(Over + "BtnSave").interactable);
+
+        Assert.Contains("gift type=", Do("press MenuManager.rouletteGameOver"));
+        Assert.Equal(0, gc.ScoreM.count_gift);
+        Assert.False(Find<Button>(Over + "BtnRoulette").interactable);
+        Assert.True(gc.PM.CurMoney > money - 100 || Engine.reports.Any(r => r.Contains("type=booster") || r.Contains("type=skin")));
+
+        Do("press MenuManager.stopContinue", "run 100");
+        Assert.True(gc.isIdleGame);
+        Assert.Contains("panel MenuScenes/SceneMainMenu\n", Host.Screen());
+        Assert.DoesNotContain("panel Canvas/GameContinue\n", Host.Screen());
+    }
+
+    [Fact]
+    public void SaveIsLockedOnASavedLevelPricedByLevelAndRefusedWithoutCoins()
+    {
+        Die(false);
+        Assert.Equal(0, gc.curLevel);
+        Assert.False(Find<Button>(Over + "BtnSave").interactable);
+        foreach ((int lvl, string price) in new[] { (99, "100"), (149, "150"), (150, "200") })
+        {
+            gc.curLevel = lvl;
+            gc.getMM().ContinueGameOver(true);
+            Assert.Equal(price, Text(Over + "BtnSave/Score"));
+        }
+        gc.PM.addMoney(-gc.PM.CurMoney + 199);
+        Do("press MenuManager.buyCustomSaveLevel");
+        Assert.Equal(199, gc.PM.CurMoney);
+        Assert.Equal(new[] { 0 }, gc.PM.getSaveLevels(0));
+        Do("run 60");
+        Assert.Contains("panel MenuScenes/SceneShop\n", Host.Screen());
+        Assert.Equal(0f, Host.Find(Over + "BtnRoulette/ProgressFront").GetComponent<RectTransform>().anchorMax.x, 3);
+    }
+
+    [Fact]
+    public void RetryListsTheSavedLevelsAndStartsARunFromOne()
+    {
+        Die(false);
+        int level = 3;
+        gc.saveLevelBuy(0, level, 0);
+        Do("press MenuManager.retryGame", "run 150");
+        Assert.Equal("ТРЕНИРОВКА", Text(Content + "Level_0_0/Text"));
+        Assert.True(Find<Button>(Content + "Level_0_" + level).interactable);
+        Assert.False(Find<Button>(Content + "Level_0_10").interactable);
+        Do("click " + Content + "Level_0_0", "run 50");
+        Assert.Equal("ТРЕНИРОВКА", Text("MenuScenes/SceneSelectLevel/ScrollLine/BlockLevel/Top/Text"));
+        Do("click " + Content + "Level_0_" + level, "run 50", "click " + Content + "Level_0_10", "run 50");
+        Assert.Equal("" + level, Text("MenuScenes/SceneSelectLevel/ScrollLine/BlockLevel/Top/Text"));
+        Do("press MenuManager.SelectLevelGame", "run 100", "tap", "run 20");
+        Assert.Equal(level, gc.curLevel);
+        Assert.Contains("text Stages/Stage(Clone)/Text: " + (level + 1) + "\n", Host.Screen());
+        Assert.False(gc.isIdleGame);
+    }
+
+    [Fact]
+    public void SelectLevelShowsOnlyTheActiveWorldsLevels()
+    {
+        gc.PM.setSaveLevels(0, 30);
+        gc.PM.setSaveLevels(1, 20);
+        gc.PM.isFirstestStartGame = false;
+        gc.PM.setActiveLocation("1");
+        Restart();
+        Do("run 200", "press MenuManager.goToSelectLevelFromMainMenu", "run 150");
+        Assert.Equal("СТАРТ", Text(Content + "Level_1_0/Text"));
+        Assert.True(Find<Button>(Content + "Level_1_20").interactable);
+        Assert.Null(Host.Find(Content + "Level_0_30"));
+        Assert.Equal("20", Text("MenuScenes/SceneSelectLevel/ScrollLine/BlockLevel/Top/Text"));
+        Do("click " + Content + "Level_1_0", "run 50", "press MenuManager.goToMainMenuFromSelectLevel", "run 50");
+        gc.PM.setActiveLocation("0");
+        Do("press MenuManager.goToSelectLevelFromMainMenu", "run 150");
+        Assert.Null(Host.Find(Content + "Level_1_20"));
+        Assert.True(Find<Button>(Content + "Level_0_30").interactable);
+        Assert.Equal("30", Text("MenuScenes/SceneSelectLevel/ScrollLine/BlockLevel/Top/Text"));
+    }
+}

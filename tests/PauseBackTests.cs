@@ -1,0 +1,131 @@
+using UnityEngine;
+using Xunit;
+
+public class PauseBackTests : Play
+{
+    static GameController gc => GameObject.Find("GameController").GetComponent<GameController>();
+    static MenuManager mm => GameObject.Find("MenuManager").GetComponent<MenuManager>();
+    static float X => gc.transform.position.x;
+
+    void MainMenu()
+    {
+        Do("run 30");
+        gc.PM.isFirstestStartGame = false;
+        Restart();
+        Do("run 120");
+    }
+
+    // level select, start, close the lava message, start the run
+    void StartRun()
+    {
+        Do("press MenuManager.goToSelectLevelFromMainMenu", "run 60", "press MenuManager.SelectLevelGame", "run 60", "tap", "run 40", "tap", "run 20");
+        Assert.False(gc.isPreStartGame || gc.isPauseGame);
+    }
+
+    [Fact]
+    public void PauseHoldsTheRunAndResumeGoesOn()
+    {
+        MainMenu();
+        StartRun();
+        Assert.Contains("sound: pause music_0", Do("press MenuManager.Pause"));
+        float x = X;
+        Do("run 50");
+        Assert.Equal(x, X);
+        Assert.Contains("panel Canvas/PausePanel", Host.Screen());
+        Assert.Contains("sound: unpause music_0", Do("press MenuManager.UnPause", "run 10"));
+        Assert.True(X > x);
+        Do("run 50");
+        Assert.DoesNotContain("PausePanel", Host.Screen());
+    }
+
+    [Fact]
+    public void MenuFromPauseEndsTheRunAtLevelSelect()
+    {
+        MainMenu();
+        StartRun();
+        Do("press MenuManager.Pause", "press MenuManager.goToMainMenuFromPausePanel", "run 60");
+        Assert.Equal(StateMenu.SelectLevel, mm.stateMenuManager);
+        Assert.True(gc.isIdleGame);
+        string screen = Host.Screen();
+        Assert.Contains("panel MenuScenes/SceneSelectLevel", screen);
+        Assert.DoesNotContain("PausePanel", screen);
+        // a daily challenge run ends at the main menu
+        Do("key Escape", "run 60");
+        for (int i = 0; i < 50 && !gc.WebM.isInternetConnected; i++)
+            Do("run 10");
+        Do("press MenuManager.goToDailyChallengeFromMainMenu", "run 60", "click MenuScenes/SceneDailyChallenge/ScrollView/Viewport/Content/MetaMission(Clone)/BtnMission", "run 100", "tap", "run 20");
+        Assert.Equal(TypeGame.DailyChallenge, gc.modeGame);
+        Do("press MenuManager.Pause", "press MenuManager.goToMainMenuFromPausePanel", "run 60");
+        Assert.Equal(StateMenu.Main, mm.stateMenuManager);
+        Assert.True(gc.isIdleGame);
+        Assert.Contains("panel MenuScenes/SceneMainMenu", Host.Screen());
+    }
+
+    [Fact]
+    public void BackLeavesEachMenuScreen()
+    {
+        Do("run 30");
+        gc.PM.isFirstestStartGame = false;
+        PlayerPrefs.SetString("EverydayDate", "");
+        Restart();
+        Do("run 120");
+        Assert.Equal(StateMenu.Everyday, mm.stateMenuManager);
+        Do("key Escape", "run 60");
+        Assert.Equal(StateMenu.Main, mm.stateMenuManager);
+        Assert.DoesNotContain("EveryDayBonus", Host.Screen());
+        for (int i = 0; i < 50 && !gc.WebM.isInternetConnected; i++)
+            Do("run 10");
+        foreach (var (open, panel) in new[] { ("goToSettingsFromMainMenu", "SceneSettings"), ("goToFacebookFromMainMenu", "SceneFacebook"), ("goToDailyChallengeFromMainMenu", "SceneDailyChallenge"), ("goToShop", "SceneShop"), ("goToSkinsFromMainMenu", "SceneSkins"), ("goToSelectLevelFromMainMenu", "SceneSelectLevel") })
+        {
+            Do("press MenuManager." + open, "run 55");
+            Assert.Contains("panel MenuScenes/" + panel, Host.Screen());
+            Do("key Escape", "run 55");
+            Assert.Equal(StateMenu.Main, mm.stateMenuManager);
+            string screen = Host.Screen();
+            Assert.Contains("panel MenuScenes/SceneMainMenu", screen);
+            Assert.DoesNotContain(panel, screen);
+        }
+        // skins opened from level select go back there
+        Do("press MenuManager.goToSelectLevelFromMainMenu", "run 60", "press MenuManager.goToSkinsFromSelectLevel", "run 60", "key Escape", "run 60");
+        Assert.Equal(StateMenu.SelectLevel, mm.stateMenuManager);
+        Assert.Contains("panel MenuScenes/SceneSelectLevel", Host.Screen());
+    }
+
+    [Fact]
+    public void SecondBackWithinTheDelayQuits()
+    {
+        MainMenu();
+        Do("key Escape", "run 110", "key Escape");
+        Assert.False(Engine.quit);
+        Do("run 10", "key Escape");
+        Assert.True(Engine.quit);
+        Restart();
+        Do("run 120");
+        StartRun();
+        Do("key Escape", "key Escape");
+        Assert.True(gc.isPauseGame);
+        Assert.False(Engine.quit);
+        Do("run 10", "key Escape");
+        Assert.True(Engine.quit);
+    }
+
+    [Fact]
+    public void FocusLossAndHomePauseOnlyARun()
+    {
+        MainMenu();
+        Engine.Broadcast("OnApplicationPause", true);
+        Do("key Home", "run 10");
+        Assert.False(gc.isPauseGame);
+        Assert.DoesNotContain("PausePanel", Host.Screen());
+        StartRun();
+        Do("key Home", "run 30");
+        Assert.True(gc.isPauseGame);
+        Assert.Contains("panel Canvas/PausePanel", Host.Screen());
+        Do("press MenuManager.UnPause", "run 30");
+        Engine.Broadcast("OnApplicationPause", true);
+        Assert.Contains("sound: pause music_0", Do("run 1"));
+        Engine.Broadcast("OnApplicationPause", false);
+        Assert.DoesNotContain("sound:", Do("run 1"));
+        Assert.True(gc.isPauseGame);
+    }
+}

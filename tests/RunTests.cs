@@ -1,0 +1,154 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RunTests : Play
+{
+    static GameController Gc => GameObject.Find("GameController").GetComponent<GameController>();
+    static HeroController Hc => Gc.Hero.GetComponent<HeroController>();
+
+    // a run from a saved level of world 0 through the level select, started with a tap
+    void RunFrom(int level, int best = 0)
+    {
+        Gc.PM.isFirstestStartGame = false;
+        Gc.PM.setLevelMax(0, best);
+        Gc.PM.setSaveLevels(0, level);
+        Restart();
+        Do("run 60", "press MenuManager.goToSelectLevelFromMainMenu", "run 60", "click MenuScenes/SceneSelectLevel/ScrollLine/Viewport/Content/Level_0_" + level,
+            "press MenuManager.SelectLevelGame", "run 100", "tap", "run 5");
+    }
+
+    // brings an object of the running level onto the hero
+    string Touch(Component c)
+    {
+        c.transform.position = Gc.Hero.transform.position + new Vector3(0.2f, 0, 0);
+        return Do("run 2");
+    }
+
+    static T Ahead<T>(System.Func<T, bool> ok = null) where T : Component
+    {
+        return Engine.Roots.SelectMany(r => r.GetComponentsInChildren<T>()).Where(c => ok == null || ok(c))
+            .OrderBy(c => c.transform.position.x).First();
+    }
+
+    [Fact]
+    public void TapStartsTheRunThatPassesAndScoresALevel()
+    {
+        string o = Do("run 60", "tap", "run 40");
+        Assert.True(Gc.isPreStartGame);
+        Assert.Contains("Stages/Stage(Clone)/Text: 2", Host.Screen());
+        o += Do("tap", "run 45", "tap");
+        Assert.False(Gc.isPreStartGame);
+        for (int i = 0; i < 30 && Gc.curLevel == 0; i++)
+            o += Do("run 5");
+        Assert.Contains("sound: play FXLevelPass", o);
+        Assert.Equal(1, Gc.curLevel);
+        Assert.Equal(1, Gc.PM.getLevelMax(0));
+        Assert.True(Gc.ScoreM.current_score > 0);
+        Assert.False(Gc.isGameOver);
+    }
+
+    [Fact]
+    public void LavaEndsTheRunUnlessIgnored()
+    {
+        RunFrom(19);
+        Gc.isLavaIgnore = true;
+        Touch(Ahead<Transform>(t => t.CompareTag("Lava")));
+        Assert.False(Gc.isGameOver);
+        Gc.isLavaIgnore = false;
+        string o = Touch(Ahead<Transform>(t => t.CompareTag("Lava") && t.position.x > Gc.Hero.transform.position.x + 1));
+        Assert.True(Gc.isGameOver);
+        Assert.Contains("achievement ACHIEVEMENT_FIRST_DEATH_IN_LAVA_ID", o);
+    }
+
+    [Fact]
+    public void BallGivesItsColourAndWallsOfItPassOthersEndTheRun()
+    {
+        RunFrom(19);
+        ColorsController cc = Ahead<ColorsController>();
+        Transform ball = cc.transform.Cast<Transform>().First(b => cc.getTypeColor(b) >= 0 && cc.getTypeColor(b) != Hc.currentTypeColor);
+        int colour = cc.getTypeColor(ball);
+        Touch(ball);
+        Assert.Equal(colour, Hc.currentTypeColor);
+        Assert.False(ball.gameObject.activeSelf);
+        Touch(Ahead<WallBlock>(w => w.CompareTag("Wall") && w.type_color == colour));
+        Touch(Ahead<WallBlock>(w => w.CompareTag("Wall") && w.type_color == 9));
+        Assert.False(Gc.isGameOver);
+        Touch(Ahead<WallBlock>(w => w.CompareTag("Wall") && w.type_color != colour && w.type_color != 9));
+        Assert.True(Gc.isGameOver);
+        Assert.True(Hc.isCollision);
+    }
+
+    [Fact]
+    public void TeleportOfTheHeroColourMovesItAnotherEndsTheRun()
+    {
+        RunFrom(19);
+        ObjectPool pool = GameObject.Find("Teleports").GetComponent<ObjectPool>();
+        TeleportController Gate(int colour, float x)
+        {
+            TeleportController entry = pool.Spawn(pool.startupPools[0].prefab, new Vector3(x, 30, 0)).GetComponent<TeleportController>();
+            TeleportController exit = pool.Spawn(pool.startupPools[0].prefab, new Vector3(x + 8, 2, 0)).GetComponent<TeleportController>();
+            entry.Init(new[] { colour }, 0, exit.transform.position, true);
+            exit.Init(new[] { colour }, 0, Vector3.zero, false);
+            entry.trTeleportTarget = exit.transform;
+            return entry;
+        }
+        TeleportController own = Gate(Hc.currentTypeColor, 0);
+        Touch(own);
+        Assert.True(Hc.isInTeleporting);
+        Assert.Equal(own.trTeleportTarget.position.x, Gc.Hero.transform.position.x);
+        for (int i = 0; i < 20 && Hc.isInTeleporting; i++)
+            Do("run 5");
+        Assert.False(Hc.isInTeleporting);
+        Assert.False(Gc.isGameOver);
+        Touch(Gate(Hc.currentTypeColor + 1, 0));
+        Assert.True(Gc.isGameOver);
+    }
+
+    [Fact]
+    public void CoinsOfTheBonusLevelAreCountedAndLaidOnlyPastTheBest()
+    {
+        RunFrom(19);
+        int money = Gc.PM.CurMoney;
+        ScoreColorBonusJump coin = Ahead<ScoreColorBonusJump>();
+        Touch(coin);
+        Assert.Equal(coin.coins, Gc.ScoreM.curCountCoins);
+        Assert.Equal(money + coin.coins, Gc.PM.CurMoney);
+        Assert.Contains("text Canvas/Top/Money: " + Gc.PM.CurMoney, Host.Screen());
+        RunFrom(19, 30);
+        Assert.Empty(Engine.Roots.SelectMany(r => r.GetComponentsInChildren<ScoreColorBonusJump>()));
+    }
+
+    [Fact]
+    public void PassingLevel20KeepsTheBestAndCheckpointAndPostsTheAchievementOnlyOnce()
+    {
+        RunFrom(19);
+        string o = Touch(Ahead<EdgeCollider2D>(e => e.CompareTag("Stage")));
+        Assert.Equal(20, Gc.curLevel);
+        Assert.Contains("achievement ACHIEVEMENT_REACH_LEVEL_20_ID", o);
+        Assert.Equal(20, Gc.PM.getLevelMax(0));
+        Assert.Contains(20, Gc.PM.getSaveLevels(0));
+        RunFrom(19, 25);
+        o = Touch(Ahead<EdgeCollider2D>(e => e.CompareTag("Stage")));
+        Assert.Equal(20, Gc.curLevel);
+        Assert.DoesNotContain("LEVEL_20", o);
+        Assert.Equal(25, Gc.PM.getLevelMax(0));
+        RunFrom(100);
+        o = Touch(Ahead<EdgeCollider2D>(e => e.CompareTag("Stage")));
+        Assert.DoesNotContain("error:", o);
+        Assert.Equal(101, Gc.PM.getLevelMax(0));
+    }
+
+    [Fact]
+    public void PortalTakesTheRunToAnotherWorld()
+    {
+        RunFrom(24);
+        Touch(Ahead<PortalController>());
+        for (int i = 0; i < 40 && !Gc.isPreStartGame; i++)
+            Do("run 10");
+        Assert.Equal(2, Gc.curLine);
+        Assert.Equal(0, Gc.curLevel);
+        Assert.True(Gc.isPreStartGame);
+        Assert.Contains("MessageWorld/TextMsgWorld", Host.Screen());
+    }
+}
