@@ -4798,7 +4798,11 @@ public class GameController : MonoBehaviour
 
     public void showToastGameOverNextAutoSave()
     {
-        MM.showToastGameOverNextAutoSave(curLineGame.autoSaveLevels[curLineGame.autoSaveLevelNextIdx]);
+        // past the last checkpoint there is no next one to tell of
+        if (curLineGame.autoSaveLevelNextIdx < curLineGame.autoSaveLevels.Length)
+        {
+            MM.showToastGameOverNextAutoSave(curLineGame.autoSaveLevels[curLineGame.autoSaveLevelNextIdx]);
+        }
     }
 
     public void showToastRestorePurchases()

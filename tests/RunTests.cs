@@ -120,7 +120,7 @@ public class RunTests : Play
     }
 
     [Fact]
-    public void PassingLevel20KeepsTheBestAndCheckpointAndPostsTheAchievementOnlyOnce()
+    public void PassedLevelsKeepBestAndCheckpointsPostLevel20OncePastTheLastCheckpointToo()
     {
         RunFrom(19);
         string o = Touch(Ahead<EdgeCollider2D>(e => e.CompareTag("Stage")));
@@ -137,6 +137,8 @@ public class RunTests : Play
         o = Touch(Ahead<EdgeCollider2D>(e => e.CompareTag("Stage")));
         Assert.DoesNotContain("error:", o);
         Assert.Equal(101, Gc.PM.getLevelMax(0));
+        o = Touch(Ahead<Transform>(t => t.CompareTag("Lava") && t.position.x > Gc.Hero.transform.position.x + 1)) + Do("run 100");
+        Assert.DoesNotContain("error:", o);
     }
 
     [Fact]
