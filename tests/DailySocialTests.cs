@@ -22,13 +22,6 @@ public class DailySocialTests : Play
         Until(() => gc.ObjectsM.ObjectDailyChallenge != null && gc.WebM.isInternetConnected);
     }
 
-    void Until(System.Func<bool> done)
-    {
-        for (int i = 0; i < 100 && !done(); i++)
-            Do("run 10");
-        Assert.True(done());
-    }
-
     string Lang(string key)
     {
         return gc.LM.langs[(int)gc.LM.currentLanguage][key].ToUpper();

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -22,6 +23,17 @@ public abstract class Play : IDisposable
         foreach (string c in commands)
             output += Host.Command(c);
         return output;
+    }
+
+    // web requests are real HTTP: wait for them in wall time too
+    protected void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 200 && !done(); i++)
+        {
+            Do("run 10");
+            Thread.Sleep(10);
+        }
+        Assert.True(done());
     }
 
     protected static T Find<T>(string path) where T : Component

@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -18,13 +17,7 @@ public class ShopBonusTests : Play
         gc.PM.isFirstestStartGame = false;
         Restart();
         Do("run 50");
-        // the internet check is real HTTP: wait for it in wall time too
-        for (int i = 0; i < 100 && !gc.WebM.isInternetConnected; i++)
-        {
-            Do("run 10");
-            Thread.Sleep(20);
-        }
-        Assert.True(gc.WebM.isInternetConnected);
+        Until(() => gc.WebM.isInternetConnected);
     }
 
     static string Toast => Find<Text>("Canvas/ToastPanel/ToastText").text;
