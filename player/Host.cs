@@ -1,7 +1,6 @@
 // The host side of the engine stand-in: loads the scene and turns typed commands into frames, taps, keys and
 // button presses; prints what the screen shows.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;

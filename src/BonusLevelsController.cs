@@ -18,10 +18,7 @@ public class BonusLevelsController : MonoBehaviour
     void Awake()
     {
         gc = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
-        if (ObjPoolBonus == null)
-        {
-            ObjPoolBonus = GetComponent<ObjectPool>();
-        }
+        ObjPoolBonus = GetComponent<ObjectPool>();
         listBonus = new List<GameObject>();
     }
 

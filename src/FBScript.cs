@@ -71,7 +71,7 @@ public class FBScript : MonoBehaviour
     // A sent invite pays moneyInviteFB.
     public void InviteFB()
     {
-        string text = gc.LM.langs[(int)gc.LM.currentLanguage]["friends_invite"];
+        string text = gc.LM.getByKey("friends_invite", false);
         FB.AppRequest(text, null, null, null, null, "", text, result =>
         {
             if (result.Error == null && !result.Cancelled)

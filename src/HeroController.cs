@@ -9,9 +9,7 @@ using UnityEngine;
 public class HeroController : MonoBehaviour
 {
     public int currentTypeColor;
-    /// <summary>
-    /// Levels passed in a row without changing colour.
-    /// </summary>
+    // Reset by GameController; nothing reads it (ScoreManager counts the levels in one colour).
     [HideInInspector]
     public int currentTypeColorCount;
     /// <summary>
@@ -119,17 +117,12 @@ public class HeroController : MonoBehaviour
             if (!isEnemy && ec.enabled)
             {
                 ec.enabled = false;
-                currentTypeColorCount++;
                 gc.addLevel();
             }
         }
         else if (cc != null && go.activeSelf && cc.getTypeColor(go.transform) >= 0)
         {
             int type_color = cc.getTypeColor(go.transform);
-            if (type_color != currentTypeColor)
-            {
-                currentTypeColorCount = 0;
-            }
             if (!isEnemy)
             {
                 go.SetActive(false);

@@ -40,7 +40,6 @@ public class IAPManager : MonoBehaviour, IStoreListener
 
     public void OnInitializeFailed(InitializationFailureReason error)
     {
-        isReadyIAP = false;
         Debug.Log("IAP init failed: " + error);
     }
 

@@ -90,7 +90,6 @@ public class ObjectPool : MonoBehaviour
         {
             spawnedObjects.Remove(obj);
             obj.SetActive(false);
-            obj.transform.SetParent(transform);
             getList(prefab).Add(obj);
         }
         else

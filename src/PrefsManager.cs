@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The saved progress: every PlayerPrefs key of the game goes through here (ScoreManager reads
-/// back HighScore and RouletteCountGift).
+/// The saved progress in PlayerPrefs (ScoreManager keeps its score sums itself and reads back
+/// HighScore and RouletteCountGift).
 /// </summary>
 public class PrefsManager : MonoBehaviour
 {

@@ -71,7 +71,6 @@ public class ScoreColorBonusJump : MonoBehaviour
             gc.listHeroBoosterCoins.Remove(this);
             gc.ScoreM.curCountCoins += coins;
             gc.addMoney(coins);
-            gc.animationMoney();
         }
     }
 

@@ -7,17 +7,11 @@ public class BoosterTrainingTests : Play
 {
     const string Picker = "Canvas/BoosterSelect/ScrollViewBooster/Viewport/Content/Booster_";
     const string Item = "Canvas/Game/GameBoosters/PanelBoosters/MetaBtnBooster(Clone)";
-    GameController gc;
 
-    // a second start goes to the main menu, then the picker; levelMax unlocks the boosters asking for a level
+    // from the main menu to the picker; levelMax unlocks the boosters asking for a level
     void Menu(int money, int levelMax = 0)
     {
-        Do("run 5");
-        Find<GameController>("GameController").PM.isFirstestStartGame = false;
-        Find<GameController>("GameController").PM.setLevelMax(0, levelMax);
-        Restart();
-        Do("run 50");
-        gc = Find<GameController>("GameController");
+        MainMenu(pm => pm.setLevelMax(0, levelMax));
         gc.PM.addMoney(money - gc.PM.CurMoney);
         Do("press MenuManager.goToSelectLevelFromMainMenu", "run 60", "press MenuManager.showSelectBooster", "run 30");
     }
@@ -26,11 +20,6 @@ public class BoosterTrainingTests : Play
     void Run()
     {
         Do("press MenuManager.CloseSelectBooster", "run 60", "press MenuManager.SelectLevelGame", "run 60", "tap", "run 40", "tap", "run 20");
-    }
-
-    string Lang(string key)
-    {
-        return gc.LM.langs[(int)gc.LM.currentLanguage][key].ToUpper();
     }
 
     // runs until a message has faded in (or the bound), returns its text; "" when none came
@@ -124,7 +113,6 @@ public class BoosterTrainingTests : Play
     public void TrainingMessagesOnTheFirstRunCloseByATap()
     {
         Do("run 100");
-        gc = Find<GameController>("GameController");
         Assert.Equal(Lang("msg_training_lava"), NextMessage());
         Do("tap", "run 30");
         Assert.False(gc.MsgM.isShowingMessage);
@@ -158,7 +146,6 @@ public class BoosterTrainingTests : Play
     public void ChangeWorldMessageBringsTheHelpOnlyTheFirstTime()
     {
         Do("run 100", "tap", "run 40", "tap", "run 20");
-        gc = Find<GameController>("GameController");
         LineGamePortal portal = gc.curLineGame.portals[0];
         gc.changeWorldInGame(portal, false);
         Assert.Equal(Lang("msg_change_world"), NextMessage());

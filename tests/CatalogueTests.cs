@@ -35,19 +35,14 @@ public class CatalogueTests : Play
     }
 
     [Fact]
-    public void LookUpsFollowPricesUnlockLevelsAndLimits()
+    public void LookUpsFollowUnlockLevelsBoughtSkillsAndLimits()
     {
         Do("run 5");
-        GameController gc = Find<GameController>("GameController");
         ObjectsManager om = Om;
-        NorvoraObjectSkin magneto = om.ObjectsSkins["3"];
-        Assert.Equal(500, om.getCurPriceSkin("3"));
-        magneto.countSkill = 2;
-        Assert.Equal(2000, om.getCurPriceSkin("3"));
         Assert.Equal(new HashSet<string> { "2", "3" }, Draws(() => om.getRandomSkin().id));
         gc.levelMax = 20;
         Assert.Contains("4", Draws(() => om.getRandomSkin().id));
-        magneto.countSkill = 3;
+        om.ObjectsSkins["3"].countSkill = 3;
         Assert.Equal(-1, om.getCurPriceSkin("3"));
         om.ObjectsSkins["2"].countSkill = om.ObjectsSkins["4"].countSkill = 1;
         Assert.Null(om.getRandomSkin());

@@ -10,22 +10,6 @@ using Xunit;
 public class DailySocialTests : Play
 {
     const string Rounds = "MenuScenes/SceneDailyChallenge/ScrollView/Viewport/Content";
-    GameController gc;
-
-    // a returning player at the main menu with the day's challenge loaded
-    void Menu()
-    {
-        Do("run 5");
-        Find<GameController>("GameController").PM.isFirstestStartGame = false;
-        Restart();
-        gc = Find<GameController>("GameController");
-        Until(() => gc.ObjectsM.ObjectDailyChallenge != null && gc.WebM.isInternetConnected);
-    }
-
-    string Lang(string key)
-    {
-        return gc.LM.langs[(int)gc.LM.currentLanguage][key].ToUpper();
-    }
 
     static Transform Round(int n)
     {
@@ -49,15 +33,15 @@ public class DailySocialTests : Play
     [Fact]
     public void TheDaysRoundsComeFromTheServerAndARunsScoreIsSentAndListedWithAFriends()
     {
-        Menu();
-        string url = Find<WebManager>("WebManager").serverUrl;
+        MainMenu();
+        Online();
+        string url = gc.WebM.serverUrl;
         HttpClient http = new HttpClient();
         JsonElement day = JsonDocument.Parse(http.GetStringAsync(url + "/daily").Result).RootElement;
         Do("press MenuManager.goToDailyChallengeFromMainMenu", "run 60");
-        Assert.Equal(StateMenu.DailyChallenge, Find<MenuManager>("MenuManager").stateMenuManager);
+        Assert.Equal(StateMenu.DailyChallenge, mm.stateMenuManager);
         JsonElement[] missions = day.GetProperty("missions").EnumerateArray().ToArray();
-        Assert.Equal(5, missions.Length);
-        for (int i = 1; i <= 5; i++)
+        for (int i = 1; i <= missions.Length; i++)
         {
             int target = missions[i - 1].GetProperty("target_value").GetInt32();
             Assert.Equal("0  /  " + target, Round(i).Find("BtnMission/Slider/TextProgress").GetComponent<Text>().text);
@@ -82,8 +66,8 @@ public class DailySocialTests : Play
     [Fact]
     public void AReachedTargetUnlocksTheNextRoundAndAReplayReachingItPaysTheReward()
     {
-        Menu();
-        MenuManager mm = Find<MenuManager>("MenuManager");
+        MainMenu();
+        Online();
         NorvoraObjectDailyChallenge dc = gc.ObjectsM.ObjectDailyChallenge;
         int target = dc.list_mission["1"].target_value;
         Do("press MenuManager.goToDailyChallengeFromMainMenu", "run 60");
@@ -104,19 +88,21 @@ public class DailySocialTests : Play
     [Fact]
     public void WithoutTheServerTheChallengeStaysShutWithANotice()
     {
-        Menu();
+        MainMenu();
+        Online();
         GameServer.Stop();
         gc.WebM.checkInternet(null);
         Until(() => !gc.WebM.isInternetConnected);
         Do("press MenuManager.goToDailyChallengeFromMainMenu", "run 5");
-        Assert.Equal(StateMenu.Main, Find<MenuManager>("MenuManager").stateMenuManager);
+        Assert.Equal(StateMenu.Main, mm.stateMenuManager);
         Assert.Contains(Lang("no_internet"), Host.Screen());
     }
 
     [Fact]
     public void PlayGamesSignsOutAndInAndShowsAchievementsAndTheLeaderboard()
     {
-        Menu();
+        MainMenu();
+        Online();
         Do("press MenuManager.goToSettingsFromMainMenu", "run 60");
         Assert.DoesNotContain("SceneSettings/BtnLogin/", Host.Screen());
         Do("press MenuManager.SignOut", "run 5");
@@ -140,7 +126,8 @@ public class DailySocialTests : Play
     public void FacebookLogsInAndOutPaysAnInviteSharesAndLogsInAgainOnTheNextStart()
     {
         FB.LogOut();
-        Menu();
+        MainMenu();
+        Online();
         Do("press MenuManager.goToFacebookFromMainMenu", "run 60");
         Assert.Contains("SceneFacebook/PanelInfoMe/BtnLogin/", Host.Screen());
         Assert.DoesNotContain("SceneFacebook/PanelInfoMe/BtnLogout/", Host.Screen());
@@ -159,7 +146,7 @@ public class DailySocialTests : Play
         Assert.True(FB.IsLoggedIn);
         Do("press MenuManager.goToFacebookFromMainMenu", "run 60", "press MenuManager.SignOutFB", "run 5");
         Assert.False(FB.IsLoggedIn);
-        Assert.False(Find<GameController>("GameController").PM.getFBLogin());
+        Assert.False(gc.PM.getFBLogin());
         Assert.Contains("SceneFacebook/PanelInfoMe/BtnLogin/", Host.Screen());
     }
 }

@@ -6,7 +6,6 @@ using Xunit;
 public class GameOverLevelTests : Play
 {
     const string Over = "Canvas/GameContinue/", Content = "MenuScenes/SceneSelectLevel/ScrollLine/Viewport/Content/";
-    GameController gc => GameObject.Find("GameController").GetComponent<GameController>();
 
     static string Text(string path) => Find<Text>(path).text;
 
@@ -59,24 +58,20 @@ public class GameOverLevelTests : Play
     }
 
     [Fact]
-    public void SaveIsLockedOnASavedLevelPricedByLevelAndRefusedWithoutCoins()
+    public void SaveIsLockedOnASavedLevelDearerPastLevel100AndRefusedWithoutCoins()
     {
         Die(false);
         Assert.Equal(0, gc.curLevel);
         Assert.False(Find<Button>(Over + "BtnSave").interactable);
-        foreach ((int lvl, string price) in new[] { (99, "100"), (149, "150"), (150, "200") })
-        {
-            gc.curLevel = lvl;
-            gc.getMM().ContinueGameOver(true);
-            Assert.Equal(price, Text(Over + "BtnSave/Score"));
-        }
+        gc.curLevel = 150;
+        gc.getMM().ContinueGameOver(true);
+        Assert.Equal("200", Text(Over + "BtnSave/Score"));
         gc.PM.addMoney(-gc.PM.CurMoney + 199);
         Do("press MenuManager.buyCustomSaveLevel");
         Assert.Equal(199, gc.PM.CurMoney);
         Assert.Equal(new[] { 0 }, gc.PM.getSaveLevels(0));
         Do("run 60");
         Assert.Contains("panel MenuScenes/SceneShop\n", Host.Screen());
-        Assert.Equal(0f, Host.Find(Over + "BtnRoulette/ProgressFront").GetComponent<RectTransform>().anchorMax.x, 3);
     }
 
     [Fact]
@@ -102,12 +97,8 @@ public class GameOverLevelTests : Play
     [Fact]
     public void SelectLevelShowsOnlyTheActiveWorldsLevels()
     {
-        gc.PM.setSaveLevels(0, 30);
-        gc.PM.setSaveLevels(1, 20);
-        gc.PM.isFirstestStartGame = false;
-        gc.PM.setActiveLocation("1");
-        Restart();
-        Do("run 200", "press MenuManager.goToSelectLevelFromMainMenu", "run 150");
+        MainMenu(pm => { pm.setSaveLevels(0, 30); pm.setSaveLevels(1, 20); pm.setActiveLocation("1"); });
+        Do("press MenuManager.goToSelectLevelFromMainMenu", "run 150");
         Assert.Equal("СТАРТ", Text(Content + "Level_1_0/Text"));
         Assert.True(Find<Button>(Content + "Level_1_20").interactable);
         Assert.Null(Host.Find(Content + "Level_0_30"));

@@ -3,17 +3,7 @@ using Xunit;
 
 public class PauseBackTests : Play
 {
-    static GameController gc => GameObject.Find("GameController").GetComponent<GameController>();
-    static MenuManager mm => GameObject.Find("MenuManager").GetComponent<MenuManager>();
     static float X => gc.transform.position.x;
-
-    void MainMenu()
-    {
-        Do("run 30");
-        gc.PM.isFirstestStartGame = false;
-        Restart();
-        Do("run 120");
-    }
 
     // level select, start, close the lava message, start the run
     void StartRun()
@@ -51,8 +41,7 @@ public class PauseBackTests : Play
         Assert.DoesNotContain("PausePanel", screen);
         // a daily challenge run ends at the main menu
         Do("key Escape", "run 60");
-        for (int i = 0; i < 50 && !gc.WebM.isInternetConnected; i++)
-            Do("run 10");
+        Online();
         Do("press MenuManager.goToDailyChallengeFromMainMenu", "run 60", "click MenuScenes/SceneDailyChallenge/ScrollView/Viewport/Content/MetaMission(Clone)/BtnMission", "run 100", "tap", "run 20");
         Assert.Equal(TypeGame.DailyChallenge, gc.modeGame);
         Do("press MenuManager.Pause", "press MenuManager.goToMainMenuFromPausePanel", "run 60");
@@ -64,17 +53,12 @@ public class PauseBackTests : Play
     [Fact]
     public void BackLeavesEachMenuScreen()
     {
-        Do("run 30");
-        gc.PM.isFirstestStartGame = false;
-        PlayerPrefs.SetString("EverydayDate", "");
-        Restart();
-        Do("run 120");
+        MainMenu(pm => PlayerPrefs.SetString("EverydayDate", ""));
         Assert.Equal(StateMenu.Everyday, mm.stateMenuManager);
-        Do("key Escape", "run 60");
+        Do("key Escape", "run 55");
         Assert.Equal(StateMenu.Main, mm.stateMenuManager);
         Assert.DoesNotContain("EveryDayBonus", Host.Screen());
-        for (int i = 0; i < 50 && !gc.WebM.isInternetConnected; i++)
-            Do("run 10");
+        Online();
         foreach (var (open, panel) in new[] { ("goToSettingsFromMainMenu", "SceneSettings"), ("goToFacebookFromMainMenu", "SceneFacebook"), ("goToDailyChallengeFromMainMenu", "SceneDailyChallenge"), ("goToShop", "SceneShop"), ("goToSkinsFromMainMenu", "SceneSkins"), ("goToSelectLevelFromMainMenu", "SceneSelectLevel") })
         {
             Do("press MenuManager." + open, "run 55");
@@ -86,7 +70,7 @@ public class PauseBackTests : Play
             Assert.DoesNotContain(panel, screen);
         }
         // skins opened from level select go back there
-        Do("press MenuManager.goToSelectLevelFromMainMenu", "run 60", "press MenuManager.goToSkinsFromSelectLevel", "run 60", "key Escape", "run 60");
+        Do("press MenuManager.goToSelectLevelFromMainMenu", "run 55", "press MenuManager.goToSkinsFromSelectLevel", "run 55", "key Escape", "run 55");
         Assert.Equal(StateMenu.SelectLevel, mm.stateMenuManager);
         Assert.Contains("panel MenuScenes/SceneSelectLevel", Host.Screen());
     }
@@ -100,7 +84,7 @@ public class PauseBackTests : Play
         Do("run 10", "key Escape");
         Assert.True(Engine.quit);
         Restart();
-        Do("run 120");
+        Do("run 50");
         StartRun();
         Do("key Escape", "key Escape");
         Assert.True(gc.isPauseGame);

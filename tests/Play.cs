@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using UnityEngine;
@@ -28,12 +29,37 @@ public abstract class Play : IDisposable
     // web requests are real HTTP: wait for them in wall time too
     protected void Until(Func<bool> done)
     {
-        for (int i = 0; i < 200 && !done(); i++)
+        for (Stopwatch w = Stopwatch.StartNew(); !done() && w.ElapsedMilliseconds < 10000;)
         {
             Do("run 10");
             Thread.Sleep(10);
         }
         Assert.True(done());
+    }
+
+    // a returning player (past the training) at the main menu, after the given setup of the saved state
+    protected void MainMenu(Action<PrefsManager> setup = null)
+    {
+        Do("run 5");
+        gc.PM.isFirstestStartGame = false;
+        setup?.Invoke(gc.PM);
+        Restart();
+        Do("run 50");
+    }
+
+    // the game server has answered: online, with the day's challenge loaded
+    protected void Online()
+    {
+        Until(() => gc.WebM.isInternetConnected && gc.ObjectsM.ObjectDailyChallenge != null);
+    }
+
+    protected static GameController gc => Find<GameController>("GameController");
+    protected static MenuManager mm => Find<MenuManager>("MenuManager");
+
+    // a text of the current language as the screens show it
+    protected static string Lang(string key)
+    {
+        return gc.LM.getByKey(key);
     }
 
     protected static T Find<T>(string path) where T : Component

@@ -4,15 +4,14 @@ using Xunit;
 
 public class RunTests : Play
 {
-    static GameController Gc => GameObject.Find("GameController").GetComponent<GameController>();
-    static HeroController Hc => Gc.Hero.GetComponent<HeroController>();
+    static HeroController Hc => gc.Hero.GetComponent<HeroController>();
 
     // a run from a saved level of world 0 through the level select, started with a tap
     void RunFrom(int level, int best = 0)
     {
-        Gc.PM.isFirstestStartGame = false;
-        Gc.PM.setLevelMax(0, best);
-        Gc.PM.setSaveLevels(0, level);
+        gc.PM.isFirstestStartGame = false;
+        gc.PM.setLevelMax(0, best);
+        gc.PM.setSaveLevels(0, level);
         Restart();
         Do("run 60", "press MenuManager.goToSelectLevelFromMainMenu", "run 60", "click MenuScenes/SceneSelectLevel/ScrollLine/Viewport/Content/Level_0_" + level,
             "press MenuManager.SelectLevelGame", "run 100", "tap", "run 5");
@@ -21,7 +20,7 @@ public class RunTests : Play
     // brings an object of the running level onto the hero
     string Touch(Component c)
     {
-        c.transform.position = Gc.Hero.transform.position + new Vector3(0.2f, 0, 0);
+        c.transform.position = gc.Hero.transform.position + new Vector3(0.2f, 0, 0);
         return Do("run 2");
     }
 
@@ -35,29 +34,29 @@ public class RunTests : Play
     public void TapStartsTheRunThatPassesAndScoresALevel()
     {
         string o = Do("run 60", "tap", "run 40");
-        Assert.True(Gc.isPreStartGame);
+        Assert.True(gc.isPreStartGame);
         Assert.Contains("Stages/Stage(Clone)/Text: 2", Host.Screen());
         o += Do("tap", "run 45", "tap");
-        Assert.False(Gc.isPreStartGame);
-        for (int i = 0; i < 30 && Gc.curLevel == 0; i++)
+        Assert.False(gc.isPreStartGame);
+        for (int i = 0; i < 30 && gc.curLevel == 0; i++)
             o += Do("run 5");
         Assert.Contains("sound: play FXLevelPass", o);
-        Assert.Equal(1, Gc.curLevel);
-        Assert.Equal(1, Gc.PM.getLevelMax(0));
-        Assert.True(Gc.ScoreM.current_score > 0);
-        Assert.False(Gc.isGameOver);
+        Assert.Equal(1, gc.curLevel);
+        Assert.Equal(1, gc.PM.getLevelMax(0));
+        Assert.True(gc.ScoreM.current_score > 0);
+        Assert.False(gc.isGameOver);
     }
 
     [Fact]
     public void LavaEndsTheRunUnlessIgnored()
     {
         RunFrom(19);
-        Gc.isLavaIgnore = true;
+        gc.isLavaIgnore = true;
         Touch(Ahead<Transform>(t => t.CompareTag("Lava")));
-        Assert.False(Gc.isGameOver);
-        Gc.isLavaIgnore = false;
-        string o = Touch(Ahead<Transform>(t => t.CompareTag("Lava") && t.position.x > Gc.Hero.transform.position.x + 1));
-        Assert.True(Gc.isGameOver);
+        Assert.False(gc.isGameOver);
+        gc.isLavaIgnore = false;
+        string o = Touch(Ahead<Transform>(t => t.CompareTag("Lava") && t.position.x > gc.Hero.transform.position.x + 1));
+        Assert.True(gc.isGameOver);
         Assert.Contains("achievement ACHIEVEMENT_FIRST_DEATH_IN_LAVA_ID", o);
     }
 
@@ -73,9 +72,9 @@ public class RunTests : Play
         Assert.False(ball.gameObject.activeSelf);
         Touch(Ahead<WallBlock>(w => w.CompareTag("Wall") && w.type_color == colour));
         Touch(Ahead<WallBlock>(w => w.CompareTag("Wall") && w.type_color == 9));
-        Assert.False(Gc.isGameOver);
+        Assert.False(gc.isGameOver);
         Touch(Ahead<WallBlock>(w => w.CompareTag("Wall") && w.type_color != colour && w.type_color != 9));
-        Assert.True(Gc.isGameOver);
+        Assert.True(gc.isGameOver);
         Assert.True(Hc.isCollision);
     }
 
@@ -96,25 +95,25 @@ public class RunTests : Play
         TeleportController own = Gate(Hc.currentTypeColor, 0);
         Touch(own);
         Assert.True(Hc.isInTeleporting);
-        Assert.Equal(own.trTeleportTarget.position.x, Gc.Hero.transform.position.x);
+        Assert.Equal(own.trTeleportTarget.position.x, gc.Hero.transform.position.x);
         for (int i = 0; i < 20 && Hc.isInTeleporting; i++)
             Do("run 5");
         Assert.False(Hc.isInTeleporting);
-        Assert.False(Gc.isGameOver);
+        Assert.False(gc.isGameOver);
         Touch(Gate(Hc.currentTypeColor + 1, 0));
-        Assert.True(Gc.isGameOver);
+        Assert.True(gc.isGameOver);
     }
 
     [Fact]
     public void CoinsOfTheBonusLevelAreCountedAndLaidOnlyPastTheBest()
     {
         RunFrom(19);
-        int money = Gc.PM.CurMoney;
+        int money = gc.PM.CurMoney;
         ScoreColorBonusJump coin = Ahead<ScoreColorBonusJump>();
         Touch(coin);
-        Assert.Equal(coin.coins, Gc.ScoreM.curCountCoins);
-        Assert.Equal(money + coin.coins, Gc.PM.CurMoney);
-        Assert.Contains("text Canvas/Top/Money: " + Gc.PM.CurMoney, Host.Screen());
+        Assert.Equal(coin.coins, gc.ScoreM.curCountCoins);
+        Assert.Equal(money + coin.coins, gc.PM.CurMoney);
+        Assert.Contains("text Canvas/Top/Money: " + gc.PM.CurMoney, Host.Screen());
         RunFrom(19, 30);
         Assert.Empty(Engine.Roots.SelectMany(r => r.GetComponentsInChildren<ScoreColorBonusJump>()));
     }
@@ -124,20 +123,20 @@ public class RunTests : Play
     {
         RunFrom(19);
         string o = Touch(Ahead<EdgeCollider2D>(e => e.CompareTag("Stage")));
-        Assert.Equal(20, Gc.curLevel);
+        Assert.Equal(20, gc.curLevel);
         Assert.Contains("achievement ACHIEVEMENT_REACH_LEVEL_20_ID", o);
-        Assert.Equal(20, Gc.PM.getLevelMax(0));
-        Assert.Contains(20, Gc.PM.getSaveLevels(0));
+        Assert.Equal(20, gc.PM.getLevelMax(0));
+        Assert.Contains(20, gc.PM.getSaveLevels(0));
         RunFrom(19, 25);
         o = Touch(Ahead<EdgeCollider2D>(e => e.CompareTag("Stage")));
-        Assert.Equal(20, Gc.curLevel);
+        Assert.Equal(20, gc.curLevel);
         Assert.DoesNotContain("LEVEL_20", o);
-        Assert.Equal(25, Gc.PM.getLevelMax(0));
+        Assert.Equal(25, gc.PM.getLevelMax(0));
         RunFrom(100);
         o = Touch(Ahead<EdgeCollider2D>(e => e.CompareTag("Stage")));
         Assert.DoesNotContain("error:", o);
-        Assert.Equal(101, Gc.PM.getLevelMax(0));
-        o = Touch(Ahead<Transform>(t => t.CompareTag("Lava") && t.position.x > Gc.Hero.transform.position.x + 1)) + Do("run 100");
+        Assert.Equal(101, gc.PM.getLevelMax(0));
+        o = Touch(Ahead<Transform>(t => t.CompareTag("Lava") && t.position.x > gc.Hero.transform.position.x + 1)) + Do("run 100");
         Assert.DoesNotContain("error:", o);
     }
 
@@ -146,11 +145,11 @@ public class RunTests : Play
     {
         RunFrom(24);
         Touch(Ahead<PortalController>());
-        for (int i = 0; i < 40 && !Gc.isPreStartGame; i++)
+        for (int i = 0; i < 40 && !gc.isPreStartGame; i++)
             Do("run 10");
-        Assert.Equal(2, Gc.curLine);
-        Assert.Equal(0, Gc.curLevel);
-        Assert.True(Gc.isPreStartGame);
+        Assert.Equal(2, gc.curLine);
+        Assert.Equal(0, gc.curLevel);
+        Assert.True(gc.isPreStartGame);
         Assert.Contains("MessageWorld/TextMsgWorld", Host.Screen());
     }
 }

@@ -6,26 +6,15 @@ using Xunit;
 
 public class ShopBonusTests : Play
 {
-    GameController gc => Find<GameController>("GameController");
-
     static string Yesterday => DateTime.Now.AddDays(-1).ToString("yyyyMMdd");
-
-    // past the training (its first start gave the day's bonus and the 3-hour coins), in the main menu and online
-    void ToMainMenu()
-    {
-        Do("run 5");
-        gc.PM.isFirstestStartGame = false;
-        Restart();
-        Do("run 50");
-        Until(() => gc.WebM.isInternetConnected);
-    }
 
     static string Toast => Find<Text>("Canvas/ToastPanel/ToastText").text;
 
     [Fact]
     public void ShopRefusesUnpaidPacksRestoresNothingAndAVideoPaysItsCoins()
     {
-        ToMainMenu();
+        MainMenu();
+        Online();
         int money = gc.PM.CurMoney;
         Do("press MenuManager.goToShop", "run 60");
         Assert.Equal("+1,000", Find<Text>("MenuScenes/SceneShop/BtnItem1/Text").text);
@@ -33,7 +22,7 @@ public class ShopBonusTests : Play
         Assert.Contains("store: purchase " + Application.identifier + ".coins_1000 failed: PaymentDeclined", Do("press MenuManager.ShopBuyItem 0", "run 5"));
         Assert.Equal(money, gc.PM.CurMoney);
         Assert.Contains("store: restore: 0 restored", Do("press MenuManager.restorePurchases", "run 5"));
-        Assert.StartsWith(gc.LM.getByKey("restore_purchases").ToUpper(), Toast);
+        Assert.StartsWith(Lang("restore_purchases"), Toast);
         Assert.Equal(money, gc.PM.CurMoney);
         Assert.Contains("ads: rewarded", Do("press MenuManager.GetAds", "run 5"));
         Assert.Equal(money + 100, gc.PM.CurMoney);
@@ -43,7 +32,8 @@ public class ShopBonusTests : Play
     [Fact]
     public void APaidPackPaysItsCoins()
     {
-        ToMainMenu();
+        MainMenu();
+        Online();
         int money = gc.PM.CurMoney;
         string id = Application.identifier + ".coins_3000";
         StandardPurchasingModule.MarkPaid(id);
@@ -61,7 +51,8 @@ public class ShopBonusTests : Play
     [Fact]
     public void TheInterstitialShowsOnTheFifthDeathOfASession()
     {
-        ToMainMenu();
+        MainMenu();
+        Online();
         Do("press MenuManager.goToSelectLevelFromMainMenu", "run 60");
         for (int death = 1; death <= 5; death++)
         {
@@ -90,12 +81,12 @@ public class ShopBonusTests : Play
         Assert.False(Host.Find("Canvas/EveryDayBonus/BtnDay3/CheckOn").activeSelf);
         Assert.Equal("+100", Find<Text>("Canvas/EveryDayBonus/BtnDay2/Win").text);
         Assert.Equal("100", Find<Text>("Canvas/GiftPanel/Text").text);
-        Assert.StartsWith(gc.LM.getByKey("everyhour_win_bonus").ToUpper(), Toast);
+        Assert.StartsWith(Lang("everyhour_win_bonus"), Toast);
         Assert.Equal(money + 100 + 100, gc.PM.CurMoney);
         Do("tap", "run 30");
         Assert.False(Host.Find("Canvas/GiftPanel").activeSelf);
         Do("run 80");
-        Assert.StartsWith(gc.LM.getByKey("everyday_win_bonus").ToUpper(), Toast);
+        Assert.StartsWith(Lang("everyday_win_bonus"), Toast);
         o = Do("press MenuManager.CloseEveryDayBonus", "run 60") + Host.Screen();
         Assert.Contains("panel MenuScenes/SceneMainMenu", o);
         Assert.DoesNotContain("panel Canvas/EveryDayBonus", o);

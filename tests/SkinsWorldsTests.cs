@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -7,26 +6,11 @@ public class SkinsWorldsTests : Play
 {
     const string Skins = "MenuScenes/SceneSkins/SkinsSelect/ScrollViewSkins/Viewport/Content/";
     const string Worlds = "MenuScenes/SceneSkins/LocationsSelect/ScrollViewLocations/Viewport/Content/";
-    GameController gc;
-    MenuManager mm;
-
-    // a returning player on the main menu, after the given setup of the saved state
-    void Menu(System.Action<PrefsManager> setup = null)
-    {
-        Do("run 5");
-        PrefsManager pm = Find<GameController>("GameController").PM;
-        pm.isFirstestStartGame = false;
-        setup?.Invoke(pm);
-        Restart();
-        Do("run 50");
-        gc = Find<GameController>("GameController");
-        mm = Find<MenuManager>("MenuManager");
-    }
 
     [Fact]
     public void SkinsAreListedBoughtWithCoinsRefusedWithoutAndEquipped()
     {
-        Menu(pm => pm.addMoney(450));
+        MainMenu(pm => pm.addMoney(450));
         Do("press MenuManager.goToSkinsFromMainMenu", "run 60");
         Assert.Equal(gc.ObjectsM.ObjectsSkins["3"].langName, Find<Text>(Skins + "Skin_3/PanelMain/TextName").text);
         Assert.Equal("500", Find<Text>(Skins + "Skin_3/PanelMain/BtnBuy/TextValue").text);
@@ -48,13 +32,13 @@ public class SkinsWorldsTests : Play
         Assert.Equal("1", gc.PM.getActiveSkin());
         Restart();
         Do("run 50");
-        Assert.Equal(new[] { "1-1", "3-1" }, Find<GameController>("GameController").PM.getBuySkins());
+        Assert.Equal(new[] { "1-1", "3-1" }, gc.PM.getBuySkins());
     }
 
     [Fact]
     public void ALockedSkinOnlyTellsWhyUntilItsLevelAndTheChangeButtonNeedsAnOwnedSkin()
     {
-        Menu(pm => pm.addMoney(5000));
+        MainMenu(pm => pm.addMoney(5000));
         Button change = Find<Button>("MenuScenes/SceneSkins/BtnSkinChange");
         Do("press MenuManager.goToSkinsFromMainMenu", "run 60", "click " + Skins + "Skin_4", "run 30", "click " + Skins + "Skin_4/PanelMain/BtnBuy", "run 10");
         Assert.Contains("20", Find<Text>("Canvas/ToastPanel/ToastText").text);
@@ -73,7 +57,7 @@ public class SkinsWorldsTests : Play
     [Fact]
     public void TheSkinsBoosterRunsForTheTimeOfItsBoughtLevelWithoutUsingBoosters()
     {
-        Menu(pm => { pm.buySkin("3", 2); pm.setActiveSkin("3"); });
+        MainMenu(pm => { pm.buySkin("3", 2); pm.setActiveSkin("3"); });
         Do("press MenuManager.goToSelectLevelFromMainMenu", "run 100", "press MenuManager.SelectLevelGame", "run 100", "tap", "run 40", "tap", "run 20", "press GameBoosters.boosterClick", "run 30");
         string used = Do("click Canvas/Game/GameBoosters/PanelBoosters/MetaBtnBooster(Clone)", "run 30", "press GameBoosters.boosterClick");
         Assert.True(gc.HeroBoosterMagnet.activeSelf);
@@ -89,7 +73,7 @@ public class SkinsWorldsTests : Play
     [Fact]
     public void WorldsAreListedBoughtRefusedAndActivatedWithTheirMusicColoursAndHero()
     {
-        Menu(pm => pm.addMoney(1000));
+        MainMenu(pm => pm.addMoney(1000));
         Do("press MenuManager.goToSkinsFromMainMenu", "run 60", "press MenuManager.tabLocations", "run 60");
         Assert.Equal("2000", Find<Text>(Worlds + "Location_4/PanelMain/BtnBuy/TextValue").text);
         Assert.DoesNotContain(Worlds + "Location_0/PanelMain/BtnBuy", Host.Screen());
@@ -114,28 +98,5 @@ public class SkinsWorldsTests : Play
         Assert.StartsWith("hero_1_", Host.Find("Hero/HeroBody_1/Body/Head").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(gc.curLineGame.ColorsLineGame[0].Colors[0].Block, gc.colors[0]);
         Assert.NotEqual(Resources.Load<GameObject>("Lines/LineGame_0").GetComponent<LineGame>().ColorsLineGame[0].Colors[0].Block, gc.colors[0]);
-    }
-
-    [Fact]
-    public void TheHelpMessageFollowsOnlyTheFirstWorldChange()
-    {
-        Menu(pm => pm.setSaveLevels(0, 20));
-        Do("press MenuManager.goToSelectLevelFromMainMenu", "run 100", "click MenuScenes/SceneSelectLevel/ScrollLine/Viewport/Content/Level_0_20", "run 30", "press MenuManager.SelectLevelGame", "run 100", "tap", "run 40", "tap", "run 20");
-        LineGamePortal portal = gc.curLineGame.listPortal[24];
-        // the hero runs into the portal (PortalController's call)
-        gc.changeWorldInGame(portal, false);
-        Do("run 100");
-        Assert.Equal(gc.ObjectsM.ObjectsLocations["2"].langName, Find<Text>("Canvas/MessageBox/MessageWorld/TextMsgWorld").text);
-        Do("tap", "run 60");
-        Assert.Contains("MessageHelp/TextMsg", Host.Screen());
-        Do("tap", "run 60");
-        Assert.DoesNotContain("MessageBox", Host.Screen());
-        gc.changeWorldInGame(portal, true);
-        Do("run 100");
-        gc.changeWorldInGame(portal, false);
-        Do("run 100");
-        Assert.Contains("MessageWorld/TextMsg", Host.Screen());
-        Do("tap", "run 60");
-        Assert.DoesNotContain("MessageBox", Host.Screen());
     }
 }

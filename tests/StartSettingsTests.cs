@@ -6,17 +6,6 @@ using Xunit;
 
 public class StartSettingsTests : Play
 {
-    GameController gc => Find<GameController>("GameController");
-
-    // past the training: the next start opens the main menu
-    void ToMainMenu()
-    {
-        Do("run 5");
-        gc.PM.isFirstestStartGame = false;
-        Restart();
-        Do("run 50");
-    }
-
     static string Setting(string button)
     {
         return Find<Text>("MenuScenes/SceneSettings/" + button).text;
@@ -46,9 +35,10 @@ public class StartSettingsTests : Play
     [Fact]
     public void LanguageSwitchRelabelsEveryScreenAndIsKept()
     {
-        ToMainMenu();
-        for (int i = 0; i < 50 && gc.ObjectsM.ObjectDailyChallenge == null; i++)
-            Do("run 10");
+        MainMenu();
+        Online();
+        // getByKey reads only the current language's table
+        Assert.Equal(gc.LM.langs[(int)LangType.ru].Keys.OrderBy(k => k), gc.LM.langs[(int)LangType.en].Keys.OrderBy(k => k));
         Do("press MenuManager.goToSettingsFromMainMenu", "run 60", "press MenuManager.tglLanguage", "run 5");
         Assert.Equal("ENGLISH", Setting("BtnTglLang/Text"));
         Assert.Equal("MUSIC", Setting("BtnTglMusic/Text"));
@@ -68,7 +58,7 @@ public class StartSettingsTests : Play
     [Fact]
     public void MusicAndSoundTogglesAreKeptAndRateUsOpensTheStore()
     {
-        ToMainMenu();
+        MainMenu();
         Do("press MenuManager.goToSettingsFromMainMenu", "run 60");
         Assert.Contains("sound: stop music_0", Do("press MenuManager.TglMusic"));
         Assert.Equal("ВЫКЛ", Setting("BtnTglMusic/Value"));
@@ -88,12 +78,8 @@ public class StartSettingsTests : Play
     [Fact]
     public void DeleteAllDataQuitsAndTheNextStartIsANewPlayers()
     {
-        Do("run 5");
-        int fresh = gc.PM.CurMoney;
-        gc.PM.isFirstestStartGame = false;
-        gc.PM.setLanguage((int)LangType.en);
-        Restart();
-        Do("run 50");
+        int fresh = 0;
+        MainMenu(pm => { fresh = pm.CurMoney; pm.setLanguage((int)LangType.en); });
         gc.PM.addMoney(1000);
         Do("press MenuManager.goToSettingsFromMainMenu", "run 60", "press MenuManager.deleteAllData");
         Assert.True(Engine.quit);
@@ -107,11 +93,10 @@ public class StartSettingsTests : Play
     [Fact]
     public void MoneyAndPurchasesPersistAcrossARestart()
     {
-        ToMainMenu();
+        MainMenu();
         PrefsManager pm = gc.PM;
         int money = pm.CurMoney;
-        pm.addMoney(700);
-        pm.addMoney(-200);
+        pm.addMoney(500);
         pm.buySkin("3", 1);
         pm.buySkin("3", 2);
         pm.setEnabledLocations("2");

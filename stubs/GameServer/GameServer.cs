@@ -13,14 +13,13 @@ using System.Threading.Tasks;
 public static class GameServer
 {
     // Booster and skin ids the server may give as rewards (ids of the game's catalogue).
-    public static int[] boosterIds = { 1 };
-    public static int[] skinIds = { 1 };
+    static readonly int[] boosterIds = { 1 };
+    static readonly int[] skinIds = { 1 };
 
     class Entry { public string name, skin_id, id_fb; public int value; }
 
     static HttpListener listener;
     static readonly object sync = new object();
-    static readonly Dictionary<string, string> names = new Dictionary<string, string>();
     static readonly Dictionary<string, int> played = new Dictionary<string, int>();
     // "challenge/mission" -> player id -> best value sent
     static readonly Dictionary<string, Dictionary<string, Entry>> scores = new Dictionary<string, Dictionary<string, Entry>>();
@@ -47,7 +46,7 @@ public static class GameServer
     public static void Stop()
     {
         if (listener != null) { listener.Close(); listener = null; }
-        lock (sync) { names.Clear(); played.Clear(); scores.Clear(); }
+        lock (sync) { played.Clear(); scores.Clear(); }
     }
 
     static async Task Loop(HttpListener l)
@@ -91,9 +90,7 @@ public static class GameServer
         switch (path)
         {
             case "/ping":
-                return "{\"ok\":true}";
-            case "/auth":
-                names[player] = q["name"] ?? "";
+            case "/auth": // the name is sent again with each score
                 return "{\"ok\":true}";
             case "/played":
                 played[player] = (played.TryGetValue(player, out int n) ? n : 0) + 1;

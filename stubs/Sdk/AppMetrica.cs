@@ -2,14 +2,9 @@
 using System.Collections.Generic;
 using System.Linq;
 
+// named by src's ConfigUpdateHandler only
 public struct YandexAppMetricaConfig
 {
-    public string ApiKey;
-
-    public YandexAppMetricaConfig(string apiKey)
-    {
-        ApiKey = apiKey;
-    }
 }
 
 public class AppMetrica

@@ -8,12 +8,8 @@ namespace DevToDev
     {
         public List<KeyValuePair<string, object>> parameters = new List<KeyValuePair<string, object>>();
 
-        public void AddParam(string key, string value)
-        {
-            parameters.Add(new KeyValuePair<string, object>(key, value));
-        }
-
-        public void AddParam(string key, int value)
+        // the SDK's string and int overloads in one
+        public void AddParam(string key, object value)
         {
             parameters.Add(new KeyValuePair<string, object>(key, value));
         }

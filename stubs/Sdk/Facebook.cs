@@ -8,15 +8,11 @@ namespace Facebook.Unity
 {
     public delegate void InitDelegate();
 
-    public delegate void HideUnityDelegate(bool isUnityShown);
-
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
 
     public enum HttpMethod
     {
         GET,
-        POST,
-        DELETE,
     }
 
     public interface IResult
@@ -28,7 +24,6 @@ namespace Facebook.Unity
 
     public interface ILoginResult : IResult
     {
-        AccessToken AccessToken { get; }
     }
 
     public interface IGraphResult : IResult
@@ -38,13 +33,10 @@ namespace Facebook.Unity
 
     public interface IAppRequestResult : IResult
     {
-        string RequestID { get; }
-        IEnumerable<string> To { get; }
     }
 
     public interface IShareResult : IResult
     {
-        string PostId { get; }
     }
 
     class Result : ILoginResult, IGraphResult, IAppRequestResult, IShareResult
@@ -52,18 +44,13 @@ namespace Facebook.Unity
         public string Error { get; set; }
         public bool Cancelled { get; set; }
         public IDictionary<string, object> ResultDictionary { get; set; } = new Dictionary<string, object>();
-        public AccessToken AccessToken { get; set; }
         public Texture2D Texture { get; set; }
-        public string RequestID { get; set; }
-        public IEnumerable<string> To { get; set; }
-        public string PostId { get; set; }
     }
 
     public class AccessToken
     {
         public static AccessToken CurrentAccessToken { get; internal set; }
 
-        public string TokenString { get; internal set; }
         public string UserId { get; internal set; }
     }
 
@@ -82,7 +69,7 @@ namespace Facebook.Unity
             get { return AccessToken.CurrentAccessToken != null; }
         }
 
-        public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
+        public static void Init(InitDelegate onInitComplete = null)
         {
             IsInitialized = true;
             Engine.Report("facebook: initialized");
@@ -96,9 +83,9 @@ namespace Facebook.Unity
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
         {
-            AccessToken.CurrentAccessToken = new AccessToken { TokenString = "local-token", UserId = PlayerId };
+            AccessToken.CurrentAccessToken = new AccessToken { UserId = PlayerId };
             Engine.Report("facebook: logged in " + PlayerName + " (" + PlayerId + ")");
-            callback?.Invoke(new Result { AccessToken = AccessToken.CurrentAccessToken });
+            callback?.Invoke(new Result());
         }
 
         public static void LogOut()
@@ -132,14 +119,14 @@ namespace Facebook.Unity
         {
             posts.Add("app request: " + title + ": " + message);
             Engine.Report("facebook: " + posts[posts.Count - 1]);
-            callback?.Invoke(new Result { RequestID = "request" + posts.Count, To = to ?? new string[0] });
+            callback?.Invoke(new Result());
         }
 
         public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
         {
             posts.Add("share: " + contentURL + " " + contentTitle + ": " + contentDescription);
             Engine.Report("facebook: " + posts[posts.Count - 1]);
-            callback?.Invoke(new Result { PostId = "post" + posts.Count });
+            callback?.Invoke(new Result());
         }
     }
 }

@@ -8,13 +8,8 @@ namespace Firebase.Analytics
         public string name;
         public object value;
 
-        public Parameter(string parameterName, string parameterValue)
-        {
-            name = parameterName;
-            value = parameterValue;
-        }
-
-        public Parameter(string parameterName, long parameterValue)
+        // the SDK's string and long overloads in one
+        public Parameter(string parameterName, object parameterValue)
         {
             name = parameterName;
             value = parameterValue;

@@ -20,19 +20,10 @@ namespace Fyber
         void OnHide(string placementId);
     }
 
-    public interface IBannerListener
-    {
-        void OnLoad(string placementId);
-        void OnShow(string placementId);
-    }
-
     public static class FairBid
     {
-        public static string appId;
-
         public static void Start(string appId)
         {
-            FairBid.appId = appId;
             UnityEngine.Engine.Report("ads: started " + appId);
         }
     }
@@ -135,23 +126,9 @@ namespace Fyber
 
     public static class Banner
     {
-        static IBannerListener listener;
-
-        public static void SetBannerListener(IBannerListener bannerListener)
-        {
-            listener = bannerListener;
-        }
-
         public static void Show(string placementId)
         {
-            listener?.OnLoad(placementId);
             UnityEngine.Engine.Report("ads: banner " + placementId + " shown");
-            listener?.OnShow(placementId);
-        }
-
-        public static void Hide(string placementId)
-        {
-            UnityEngine.Engine.Report("ads: banner " + placementId + " hidden");
         }
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Google Play Games plugin (and its Play services wrappers): the platform is Unity's Local one,
-// so sign-in gives the local player and achievements, scores and events are kept and reported.
+// so sign-in gives the local player; achievements and scores are kept and events reported.
 using System;
-using System.Collections.Generic;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.Events;
 using UnityEngine;
@@ -13,18 +12,14 @@ namespace GooglePlayGames
     {
         static PlayGamesPlatform instance;
 
-        public PlayGamesClientConfiguration configuration = PlayGamesClientConfiguration.DefaultConfiguration;
-        // Steps incremented per event id.
-        public Dictionary<string, uint> events = new Dictionary<string, uint>();
-
         public static PlayGamesPlatform Instance
         {
             get { return instance ?? (instance = new PlayGamesPlatform()); }
         }
 
+        // the configuration has no settings here
         public static void InitializeInstance(PlayGamesClientConfiguration configuration)
         {
-            Instance.configuration = configuration;
         }
 
         public static PlayGamesPlatform Activate()
@@ -43,11 +38,6 @@ namespace GooglePlayGames
             localUser.Authenticate(callback);
         }
 
-        public bool IsAuthenticated()
-        {
-            return localUser.authenticated;
-        }
-
         public void SignOut()
         {
             user.authenticated = false;
@@ -61,9 +51,8 @@ namespace GooglePlayGames
 
         public void IncrementEvent(string eventId, uint stepsToIncrement)
         {
-            if (!IsAuthenticated())
+            if (!user.authenticated)
                 return;
-            events[eventId] = events.GetValueOrDefault(eventId) + stepsToIncrement;
             Engine.Report("social: event " + eventId + " +" + stepsToIncrement);
         }
     }
@@ -73,8 +62,6 @@ namespace GooglePlayGames.BasicApi
 {
     public struct PlayGamesClientConfiguration
     {
-        public static readonly PlayGamesClientConfiguration DefaultConfiguration = new Builder().Build();
-
         public class Builder
         {
             public PlayGamesClientConfiguration Build()
@@ -84,18 +71,11 @@ namespace GooglePlayGames.BasicApi
         }
     }
 
+    // Named by src/GooglePlayGames/IClientImpl.cs only.
     public enum CommonStatusCodes
     {
-        SuccessCached = -1,
-        Success = 0,
-        SignInRequired = 4,
-        NetworkError = 7,
-        InternalError = 8,
-        Timeout = 15,
-        Canceled = 16,
     }
 
-    // Named by src/GooglePlayGames/IClientImpl.cs only.
     public class PlayerStats
     {
     }

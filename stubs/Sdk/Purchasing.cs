@@ -10,33 +10,22 @@ namespace UnityEngine.Purchasing
     public enum ProductType
     {
         Consumable,
-        NonConsumable,
-        Subscription,
     }
 
+    // the store here never fails to initialize
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown,
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        ExistingPurchasePending,
         ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
         PaymentDeclined,
-        DuplicateTransaction,
-        Unknown,
     }
 
     public enum PurchaseProcessingResult
     {
         Complete,
-        Pending,
     }
 
     public class ProductDefinition
@@ -47,7 +36,6 @@ namespace UnityEngine.Purchasing
 
     public class ProductMetadata
     {
-        public string localizedPriceString;
         public string localizedTitle;
         public string isoCurrencyCode;
         public decimal localizedPrice;
@@ -57,19 +45,7 @@ namespace UnityEngine.Purchasing
     {
         public ProductDefinition definition;
         public ProductMetadata metadata;
-        public bool availableToPurchase;
         public string transactionID;
-        public bool hasReceipt;
-    }
-
-    public class ProductCollection
-    {
-        public Product[] all;
-
-        public Product WithID(string id)
-        {
-            return all.FirstOrDefault(p => p.definition.id == id);
-        }
     }
 
     public class PurchaseEventArgs
@@ -87,8 +63,6 @@ namespace UnityEngine.Purchasing
 
     public interface IStoreController
     {
-        ProductCollection products { get; }
-        void InitiatePurchase(Product product);
         void InitiatePurchase(string productId);
     }
 
@@ -138,7 +112,7 @@ namespace UnityEngine.Purchasing
     {
         public HashSet<ProductDefinition> products = new HashSet<ProductDefinition>();
 
-        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest)
+        public static ConfigurationBuilder Instance(IPurchasingModule module)
         {
             return new ConfigurationBuilder();
         }
@@ -155,7 +129,7 @@ namespace UnityEngine.Purchasing
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             Store store = new Store(listener, builder.products);
-            Engine.Report("store: initialized:" + string.Concat(store.products.all.Select(p => " " + p.definition.id)));
+            Engine.Report("store: initialized:" + string.Concat(store.products.Select(p => " " + p.definition.id)));
             listener.OnInitialized(store, store);
         }
     }
@@ -165,22 +139,18 @@ namespace UnityEngine.Purchasing
         IStoreListener listener;
         int transactions;
 
-        public ProductCollection products { get; }
+        public Product[] products;
 
         public Store(IStoreListener listener, IEnumerable<ProductDefinition> definitions)
         {
             this.listener = listener;
             // No store to ask: a product's title is its id and its price is unknown (0).
-            products = new ProductCollection { all = definitions.Select(d => new Product { definition = d, availableToPurchase = true, metadata = new ProductMetadata { localizedTitle = d.id, localizedPriceString = string.Empty, isoCurrencyCode = string.Empty } }).ToArray() };
+            products = definitions.Select(d => new Product { definition = d, metadata = new ProductMetadata { localizedTitle = d.id, isoCurrencyCode = string.Empty } }).ToArray();
         }
 
         public void InitiatePurchase(string productId)
         {
-            InitiatePurchase(products.WithID(productId));
-        }
-
-        public void InitiatePurchase(Product product)
-        {
+            Product product = products.FirstOrDefault(p => p.definition.id == productId);
             if (product == null || !StandardPurchasingModule.IsPaid(product.definition.id))
             {
                 PurchaseFailureReason reason = product == null ? PurchaseFailureReason.ProductUnavailable : PurchaseFailureReason.PaymentDeclined;
@@ -194,7 +164,6 @@ namespace UnityEngine.Purchasing
         void Deliver(Product product)
         {
             product.transactionID = "transaction" + ++transactions;
-            product.hasReceipt = true;
             Engine.Report("store: purchased " + product.definition.id + " (" + product.transactionID + ")");
             listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
         }
@@ -207,7 +176,7 @@ namespace UnityEngine.Purchasing
         // Restores the paid products that are owned for good (not consumables).
         public void RestoreTransactions(Action<bool> callback)
         {
-            Product[] owned = products.all.Where(p => p.definition.type != ProductType.Consumable && StandardPurchasingModule.IsPaid(p.definition.id)).ToArray();
+            Product[] owned = products.Where(p => p.definition.type != ProductType.Consumable && StandardPurchasingModule.IsPaid(p.definition.id)).ToArray();
             Engine.Report("store: restore: " + owned.Length + " restored");
             foreach (Product product in owned)
                 Deliver(product);

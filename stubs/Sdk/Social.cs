@@ -7,39 +7,18 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface IUserProfile
+    public interface ILocalUser
     {
         string userName { get; }
-        string id { get; }
-    }
-
-    public interface ILocalUser : IUserProfile
-    {
         bool authenticated { get; }
         void Authenticate(Action<bool> callback);
-    }
-
-    public interface IAchievement
-    {
-        string id { get; }
-        double percentCompleted { get; }
-        bool completed { get; }
-    }
-
-    public interface IScore
-    {
-        string leaderboardID { get; }
-        long value { get; }
-        string userID { get; }
     }
 
     public interface ISocialPlatform
     {
         ILocalUser localUser { get; }
         void ReportProgress(string achievementID, double progress, Action<bool> callback);
-        void LoadAchievements(Action<IAchievement[]> callback);
         void ReportScore(long score, string board, Action<bool> callback);
-        void LoadScores(string leaderboardID, Action<IScore[]> callback);
         void ShowAchievementsUI();
         void ShowLeaderboardUI();
     }
@@ -50,35 +29,20 @@ namespace UnityEngine.SocialPlatforms
         public class LocalUser : ILocalUser
         {
             public string userName { get { return "Player"; } }
-            public string id { get { return "local"; } }
             public bool authenticated { get; set; }
 
             public void Authenticate(Action<bool> callback)
             {
                 authenticated = true;
-                Engine.Report("social: signed in " + userName + " (" + id + ")");
+                Engine.Report("social: signed in " + userName + " (local)");
                 callback?.Invoke(true);
             }
         }
 
-        class Achievement : IAchievement
-        {
-            public string id { get; set; }
-            public double percentCompleted { get; set; }
-            public bool completed { get { return percentCompleted >= 100; } }
-        }
-
-        class Score : IScore
-        {
-            public string leaderboardID { get; set; }
-            public long value { get; set; }
-            public string userID { get; set; }
-        }
-
         protected LocalUser user = new LocalUser();
-        // Posted progress per achievement id (it never goes down) and every score posted.
+        // Posted progress per achievement id (it never goes down) and every score posted (board, score).
         public Dictionary<string, double> achievements = new Dictionary<string, double>();
-        public List<IScore> scores = new List<IScore>();
+        List<KeyValuePair<string, long>> scores = new List<KeyValuePair<string, long>>();
 
         public ILocalUser localUser
         {
@@ -95,24 +59,14 @@ namespace UnityEngine.SocialPlatforms
             callback?.Invoke(user.authenticated);
         }
 
-        public void LoadAchievements(Action<IAchievement[]> callback)
-        {
-            callback(achievements.Select(a => (IAchievement)new Achievement { id = a.Key, percentCompleted = a.Value }).ToArray());
-        }
-
         public void ReportScore(long score, string board, Action<bool> callback)
         {
             if (user.authenticated)
             {
-                scores.Add(new Score { leaderboardID = board, value = score, userID = user.id });
+                scores.Add(new KeyValuePair<string, long>(board, score));
                 Engine.Report("social: score " + board + " " + score);
             }
             callback?.Invoke(user.authenticated);
-        }
-
-        public void LoadScores(string leaderboardID, Action<IScore[]> callback)
-        {
-            callback(scores.Where(s => s.leaderboardID == leaderboardID).OrderByDescending(s => s.value).ToArray());
         }
 
         public void ShowAchievementsUI()
@@ -122,7 +76,7 @@ namespace UnityEngine.SocialPlatforms
 
         public void ShowLeaderboardUI()
         {
-            Engine.Report("social: leaderboard UI:" + string.Concat(scores.Select(s => " " + s.leaderboardID + "=" + s.value)));
+            Engine.Report("social: leaderboard UI:" + string.Concat(scores.Select(s => " " + s.Key + "=" + s.Value)));
         }
     }
 }
@@ -143,29 +97,14 @@ namespace UnityEngine
             Active.ReportProgress(achievementID, progress, callback);
         }
 
-        public static void LoadAchievements(Action<IAchievement[]> callback)
-        {
-            Active.LoadAchievements(callback);
-        }
-
         public static void ReportScore(long score, string board, Action<bool> callback)
         {
             Active.ReportScore(score, board, callback);
         }
 
-        public static void LoadScores(string leaderboardID, Action<IScore[]> callback)
-        {
-            Active.LoadScores(leaderboardID, callback);
-        }
-
         public static void ShowAchievementsUI()
         {
             Active.ShowAchievementsUI();
-        }
-
-        public static void ShowLeaderboardUI()
-        {
-            Active.ShowLeaderboardUI();
         }
     }
 }

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        // Parameter values as last set, and every trigger fired in order; the host reads them back.
+        // Parameter values as last set, and every trigger fired in order.
         public Dictionary<string, object> parameters = new Dictionary<string, object>();
         public List<string> triggers = new List<string>();
 
@@ -14,10 +14,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { parameters[name] = value; }
 
         public void SetInteger(string name, int value) { parameters[name] = value; }
-
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
-
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
     }
 
     public class ParticleSystem : Component

@@ -10,33 +10,18 @@ namespace UnityEngine
         public AudioClip clip;
         public bool isPlaying;
 
-        void Record(string what)
+        void Set(bool playing, string what)
         {
+            isPlaying = playing;
             Engine.Report("sound: " + what + " " + (clip != null ? clip.name : gameObject.name));
         }
 
-        public void Play()
-        {
-            isPlaying = true;
-            Record("play");
-        }
+        public void Play() { Set(true, "play"); }
 
-        public void Stop()
-        {
-            isPlaying = false;
-            Record("stop");
-        }
+        public void Stop() { Set(false, "stop"); }
 
-        public void Pause()
-        {
-            isPlaying = false;
-            Record("pause");
-        }
+        public void Pause() { Set(false, "pause"); }
 
-        public void UnPause()
-        {
-            isPlaying = true;
-            Record("unpause");
-        }
+        public void UnPause() { Set(true, "unpause"); }
     }
 }

@@ -11,21 +11,13 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public static bool quit, echo;
+        public static bool quit;
         public static readonly List<string> reports = new List<string>();
         public static readonly List<string> errors = new List<string>();
         internal static readonly List<GameObject> roots = new List<GameObject>();
         public static List<GameObject> Roots => roots;
-
-        internal class Invocation
-        {
-            public MonoBehaviour owner;
-            public string method;
-            public float at, rate;
-        }
-        internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
+        static readonly List<Object> doomed = new List<Object>();
         static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static readonly HashSet<string> told = new HashSet<string>();
@@ -35,7 +27,6 @@ namespace UnityEngine
         public static void Reset()
         {
             roots.Clear();
-            invokes.Clear();
             coroutines.Clear();
             doomed.Clear();
             resources.Clear();
@@ -69,13 +60,12 @@ namespace UnityEngine
         public static void Report(string line)
         {
             reports.Add(line);
-            if (echo) Console.WriteLine(line);
         }
 
         internal static void Error(string message)
         {
             errors.Add(message);
-            if (echo || told.Add(message)) Console.Error.WriteLine(message);
+            if (told.Add(message)) Console.Error.WriteLine(message);
         }
 
         // a message to every behaviour of the scene's active objects, e.g. OnApplicationPause(true)
@@ -93,33 +83,16 @@ namespace UnityEngine
         {
             Time.Advance();
             RunStarts();
-            if (Time.timeScale != 0)
-            {
-                float dt = Time.deltaTime;
-                Time.deltaTime = Time.fixedDeltaTime;
-                foreach (var mb in Live()) if (mb.isOn) Send(mb, "FixedUpdate");
-                Physics2D.Step(Time.fixedDeltaTime);
-                Resume(0);
-                Time.deltaTime = dt;
-            }
+            foreach (var mb in Live()) if (mb.isOn) Send(mb, "FixedUpdate");
+            Physics2D.Step(Time.deltaTime);
             RunStarts();
             foreach (var mb in Live()) if (mb.isOn) Send(mb, "Update");
-            Resume(1);
-            foreach (var i in invokes.ToArray())
-            {
-                if (i.owner == null) invokes.Remove(i);
-                else if (Time.time >= i.at && invokes.Contains(i))
-                {
-                    if (i.rate > 0) i.at += i.rate;
-                    else invokes.Remove(i);
-                    Send(i.owner, i.method);
-                }
-            }
+            Resume(false);
             foreach (var mb in Live()) if (mb.isOn) Send(mb, "LateUpdate");
-            Resume(2);
-            var due = doomed.Where(d => d.Value <= Time.time).ToList();
-            doomed.RemoveAll(d => d.Value <= Time.time);
-            foreach (var d in due) DestroyNow(d.Key);
+            Resume(true);
+            var due = doomed.ToList();
+            doomed.Clear();
+            foreach (var d in due) DestroyNow(d);
             Input.Clear();
         }
 
@@ -165,7 +138,7 @@ namespace UnityEngine
                     mb.isOn = on;
                     Send(mb, on ? "OnEnable" : "OnDisable");
                 }
-                if (!go.activeInHierarchy) StopCoroutines(mb, c => true);
+                if (!go.activeInHierarchy) StopCoroutines(mb);
             }
             foreach (var c in go.transform.children.ToArray()) Refresh(c.gameObject);
         }
@@ -191,42 +164,39 @@ namespace UnityEngine
         }
         internal static void Send(MonoBehaviour mb, string name, object arg = null)
         {
-            if (Call(mb, name, arg) is IEnumerator e) StartCoroutine(mb, e, name);
+            if (Call(mb, name, arg) is IEnumerator e) StartCoroutine(mb, e);
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string method)
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
             if (routine == null || !mb.gameObject.activeInHierarchy)
             {
                 Error("Coroutine couldn't be started on " + mb.name + (routine == null ? ": routine is null" : ": the game object is inactive"));
                 return null;
             }
-            var c = new Coroutine { owner = mb, method = method };
+            var c = new Coroutine { owner = mb };
             c.stack.Push(routine);
             coroutines.Add(c);
             Step(c);
             return c;
         }
-        internal static void StopCoroutines(MonoBehaviour mb, Predicate<Coroutine> which)
+        internal static void StopCoroutines(MonoBehaviour mb)
         {
-            foreach (var c in coroutines) if (c.owner == mb && which(c)) c.done = true;
+            foreach (var c in coroutines) if (c.owner == mb) c.done = true;
         }
 
-        // phase 0: after physics, 1: after Update, 2: end of frame
-        static void Resume(int phase)
+        // after Update, or at the end of the frame
+        static void Resume(bool endOfFrame)
         {
             foreach (var c in coroutines.ToArray())
-                if (!c.done && Ready(c, phase)) Step(c);
+                if (!c.done && Ready(c, endOfFrame)) Step(c);
             coroutines.RemoveAll(c => c.done);
         }
-        static bool Ready(Coroutine c, int phase)
+        static bool Ready(Coroutine c, bool endOfFrame)
         {
-            if (c.wait is WaitForFixedUpdate) return phase == 0;
-            if (c.wait is WaitForEndOfFrame) return phase == 2;
-            if (phase != 1 || Time.frameCount <= c.frame) return false;
+            if (c.wait is WaitForEndOfFrame) return endOfFrame;
+            if (endOfFrame || Time.frameCount <= c.frame) return false;
             if (c.wait is WaitForSeconds) return Time.time >= c.until;
-            if (c.wait is AsyncOperation op) return op.isDone;
-            if (c.wait is Coroutine o) return o.done;
             return true;
         }
         static void Step(Coroutine c)
@@ -265,9 +235,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void QueueDestroy(Object obj, float t)
+        internal static void QueueDestroy(Object obj)
         {
-            if (obj != null) doomed.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+            if (obj != null) doomed.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -306,8 +276,7 @@ namespace UnityEngine
                 Send(mb, "OnDisable");
             }
             if (mb.awoken) Send(mb, "OnDestroy");
-            StopCoroutines(mb, c => true);
-            invokes.RemoveAll(i => i.owner == mb);
+            StopCoroutines(mb);
         }
 
         // Instantiate: a deep copy; references inside the copied hierarchy point to the copies
@@ -315,13 +284,6 @@ namespace UnityEngine
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<Object, Object>();
-            if (!(original is GameObject) && !(original is Component))
-            {
-                var o = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, o, map, typeof(Object));
-                o.name = original.name + "(Clone)";
-                return o;
-            }
             var src = original is Component oc ? oc.gameObject : (GameObject)original;
             GameObject copy;
             suspend++;
@@ -375,7 +337,7 @@ namespace UnityEngine
                 bool stand = t.Assembly == typeof(Object).Assembly;
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || !stand && !f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
+                    if (f.IsInitOnly || !stand && !f.IsPublic) continue;
                     var v = Copy(f.GetValue(src), map, stand, depth);
                     if (v != skip) f.SetValue(dst, v);
                 }

@@ -4,21 +4,16 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4, FreezeAll = 7 }
+    // rotation is not simulated, so freezing it changes nothing here
+    public enum RigidbodyConstraints2D { None = 0, FreezeRotation = 4 }
 
+    // dynamic unless kinematic: a kinematic body moves by its velocity only, without gravity or push-out
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
         public float gravityScale = 1;
-        public RigidbodyType2D bodyType;
+        public bool isKinematic;
         public RigidbodyConstraints2D constraints;
-        public bool simulated = true;
-        public bool isKinematic
-        {
-            get { return bodyType == RigidbodyType2D.Kinematic; }
-            set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        }
     }
 
     public class PhysicsMaterial2D : Object
@@ -28,7 +23,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
         public Rigidbody2D attachedRigidbody => gameObject.GetComponentInParent<Rigidbody2D>();
 
         internal virtual Rect Shape() => new Rect(-0.5f, -0.5f, 1, 1);
@@ -39,8 +33,8 @@ namespace UnityEngine
             {
                 Rect r = Shape();
                 Vector3 s = transform.lossyScale, p = transform.position;
-                float x0 = p.x + (offset.x + r.xMin) * s.x, x1 = p.x + (offset.x + r.xMax) * s.x;
-                float y0 = p.y + (offset.y + r.yMin) * s.y, y1 = p.y + (offset.y + r.yMax) * s.y;
+                float x0 = p.x + r.xMin * s.x, x1 = p.x + r.xMax * s.x;
+                float y0 = p.y + r.yMin * s.y, y1 = p.y + r.yMax * s.y;
                 return new Bounds(new Vector3((x0 + x1) / 2, (y0 + y1) / 2, p.z), new Vector3(Mathf.Abs(x1 - x0), Mathf.Abs(y1 - y0), 0));
             }
         }
@@ -76,33 +70,22 @@ namespace UnityEngine
         internal override Rect Shape() => Around(points);
     }
 
-    public class Effector2D : Behaviour
-    {
-    }
-
-    public class PointEffector2D : Effector2D
+    // holds its force; no force is applied here
+    public class PointEffector2D : Behaviour
     {
         public float forceMagnitude;
     }
 
-    public struct ContactPoint2D
-    {
-        public Vector2 point, normal;
-    }
-
     public class Collision2D
     {
-        public Collider2D collider, otherCollider;
-        public Rigidbody2D rigidbody, otherRigidbody;
-        public Vector2 relativeVelocity;
-        public ContactPoint2D[] contacts;
+        public Collider2D collider;
+        public Rigidbody2D rigidbody;
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
-        public Transform transform => gameObject.transform;
     }
 
     public static class Physics2D
     {
-        public static Vector2 gravity = new Vector2(0, -9.81f);
+        static readonly Vector2 gravity = new Vector2(0, -9.81f);
         internal static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
         const float eps = 1e-3f;
 
@@ -110,13 +93,11 @@ namespace UnityEngine
         {
             var live = Engine.SceneObjects().Where(t => t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.comps).ToList();
             var cols = live.OfType<Collider2D>().Where(c => c.enabled).ToList();
-            foreach (var b in live.OfType<Rigidbody2D>().Where(b => b.simulated && b.bodyType != RigidbodyType2D.Static))
+            foreach (var b in live.OfType<Rigidbody2D>())
             {
-                if (b.bodyType == RigidbodyType2D.Dynamic) b.velocity += gravity * b.gravityScale * dt;
-                if ((b.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) b.velocity.x = 0;
-                if ((b.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) b.velocity.y = 0;
+                if (!b.isKinematic) b.velocity += gravity * b.gravityScale * dt;
                 b.transform.position += (Vector3)(b.velocity * dt);
-                if (b.bodyType != RigidbodyType2D.Dynamic) continue;
+                if (b.isKinematic) continue;
                 foreach (var c in cols.Where(c => !c.isTrigger && c.attachedRigidbody == b))
                     foreach (var o in cols.Where(o => !o.isTrigger && o.attachedRigidbody != b))
                         PushOut(b, c, o);
@@ -141,7 +122,7 @@ namespace UnityEngine
             contacts = now;
         }
 
-        static bool IsDynamic(Rigidbody2D b) => b != null && b.bodyType == RigidbodyType2D.Dynamic;
+        static bool IsDynamic(Rigidbody2D b) => b != null && !b.isKinematic;
 
         // a non-trigger contact stops a dynamic body at the other's surface, along the shallower axis
         static void PushOut(Rigidbody2D b, Collider2D c, Collider2D o)
@@ -176,20 +157,7 @@ namespace UnityEngine
             var rb = self.attachedRigidbody;
             var targets = new List<GameObject> { self.gameObject };
             if (rb != null && rb.gameObject != self.gameObject) targets.Add(rb.gameObject);
-            object arg = other;
-            if (!trigger)
-            {
-                var orb = other.attachedRigidbody;
-                Vector2 v = orb != null ? orb.velocity : Vector2.zero, w = rb != null ? rb.velocity : Vector2.zero;
-                Bounds p = self.bounds, q = other.bounds;
-                var n = (Vector2)(p.center - q.center);
-                n = Mathf.Abs(n.x) * q.size.y > Mathf.Abs(n.y) * q.size.x ? new Vector2(n.x > 0 ? 1 : -1, 0) : new Vector2(0, n.y > 0 ? 1 : -1);
-                arg = new Collision2D
-                {
-                    collider = other, otherCollider = self, rigidbody = orb, otherRigidbody = rb, relativeVelocity = v - w,
-                    contacts = new[] { new ContactPoint2D { point = (Vector2)(p.center + q.center) / 2, normal = n } }
-                };
-            }
+            object arg = trigger ? (object)other : new Collision2D { collider = other, rigidbody = other.attachedRigidbody };
             foreach (var g in targets)
                 foreach (var mb in g.comps.OfType<MonoBehaviour>().ToArray())
                     Engine.Send(mb, (trigger ? "OnTrigger" : "OnCollision") + phase, arg);

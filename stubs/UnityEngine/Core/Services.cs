@@ -8,33 +8,29 @@ namespace UnityEngine
 {
     public static class Time
     {
-        static double now, unscaled;
+        // every frame is one fixed step of 0.02 s
+        const float step = 0.02f;
+        static double now;
         public static float time => (float)now;
-        public static float deltaTime { get; internal set; }
-        public static float realtimeSinceStartup => (float)unscaled;
+        public static float deltaTime { get; private set; }
         public static int frameCount { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float timeScale { get; set; } = 1;
 
         internal static void Advance()
         {
             frameCount++;
-            unscaled += Math.Round(fixedDeltaTime, 6);
-            deltaTime = fixedDeltaTime * timeScale;
-            now += Math.Round(deltaTime, 6);
+            deltaTime = step;
+            now += Math.Round(step, 6);
         }
         internal static void Reset()
         {
-            now = unscaled = 0;
+            now = 0;
             deltaTime = 0;
             frameCount = 0;
-            timeScale = 1;
-            fixedDeltaTime = 0.02f;
         }
     }
 
     public enum KeyCode { None = 0, Escape = 27, Space = 32, Home = 278 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
 
     public struct Touch
     {
@@ -47,20 +43,13 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         static Touch[] touches = new Touch[0];
-        public static Vector3 mousePosition { get; private set; }
 
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static int touchCount => touches.Length;
         public static Touch GetTouch(int index) => touches[index];
-        public static bool GetMouseButtonDown(int button) => button == 0 && touches.Length > 0;
 
         public static void SetKeyDown(KeyCode key) => keys.Add(key);
-        public static void SetTouch(Vector2 screenPos)
-        {
-            touches = new[] { new Touch { position = screenPos, phase = TouchPhase.Began } };
-            mousePosition = screenPos;
-        }
+        public static void SetTouch(Vector2 screenPos) => touches = new[] { new Touch { position = screenPos, phase = TouchPhase.Began } };
         internal static void Clear()
         {
             keys.Clear();
@@ -70,8 +59,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 1080;
-        public static int height { get; set; } = 1920;
+        public static int width { get; } = 1080;
+        public static int height { get; } = 1920;
     }
 
     // orthographic, looking along +z, rotation ignored
@@ -104,8 +93,8 @@ namespace UnityEngine
     {
         public static string persistentDataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "PersistentData");
         public static string streamingAssetsPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-        public static string identifier { get; set; } = "com.example.game";
+        public static RuntimePlatform platform { get; } = RuntimePlatform.Android;
+        public static string identifier { get; } = "com.example.game";
 
         public static void Quit() => Engine.quit = true;
         public static void OpenURL(string url) => Engine.Report("OpenURL " + url);
@@ -165,24 +154,15 @@ namespace UnityEngine
 
     public static class Resources
     {
-        public static Object Load(string path) => Engine.Resource(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => (T)Engine.Resource(path, typeof(T));
         public static T[] LoadAll<T>(string path) where T : Object => Engine.ResourceList(path, typeof(T)).Cast<T>().ToArray();
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
     }
 
-    // quiet unless Engine.echo
+    // the game's log is dropped: the player's output is Engine.reports and Engine.errors
     public static class Debug
     {
-        public static void Log(object message)
-        {
-            if (Engine.echo) Console.WriteLine(message);
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute
-    {
+        public static void Log(object message) => Console.WriteLine(message);
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -14,7 +14,6 @@ namespace UnityEngine
         public Vector3 localScale { get; set; } = Vector3.one;
 
         public Transform parent { get { return up; } set { SetParent(value, true); } }
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == up) return;
@@ -94,33 +93,17 @@ namespace UnityEngine
     {
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
 
-        Rect ParentRect => parent is RectTransform p ? p.rect : new Rect();
+        // sizeDelta plus the anchors' share of the parent's size, around a centred pivot
         public Rect rect
         {
             get
             {
-                var pr = ParentRect;
+                var pr = parent is RectTransform p ? p.rect : new Rect();
                 float w = sizeDelta.x + (anchorMax.x - anchorMin.x) * pr.width, h = sizeDelta.y + (anchorMax.y - anchorMin.y) * pr.height;
-                return new Rect(-pivot.x * w, -pivot.y * h, w, h);
+                return new Rect(-w / 2, -h / 2, w, h);
             }
-        }
-        // the anchor reference point in the parent's space; anchoredPosition is the pivot's offset from it
-        Vector2 AnchorRef
-        {
-            get
-            {
-                var pr = ParentRect;
-                return new Vector2(pr.x + pr.width * (anchorMin.x + (anchorMax.x - anchorMin.x) * pivot.x),
-                    pr.y + pr.height * (anchorMin.y + (anchorMax.y - anchorMin.y) * pivot.y));
-            }
-        }
-        public Vector2 anchoredPosition
-        {
-            get { return (Vector2)localPosition - AnchorRef; }
-            set { var r = AnchorRef; localPosition = new Vector3(value.x + r.x, value.y + r.y, localPosition.z); }
         }
 
         internal override void CopyFrom(Transform t)
@@ -129,7 +112,6 @@ namespace UnityEngine
             var r = (RectTransform)t;
             anchorMin = r.anchorMin;
             anchorMax = r.anchorMax;
-            pivot = r.pivot;
             sizeDelta = r.sizeDelta;
         }
     }

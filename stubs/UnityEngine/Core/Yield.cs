@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal MonoBehaviour owner;
-        internal string method;
         internal object wait;
         internal int frame;
         internal float until;
@@ -29,10 +28,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -41,16 +36,9 @@ namespace UnityEngine
         public void Reset() { }
     }
 
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting => Time.realtimeSinceStartup < until;
-    }
-
+    // only Resources.UnloadUnusedAssets makes one here, and it is done at once
     public class AsyncOperation : YieldInstruction
     {
-        public virtual bool isDone => true;
-        public virtual float progress => isDone ? 1 : 0;
+        public bool isDone => true;
     }
 }

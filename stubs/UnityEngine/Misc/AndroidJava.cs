@@ -27,6 +27,7 @@ namespace UnityEngine
 
         public T CallStatic<T>(string method, params object[] args) { return Record<T>(method, args); }
 
+        // names the object in the reported calls that take it
         public override string ToString() { return className; }
     }
 

@@ -28,7 +28,6 @@ namespace UnityEngine
         static readonly HttpClient client = new HttpClient();
 
         public byte[] data = new byte[0];
-        public string error;
         public long responseCode;
         public bool networkError;
         public volatile bool done;
@@ -54,16 +53,11 @@ namespace UnityEngine
                         HttpResponseMessage resp = await client.SendAsync(req);
                         responseCode = (long)resp.StatusCode;
                         data = await resp.Content.ReadAsByteArrayAsync();
-                        if (responseCode >= 400)
-                        {
-                            error = "HTTP/1.1 " + responseCode + " " + resp.ReasonPhrase;
-                        }
                     }
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                     networkError = true;
-                    error = e.Message;
                 }
                 done = true;
             });
@@ -78,13 +72,7 @@ namespace UnityEngine
 
         public override bool keepWaiting { get { return !call.done; } }
 
-        public bool isDone { get { return call.done; } }
-
         public byte[] bytes { get { return call.data; } }
-
-        public string text { get { return Encoding.UTF8.GetString(call.data); } }
-
-        public string error { get { return call.error; } }
     }
 }
 
@@ -97,31 +85,15 @@ namespace UnityEngine.Networking
         public string text { get { return Encoding.UTF8.GetString(call.data); } }
     }
 
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest;
-
-        public override bool isDone { get { return webRequest.isDone; } }
-    }
-
     public class UnityWebRequest
     {
-        public enum Result
-        {
-            InProgress,
-            Success,
-            ConnectionError,
-            ProtocolError,
-            DataProcessingError
-        }
-
         WebCall call = new WebCall();
         byte[] body;
         string url;
         string method;
         public DownloadHandler downloadHandler;
 
-        public UnityWebRequest(string url, string method)
+        UnityWebRequest(string url, string method)
         {
             this.url = url;
             this.method = method;
@@ -135,25 +107,16 @@ namespace UnityEngine.Networking
             return new UnityWebRequest(uri, "POST") { body = form.data };
         }
 
-        public UnityWebRequestAsyncOperation SendWebRequest()
+        // src polls isDone instead of yielding the operation Unity returns here
+        public void SendWebRequest()
         {
             call.Start(method, url, body);
-            return new UnityWebRequestAsyncOperation { webRequest = this };
         }
 
         public bool isDone { get { return call.done; } }
 
-        public string error { get { return call.done ? call.error : null; } }
-
-        public long responseCode { get { return call.responseCode; } }
-
         public bool isNetworkError { get { return call.done && call.networkError; } }
 
         public bool isHttpError { get { return call.done && call.responseCode >= 400; } }
-
-        public Result result
-        {
-            get { return !call.done ? Result.InProgress : call.networkError ? Result.ConnectionError : call.responseCode >= 400 ? Result.ProtocolError : Result.Success; }
-        }
     }
 }

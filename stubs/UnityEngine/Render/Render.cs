@@ -41,19 +41,13 @@ namespace UnityEngine
     {
     }
 
+    // field types only: src names no value
     public enum FontStyle
     {
-        Normal,
-        Bold,
-        Italic,
-        BoldAndItalic
     }
 
     public enum FogMode
     {
-        Linear = 1,
-        Exponential,
-        ExponentialSquared
     }
 
     public class Renderer : Component
@@ -77,7 +71,6 @@ namespace UnityEngine
     {
         public float alpha = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 
     public static class Graphics
@@ -94,10 +87,6 @@ namespace UnityEngine.Rendering
     // The namespace is only imported by src; it needs one type to exist in the assembly.
     public enum ShadowCastingMode
     {
-        Off,
-        On,
-        TwoSided,
-        ShadowsOnly
     }
 }
 

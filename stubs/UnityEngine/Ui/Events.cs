@@ -11,8 +11,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { calls.Add(call); }
 
-        public void RemoveAllListeners() { calls.Clear(); }
-
         public void Invoke()
         {
             foreach (UnityAction call in calls.ToArray())

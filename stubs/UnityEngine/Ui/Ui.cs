@@ -16,17 +16,13 @@ namespace UnityEngine.UI
         public Material material;
     }
 
-    public class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
         public float fillAmount = 1f;
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
         public Font font;
@@ -41,23 +37,18 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
-
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        public UnityEvent onClick = new UnityEvent();
     }
 
     public class Slider : Selectable
     {
-        public float minValue;
         public float maxValue = 1f;
         float val;
 
         public float value
         {
             get { return val; }
-            set { val = Mathf.Clamp(value, minValue, maxValue); }
+            set { val = Mathf.Clamp(value, 0, maxValue); }
         }
     }
 
