@@ -1,6 +1,8 @@
 // The host side of the engine stand-in: loads the scene and turns typed commands into frames, taps, keys and
 // button presses; prints what the screen shows.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -10,7 +12,7 @@ using UnityEngine.UI;
 
 public static class Host
 {
-    public const string Help = "run N | tap | key NAME | press Component.method [arg] | click PATH | screen | quit";
+    public const string Help = "run N | tap | key NAME | background | press Component.method [arg] | click PATH[#n] | screen | quit";
     static int reported;
 
     public static void Start(string dataDir)
@@ -54,6 +56,13 @@ public static class Host
                     Input.SetKeyDown(key);
                     Engine.Frame();
                     return News();
+                case "background":
+                    // the app sent to the background and back: the engine tells every behaviour, a frame each
+                    Engine.Broadcast("OnApplicationPause", true);
+                    Engine.Frame();
+                    Engine.Broadcast("OnApplicationPause", false);
+                    Engine.Frame();
+                    return News();
                 case "press":
                     return Press(arg);
                 case "click":
@@ -61,6 +70,11 @@ public static class Host
                     Button b = go == null ? null : go.GetComponents<Button>().FirstOrDefault();
                     if (b == null)
                         return "no button at " + arg + "\n";
+                    // the engine delivers no click to a button that is off, hidden or not interactable
+                    string off = !go.activeInHierarchy || !b.enabled ? "inactive" : !Shown(go.transform) ? "hidden"
+                        : !b.interactable || Groups(go.transform).Any(g => !g.interactable) ? "not interactable" : null;
+                    if (off != null)
+                        return "the button at " + arg + " is " + off + ": no click\n";
                     b.onClick.Invoke();
                     Engine.Frame();
                     return News();
@@ -105,29 +119,47 @@ public static class Host
         return News();
     }
 
+    // a path of names from a root; NAME#n picks the n-th (from 1) of the children of that name
     public static GameObject Find(string path)
     {
-        string[] parts = path.Split('/');
-        Transform t = Engine.Roots.Where(r => r.name == parts[0]).Select(r => r.transform).FirstOrDefault();
-        for (int i = 1; t != null && i < parts.Length; i++)
-            t = t.Cast<Transform>().FirstOrDefault(c => c.name == parts[i]);
-        return t == null ? null : t.gameObject;
+        Transform t = null;
+        foreach (string part in path.Split('/'))
+        {
+            string name = part;
+            int hash = part.LastIndexOf('#'), n;
+            if (hash > 0 && int.TryParse(part.Substring(hash + 1), out n))
+                name = part.Substring(0, hash);
+            else
+                n = 1;
+            t = Siblings(t).Where(c => c.name == name).Skip(n - 1).FirstOrDefault();
+            if (t == null)
+                return null;
+        }
+        return t.gameObject;
+    }
+
+    static IEnumerable<Transform> Siblings(Transform parent)
+    {
+        return parent == null ? Engine.Roots.Select(r => r.transform) : parent.Cast<Transform>();
     }
 
     static string PathOf(Transform t)
     {
-        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+        List<Transform> same = Siblings(t.parent).Where(c => c.name == t.name).ToList();
+        string part = same.Count > 1 ? t.name + "#" + (same.IndexOf(t) + 1) : t.name;
+        return t.parent == null ? part : PathOf(t.parent) + "/" + part;
+    }
+
+    static IEnumerable<CanvasGroup> Groups(Transform t)
+    {
+        for (; t != null; t = t.parent)
+            foreach (CanvasGroup cg in t.GetComponents<CanvasGroup>())
+                yield return cg;
     }
 
     static bool Shown(Transform t)
     {
-        for (; t != null; t = t.parent)
-        {
-            CanvasGroup cg = t.GetComponents<CanvasGroup>().FirstOrDefault();
-            if (cg != null && cg.alpha <= 0)
-                return false;
-        }
-        return true;
+        return Groups(t).All(cg => cg.alpha > 0);
     }
 
     public static string Screen()
@@ -144,7 +176,45 @@ public static class Host
                     if (txt.enabled && !string.IsNullOrEmpty(txt.text))
                         sb.Append("text ").Append(PathOf(t)).Append(": ").Append(txt.text.Replace("\n", " | ")).Append('\n');
             }
+        return sb.Append(Field()).ToString();
+    }
+
+    // during a run: the hero's colour and what lies ahead within the view's width, nearest first, with the
+    // distance ahead (from..to), the height (y from..to) and the colour number as the game counts it (9: a neutral wall)
+    static string Field()
+    {
+        // GetComponents: a look-up that adds nothing to what it reads
+        GameController gc = Engine.Roots.SelectMany(r => r.GetComponents<GameController>()).FirstOrDefault();
+        if (gc == null || gc.Hero == null || gc.isIdleGame || gc.isGameOver)
+            return "";
+        Transform hero = gc.Hero.transform;
+        Camera cam = Camera.main;
+        float x = hero.position.x, view = cam.ScreenToWorldPoint(new Vector3(UnityEngine.Screen.width, 0, 0)).x - cam.ScreenToWorldPoint(Vector3.zero).x;
+        var seen = new List<(Collider2D c, string what)>();
+        void see(Component c, string what) { foreach (Collider2D box in c.GetComponents<Collider2D>().Take(1)) seen.Add((box, what)); }
+        IEnumerable<T> all<T>() where T : Component => Engine.Roots.SelectMany(r => r.GetComponentsInChildren<T>());
+        foreach (ColorsController cc in all<ColorsController>())
+            foreach (Transform ball in cc.transform)
+                if (ball.gameObject.activeInHierarchy && cc.getTypeColor(ball) >= 0)
+                    see(ball, "ball colour " + cc.getTypeColor(ball));
+        foreach (WallBlock wb in all<WallBlock>())
+            see(wb, "wall colour " + wb.type_color);
+        foreach (TeleportController tc in all<TeleportController>())
+            see(tc, tc.isEntry ? "teleport colour " + tc.type_color : "teleport exit");
+        foreach (Collider2D lava in all<Collider2D>().Where(c => c.CompareTag("Lava")))
+            see(lava, "lava gap");
+        foreach (ScoreColorBonusJump coin in all<ScoreColorBonusJump>())
+            see(coin, "coin " + coin.coins);
+        StringBuilder sb = new StringBuilder();
+        sb.Append("hero colour ").Append(gc.Hero.GetComponents<HeroController>()[0].currentTypeColor).Append(" y ").Append(F(hero.position.y)).Append('\n');
+        foreach (var (c, what) in seen.Where(s => s.c.bounds.max.x > x && s.c.bounds.min.x < x + view).OrderBy(s => s.c.bounds.min.x).ThenBy(s => s.c.bounds.min.y))
+            sb.Append("ahead ").Append(F(c.bounds.min.x - x)).Append("..").Append(F(c.bounds.max.x - x)).Append(' ').Append(what).Append(" y ").Append(F(c.bounds.min.y)).Append("..").Append(F(c.bounds.max.y)).Append('\n');
         return sb.ToString();
+    }
+
+    static string F(float v)
+    {
+        return v.ToString("0.0", CultureInfo.InvariantCulture);
     }
 
     // what happened since the last command: sounds, toasts, analytics, errors

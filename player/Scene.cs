@@ -14,6 +14,7 @@ public static class Scene
         GameObject gcGo = Obj("GameController", null, typeof(GameController));
         gcGo.tag = "GameController";
         GameController gc = gcGo.GetComponent<GameController>();
+        Obj("Music", gcGo.transform, typeof(AudioSource)).GetComponent<AudioSource>().loop = true;
         foreach (string n in new[] { "LoaderController", "PrefsManager", "LangManager", "SocialManager", "MultiManager", "IAPManager", "MsgBoxManager", "ObjectsManager", "ScoreManager", "FyberManager" })
             Obj(n, null, typeof(GameController).Assembly.GetType(n));
         GameObject.Find("LangManager").GetComponent<LangManager>().arLang = new[] { "English", "Русский" };

@@ -90,7 +90,7 @@ public class GameOverLevelTests : Play
         Assert.Equal("" + level, Text("MenuScenes/SceneSelectLevel/ScrollLine/BlockLevel/Top/Text"));
         Do("press MenuManager.SelectLevelGame", "run 100", "tap", "run 20");
         Assert.Equal(level, gc.curLevel);
-        Assert.Contains("text Stages/Stage(Clone)/Text: " + (level + 1) + "\n", Host.Screen());
+        Assert.Matches(@"text Stages/Stage\(Clone\)#\d/Text: " + (level + 1) + "\n", Host.Screen());
         Assert.False(gc.isIdleGame);
     }
 

@@ -97,8 +97,7 @@ public class PauseBackTests : Play
     public void FocusLossAndHomePauseOnlyARun()
     {
         MainMenu();
-        Engine.Broadcast("OnApplicationPause", true);
-        Do("key Home", "run 10");
+        Do("background", "key Home", "run 10");
         Assert.False(gc.isPauseGame);
         Assert.DoesNotContain("PausePanel", Host.Screen());
         StartRun();
@@ -106,10 +105,9 @@ public class PauseBackTests : Play
         Assert.True(gc.isPauseGame);
         Assert.Contains("panel Canvas/PausePanel", Host.Screen());
         Do("press MenuManager.UnPause", "run 30");
-        Engine.Broadcast("OnApplicationPause", true);
-        Assert.Contains("sound: pause music_0", Do("run 1"));
-        Engine.Broadcast("OnApplicationPause", false);
-        Assert.DoesNotContain("sound:", Do("run 1"));
+        string o = Do("background");
+        Assert.Contains("sound: pause music_0", o);
+        Assert.DoesNotContain("unpause", o);
         Assert.True(gc.isPauseGame);
     }
 }

@@ -35,7 +35,7 @@ public class RunTests : Play
     {
         string o = Do("run 60", "tap", "run 40");
         Assert.True(gc.isPreStartGame);
-        Assert.Contains("Stages/Stage(Clone)/Text: 2", Host.Screen());
+        Assert.Contains("Stages/Stage(Clone)#2/Text: 2", Host.Screen());
         o += Do("tap", "run 45", "tap");
         Assert.False(gc.isPreStartGame);
         for (int i = 0; i < 30 && gc.curLevel == 0; i++)

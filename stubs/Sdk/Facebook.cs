@@ -117,9 +117,15 @@ namespace Facebook.Unity
 
         public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
         {
-            posts.Add("app request: " + title + ": " + message);
-            Engine.Report("facebook: " + posts[posts.Count - 1]);
-            callback?.Invoke(new Result());
+            Result result = new Result();
+            if (!IsLoggedIn)
+                result.Error = "not logged in";
+            else
+            {
+                posts.Add("app request: " + title + ": " + message);
+                Engine.Report("facebook: " + posts[posts.Count - 1]);
+            }
+            callback?.Invoke(result);
         }
 
         public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
