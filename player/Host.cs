@@ -217,12 +217,17 @@ public static class Host
         return v.ToString("0.0", CultureInfo.InvariantCulture);
     }
 
-    // what happened since the last command: sounds, toasts, analytics, errors
+    // what happened since the last command: sounds, animations, toasts, analytics, errors; a line repeated in a row
+    // once, with its count
     static string News()
     {
         StringBuilder sb = new StringBuilder();
-        for (; reported < Engine.reports.Count; reported++)
-            sb.Append(Engine.reports[reported]).Append('\n');
+        for (int n = 1; reported < Engine.reports.Count; reported++, n++)
+            if (reported + 1 == Engine.reports.Count || Engine.reports[reported + 1] != Engine.reports[reported])
+            {
+                sb.Append(Engine.reports[reported]).Append(n > 1 ? " (x" + n + ")" : "").Append('\n');
+                n = 0;
+            }
         foreach (string e in Engine.errors)
             sb.Append("error: ").Append(e).Append('\n');
         Engine.errors.Clear();

@@ -10,7 +10,7 @@ public class BonusLevelsController : MonoBehaviour
     public int countColumns = 10;
     public int countLines = 5;
     public float stepX = 2f;
-    public float stepY = 2.5f;
+    public float stepY = 1.5f;
 
     List<GameObject> listBonus;
     GameController gc;

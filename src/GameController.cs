@@ -2548,6 +2548,7 @@ public class GameController : MonoBehaviour
 
     public float generateBonusLevel(float new_x)
     {
+        showBonusLevel();
         return BonusLevelsC.preInitLevel((TypeBonusLevel)(Random.Range(0, 2)), new_x);
     }
 

@@ -175,9 +175,8 @@ public partial class LineGame : MonoBehaviour {
             }
         }
 
-        // When no checkpoint lies above from, the padding starts from 0, so the result is 100,
-        // 200, and so on, regardless of from.
-        int plus = 0;
+        // When no checkpoint lies above from, the padding starts from from itself.
+        int plus = from;
         if (ii > 0) {
             plus = levels [ii - 1];
         }

@@ -174,15 +174,12 @@ public partial class MenuManager : MonoBehaviour
 
         bool need_win = false;
 
-        // need_win is decided from the stored progress before this round's score is sent, so the
-        // reward is granted only when the saved value had already reached the target. A first-time
-        // player, whose player record is null, never gets the reward on this screen.
-        if (mission.player != null)
+        // need_win is decided from the stored progress before this round's score is sent: the
+        // reward is for the round that completes the mission, once, so it is granted only while the
+        // saved value (none yet for a first-time player) is below the target.
+        if (mission.player == null || mission.player.cur_value < mission.target_value)
         {
-            if (mission.player.cur_value >= mission.target_value)
-            {
-                need_win = true;
-            }
+            need_win = true;
         }
 
         // Progress is sent only on the first run or when this round beats the stored value, so a
@@ -228,9 +225,18 @@ public partial class MenuManager : MonoBehaviour
                 }
                 else if (mission.type_win == TypeWinDailyMission.Skin)
                 {
-                    // The skin is chosen at random rather than taken from win_value; money_win is
-                    // paid as a fixed sum if no skin is available.
-                    getGiftRandomSkin(true, money_win, -1);
+                    // The skin shown on the round's card; money_win is paid as a fixed sum if it
+                    // cannot be given.
+                    NorvoraObjectSkin los = gc.ObjectsM.ObjectsSkins[mission.win_value + ""];
+
+                    if (los != null)
+                    {
+                        getGiftSkin(los);
+                    }
+                    else
+                    {
+                        getGiftMoney(true, money_win, -1, true);
+                    }
                 }
                 else if (mission.type_win == TypeWinDailyMission.LineGame)
                 {
@@ -466,6 +472,18 @@ public partial class MenuManager : MonoBehaviour
 
         if (los != null)
         {
+            getGiftSkin(los);
+        }
+        else
+        {
+            getGiftMoney(with_show_money_anim, money_min, money_max);
+        }
+    }
+
+    public void getGiftSkin(NorvoraObjectSkin los)
+    {
+        if (los != null)
+        {
             gc.skinBuy(los.id, 0);
             showToastRouletteWinSkin(los);
             imgGiftPanel.sprite = los.sprite_shop;
@@ -486,10 +504,6 @@ public partial class MenuManager : MonoBehaviour
             _params.AddParam(NorvoraAnalyticEvents.ParamTypeGift, NorvoraAnalyticEvents.ParamTypeGiftSkin);
             _params.AddParam(NorvoraAnalyticEvents.ParamValue, los.id);
             DevToDev.Analytics.CustomEvent(NorvoraAnalyticEvents.EventGift, _params);
-        }
-        else
-        {
-            getGiftMoney(with_show_money_anim, money_min, money_max);
         }
     }
 

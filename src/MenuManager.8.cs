@@ -92,9 +92,7 @@ public partial class MenuManager : MonoBehaviour
 
         MenuPanelFadeIn.Remove(sceneSkins);
         MenuPanelFadeOut.Add(sceneSkins);
-        // This disables the main menu's CanvasGroup, not the skins one, unlike
-        // goToMainMenuFromSkinsInner.
-        sceneMainMenu.GetComponent<CanvasGroup>().interactable = false;
+        sceneSkins.GetComponent<CanvasGroup>().interactable = false;
 
         this.isWithFly = gc.isIdleGame;
         if (isWithFly)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -120,6 +121,8 @@ public class BoosterTrainingTests : Play
         foreach (string key in new[] { "msg_training_color", "msg_training_block", "msg_training_teleport" })
         {
             Assert.Equal(Lang(key), NextMessage());
+            // the teleport message comes with a pair of teleports for each colour slot of the level
+            Assert.Equal(key == "msg_training_teleport" ? 4 : 0, Engine.Roots.SelectMany(r => r.GetComponentsInChildren<TeleportController>()).Count());
             Do("tap", "run 30");
             Assert.False(gc.MsgM.isShowingMessage);
         }

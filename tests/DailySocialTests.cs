@@ -64,25 +64,33 @@ public class DailySocialTests : Play
     }
 
     [Fact]
-    public void AReachedTargetUnlocksTheNextRoundAndAReplayReachingItPaysTheReward()
+    public void TheRoundThatFirstReachesTheTargetPaysOnceAndAReachedTargetUnlocksTheNextRound()
     {
         MainMenu();
         Online();
-        NorvoraObjectDailyChallenge dc = gc.ObjectsM.ObjectDailyChallenge;
-        int target = dc.list_mission["1"].target_value;
         Do("press MenuManager.goToDailyChallengeFromMainMenu", "run 60");
-        gc.WebM.updateDailyChallenge(mm, dc.id, "1", target);
-        Until(() => gc.ObjectsM.ObjectDailyChallenge != dc);
-        Assert.Equal(target + "  /  " + target, Round(1).Find("BtnMission/Slider/TextProgress").GetComponent<Text>().text);
-        Assert.True(Round(2).Find("BtnMission").GetComponent<Button>().interactable);
-        Assert.False(Round(3).Find("BtnMission").GetComponent<Button>().interactable);
-        // round 1 always pays 300 coins; this run's 0 meets a lowered target
+        // round 1 pays 300 coins; this run's 0 meets a lowered target
         gc.ObjectsM.ObjectDailyChallenge.list_mission["1"].target_value = 0;
         int money = gc.PM.CurMoney;
         PlayAndLose(1);
         Assert.Equal(Lang("dc_complete"), Find<Text>("Canvas/GameContinue/BtnDailyChallenge/Text").text);
         Assert.Equal("+300", Find<Text>("Canvas/GameContinue/BtnDailyChallenge/TextWinValue").text);
         Assert.Equal(money + 300, gc.PM.CurMoney);
+        Until(() => gc.ObjectsM.ObjectDailyChallenge.list_mission["1"].player != null);
+        Do("press MenuManager.retryGame", "run 60");
+        NorvoraObjectDailyChallenge dc = gc.ObjectsM.ObjectDailyChallenge;
+        int target = dc.list_mission["1"].target_value;
+        gc.WebM.updateDailyChallenge(mm, dc.id, "1", target);
+        Until(() => gc.ObjectsM.ObjectDailyChallenge != dc);
+        Assert.Equal(target + "  /  " + target, Round(1).Find("BtnMission/Slider/TextProgress").GetComponent<Text>().text);
+        Assert.True(Round(2).Find("BtnMission").GetComponent<Button>().interactable);
+        Assert.False(Round(3).Find("BtnMission").GetComponent<Button>().interactable);
+        // a replay that reaches the completed target again pays nothing
+        gc.ObjectsM.ObjectDailyChallenge.list_mission["1"].target_value = 0;
+        money = gc.PM.CurMoney;
+        PlayAndLose(1);
+        Assert.Equal(Lang("dc_complete"), Find<Text>("Canvas/GameContinue/BtnDailyChallenge/Text").text);
+        Assert.Equal(money, gc.PM.CurMoney);
     }
 
     [Fact]

@@ -9,18 +9,26 @@ public class GameOverLevelTests : Play
 
     static string Text(string path) => Find<Text>(path).text;
 
-    // the training run: jump the lava and keep jumping until a wrong colour ends it; without the jump the lava does
+    // the training run: jump the lava, then jump into the first wall's second block, whose colour is not the one the
+    // hero has from the ball before it (the floor block's); without the jump the lava ends it
     void Die(bool jump)
     {
         Do("run 180", "tap", "run 40", "tap");
         if (jump)
-            Do("run 53", "tap");
-        for (int i = 0; i < 100 && !gc.isContinueGameOver; i++)
         {
-            Do("run 9");
-            if (jump && !gc.isContinueGameOver)
-                Do("tap");
+            Do("run 53", "tap");
+            for (int i = 0; i < 2000 && WallAhead() > 3.3f; i++)
+                Do(gc.MsgM.isShowingMessage && gc.MsgM.isFadeComplete ? "tap" : "run 1");
+            Do("tap");
         }
+        for (int i = 0; i < 100 && !gc.isContinueGameOver; i++)
+            Do("run 9");
+    }
+
+    static float WallAhead()
+    {
+        return Engine.Roots.SelectMany(r => r.GetComponentsInChildren<BoxCollider2D>()).Where(c => c.GetComponents<WallBlock>().Any())
+            .Select(c => c.bounds.min.x - gc.Hero.transform.position.x).Where(d => d > 0).DefaultIfEmpty(99).Min();
     }
 
     [Fact]
@@ -97,17 +105,20 @@ public class GameOverLevelTests : Play
     [Fact]
     public void SelectLevelShowsOnlyTheActiveWorldsLevels()
     {
-        MainMenu(pm => { pm.setSaveLevels(0, 30); pm.setSaveLevels(1, 20); pm.setActiveLocation("1"); });
+        // world 0's saves: its last checkpoint (100) and a bought level above it
+        MainMenu(pm => { pm.setSaveLevels(0, 100); pm.setSaveLevels(0, 150); pm.setSaveLevels(1, 20); pm.setActiveLocation("1"); });
         Do("press MenuManager.goToSelectLevelFromMainMenu", "run 150");
         Assert.Equal("СТАРТ", Text(Content + "Level_1_0/Text"));
         Assert.True(Find<Button>(Content + "Level_1_20").interactable);
-        Assert.Null(Host.Find(Content + "Level_0_30"));
+        Assert.Null(Host.Find(Content + "Level_0_150"));
         Assert.Equal("20", Text("MenuScenes/SceneSelectLevel/ScrollLine/BlockLevel/Top/Text"));
         Do("click " + Content + "Level_1_0", "run 50", "press MenuManager.goToMainMenuFromSelectLevel", "run 50");
         gc.PM.setActiveLocation("0");
         Do("press MenuManager.goToSelectLevelFromMainMenu", "run 150");
         Assert.Null(Host.Find(Content + "Level_1_20"));
-        Assert.True(Find<Button>(Content + "Level_0_30").interactable);
-        Assert.Equal("30", Text("MenuScenes/SceneSelectLevel/ScrollLine/BlockLevel/Top/Text"));
+        Assert.True(Find<Button>(Content + "Level_0_100").interactable);
+        Assert.True(Find<Button>(Content + "Level_0_150").interactable);
+        Assert.False(Find<Button>(Content + "Level_0_250").interactable);
+        Assert.Equal("150", Text("MenuScenes/SceneSelectLevel/ScrollLine/BlockLevel/Top/Text"));
     }
 }

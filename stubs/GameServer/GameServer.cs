@@ -12,9 +12,9 @@ using System.Threading.Tasks;
 
 public static class GameServer
 {
-    // Booster and skin ids the server may give as rewards (ids of the game's catalogue).
+    // Booster and skin ids the server may give as rewards (ids of the game's catalogue; skins for sale, not the free one).
     static readonly int[] boosterIds = { 1 };
-    static readonly int[] skinIds = { 1 };
+    static readonly int[] skinIds = { 2, 3 };
 
     class Entry { public string name, skin_id, id_fb; public int value; }
 

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine animation and particles: Animator and ParticleSystem record what they are told.
+// Stand-in for UnityEngine animation and particles: Animator and ParticleSystem record what they are told; a
+// trigger is reported.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,7 +10,12 @@ namespace UnityEngine
         public Dictionary<string, object> parameters = new Dictionary<string, object>();
         public List<string> triggers = new List<string>();
 
-        public void SetTrigger(string name) { triggers.Add(name); }
+        // a trigger starts an animation that the screen would show: it is reported
+        public void SetTrigger(string name)
+        {
+            triggers.Add(name);
+            Engine.Report("animation: " + gameObject.name + " " + name);
+        }
 
         public void SetBool(string name, bool value) { parameters[name] = value; }
 
