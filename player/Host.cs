@@ -100,7 +100,7 @@ public static class Host
         if (dot < 1)
             return "press takes Component.method [argument]\n";
         string type = p[0].Substring(0, dot), method = p[0].Substring(dot + 1);
-        MonoBehaviour target = Engine.Roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>(true))
+        MonoBehaviour target = All<MonoBehaviour>(true)
             .Where(c => c.GetType().Name == type).OrderBy(c => !c.gameObject.activeInHierarchy).FirstOrDefault();
         if (target == null)
             return "no component " + type + " in the scene\n";
@@ -117,6 +117,12 @@ public static class Host
         m.Invoke(target, args);
         Engine.Frame();
         return News();
+    }
+
+    // every T in the scene, depth first from each root
+    public static IEnumerable<T> All<T>(bool includeInactive = false) where T : Component
+    {
+        return Engine.Roots.SelectMany(r => r.GetComponentsInChildren<T>(includeInactive));
     }
 
     // a path of names from a root; NAME#n picks the n-th (from 1) of the children of that name
@@ -190,25 +196,24 @@ public static class Host
         Transform hero = gc.Hero.transform;
         Camera cam = Camera.main;
         float x = hero.position.x, view = cam.ScreenToWorldPoint(new Vector3(UnityEngine.Screen.width, 0, 0)).x - cam.ScreenToWorldPoint(Vector3.zero).x;
-        var seen = new List<(Collider2D c, string what)>();
-        void see(Component c, string what) { foreach (Collider2D box in c.GetComponents<Collider2D>().Take(1)) seen.Add((box, what)); }
-        IEnumerable<T> all<T>() where T : Component => Engine.Roots.SelectMany(r => r.GetComponentsInChildren<T>());
-        foreach (ColorsController cc in all<ColorsController>())
+        var seen = new List<(Bounds b, string what)>();
+        void see(Component c, string what) { foreach (Collider2D box in c.GetComponents<Collider2D>().Take(1)) seen.Add((box.bounds, what)); }
+        foreach (ColorsController cc in All<ColorsController>())
             foreach (Transform ball in cc.transform)
                 if (ball.gameObject.activeInHierarchy && cc.getTypeColor(ball) >= 0)
                     see(ball, "ball colour " + cc.getTypeColor(ball));
-        foreach (WallBlock wb in all<WallBlock>())
+        foreach (WallBlock wb in All<WallBlock>())
             see(wb, "wall colour " + wb.type_color);
-        foreach (TeleportController tc in all<TeleportController>())
+        foreach (TeleportController tc in All<TeleportController>())
             see(tc, tc.isEntry ? "teleport colour " + tc.type_color : "teleport exit");
-        foreach (Collider2D lava in all<Collider2D>().Where(c => c.CompareTag("Lava")))
+        foreach (Collider2D lava in All<Collider2D>().Where(c => c.CompareTag("Lava")))
             see(lava, "lava gap");
-        foreach (ScoreColorBonusJump coin in all<ScoreColorBonusJump>())
+        foreach (ScoreColorBonusJump coin in All<ScoreColorBonusJump>())
             see(coin, "coin " + coin.coins);
         StringBuilder sb = new StringBuilder();
         sb.Append("hero colour ").Append(gc.Hero.GetComponents<HeroController>()[0].currentTypeColor).Append(" y ").Append(F(hero.position.y)).Append('\n');
-        foreach (var (c, what) in seen.Where(s => s.c.bounds.max.x > x && s.c.bounds.min.x < x + view).OrderBy(s => s.c.bounds.min.x).ThenBy(s => s.c.bounds.min.y))
-            sb.Append("ahead ").Append(F(c.bounds.min.x - x)).Append("..").Append(F(c.bounds.max.x - x)).Append(' ').Append(what).Append(" y ").Append(F(c.bounds.min.y)).Append("..").Append(F(c.bounds.max.y)).Append('\n');
+        foreach (var (b, what) in seen.Where(s => s.b.max.x > x && s.b.min.x < x + view).OrderBy(s => s.b.min.x).ThenBy(s => s.b.min.y))
+            sb.Append("ahead ").Append(F(b.min.x - x)).Append("..").Append(F(b.max.x - x)).Append(' ').Append(what).Append(" y ").Append(F(b.min.y)).Append("..").Append(F(b.max.y)).Append('\n');
         return sb.ToString();
     }
 
@@ -222,12 +227,13 @@ public static class Host
     static string News()
     {
         StringBuilder sb = new StringBuilder();
-        for (int n = 1; reported < Engine.reports.Count; reported++, n++)
-            if (reported + 1 == Engine.reports.Count || Engine.reports[reported + 1] != Engine.reports[reported])
-            {
-                sb.Append(Engine.reports[reported]).Append(n > 1 ? " (x" + n + ")" : "").Append('\n');
-                n = 0;
-            }
+        for (; reported < Engine.reports.Count; reported++)
+        {
+            int n = 1;
+            for (; reported + 1 < Engine.reports.Count && Engine.reports[reported + 1] == Engine.reports[reported]; reported++)
+                n++;
+            sb.Append(Engine.reports[reported]).Append(n > 1 ? " (x" + n + ")" : "").Append('\n');
+        }
         foreach (string e in Engine.errors)
             sb.Append("error: ").Append(e).Append('\n');
         Engine.errors.Clear();

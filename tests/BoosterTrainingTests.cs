@@ -122,7 +122,7 @@ public class BoosterTrainingTests : Play
         {
             Assert.Equal(Lang(key), NextMessage());
             // the teleport message comes with a pair of teleports for each colour slot of the level
-            Assert.Equal(key == "msg_training_teleport" ? 4 : 0, Engine.Roots.SelectMany(r => r.GetComponentsInChildren<TeleportController>()).Count());
+            Assert.Equal(key == "msg_training_teleport" ? 4 : 0, Host.All<TeleportController>().Count());
             Do("tap", "run 30");
             Assert.False(gc.MsgM.isShowingMessage);
         }

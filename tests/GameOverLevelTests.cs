@@ -27,7 +27,7 @@ public class GameOverLevelTests : Play
 
     static float WallAhead()
     {
-        return Engine.Roots.SelectMany(r => r.GetComponentsInChildren<BoxCollider2D>()).Where(c => c.GetComponents<WallBlock>().Any())
+        return Host.All<BoxCollider2D>().Where(c => c.GetComponents<WallBlock>().Any())
             .Select(c => c.bounds.min.x - gc.Hero.transform.position.x).Where(d => d > 0).DefaultIfEmpty(99).Min();
     }
 

@@ -26,7 +26,7 @@ public class RunTests : Play
 
     static T Ahead<T>(System.Func<T, bool> ok = null) where T : Component
     {
-        return Engine.Roots.SelectMany(r => r.GetComponentsInChildren<T>()).Where(c => ok == null || ok(c))
+        return Host.All<T>().Where(c => ok == null || ok(c))
             .OrderBy(c => c.transform.position.x).First();
     }
 
@@ -115,7 +115,7 @@ public class RunTests : Play
         Assert.Equal(money + coin.coins, gc.PM.CurMoney);
         Assert.Contains("text Canvas/Top/Money: " + gc.PM.CurMoney, Host.Screen());
         RunFrom(19, 30);
-        Assert.Empty(Engine.Roots.SelectMany(r => r.GetComponentsInChildren<ScoreColorBonusJump>()));
+        Assert.Empty(Host.All<ScoreColorBonusJump>());
     }
 
     [Fact]

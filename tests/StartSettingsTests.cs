@@ -43,7 +43,7 @@ public class StartSettingsTests : Play
         Assert.Equal("ENGLISH", Setting("BtnTglLang/Text"));
         Assert.Equal("MUSIC", Setting("BtnTglMusic/Text"));
         // every text, shown or not, but the hidden loader's and the descriptions that their screens rewrite on opening
-        var russian = Engine.Roots.SelectMany(r => r.GetComponentsInChildren<Text>(true))
+        var russian = Host.All<Text>(true)
             .Where(t => t.transform.parent.name != "Loader" && t.transform.parent.name != "PanelDesc")
             .Where(t => t.text != null && Regex.IsMatch(t.text, "[А-Яа-я]")).Select(t => t.text);
         Assert.Empty(russian);
