@@ -70,9 +70,7 @@ public static class Host
                     Button b = go == null ? null : go.GetComponents<Button>().FirstOrDefault();
                     if (b == null)
                         return "no button at " + arg + "\n";
-                    // the engine delivers no click to a button that is off, hidden or not interactable
-                    string off = !go.activeInHierarchy || !b.enabled ? "inactive" : !Shown(go.transform) ? "hidden"
-                        : !b.interactable || Groups(go.transform).Any(g => !g.interactable) ? "not interactable" : null;
+                    string off = Off(b);
                     if (off != null)
                         return "the button at " + arg + " is " + off + ": no click\n";
                     b.onClick.Invoke();
@@ -168,6 +166,13 @@ public static class Host
         return Groups(t).All(cg => cg.alpha > 0);
     }
 
+    // the engine delivers no click to a button that is off, hidden or not interactable
+    static string Off(Button b)
+    {
+        return !b.gameObject.activeInHierarchy || !b.enabled ? "inactive" : !Shown(b.transform) ? "hidden"
+            : !b.interactable || Groups(b.transform).Any(g => !g.interactable) ? "not interactable" : null;
+    }
+
     public static string Screen()
     {
         StringBuilder sb = new StringBuilder();
@@ -178,6 +183,9 @@ public static class Host
                     continue;
                 if (t.GetComponents<CanvasGroup>().Any())
                     sb.Append("panel ").Append(PathOf(t)).Append('\n');
+                foreach (Button btn in t.GetComponents<Button>())
+                    if (Off(btn) == null)
+                        sb.Append("button ").Append(PathOf(t)).Append('\n');
                 foreach (Text txt in t.GetComponents<Text>())
                     if (txt.enabled && !string.IsNullOrEmpty(txt.text))
                         sb.Append("text ").Append(PathOf(t)).Append(": ").Append(txt.text.Replace("\n", " | ")).Append('\n');

@@ -69,8 +69,9 @@ public static class Scene
         // the hero and the rival; bodies 0/4 and 1/3 are shared, as setType and the activation in redesign expect
         gc.Hero = Hero("Hero", false, "HeroBody", "HeroBody_1", "HeroBody_2");
         gc.HeroEnemy = Hero("HeroEnemy", true);
-        // the magnet booster pulls the coins its trigger meets
-        GameObject magnet = Obj("Booster_Magnet", gc.Hero.transform, typeof(CircleCollider2D));
+        // the magnet booster pulls the coins its trigger meets; its own body keeps its contacts from the hero's
+        GameObject magnet = Obj("Booster_Magnet", gc.Hero.transform, typeof(CircleCollider2D), typeof(Rigidbody2D));
+        magnet.GetComponent<Rigidbody2D>().isKinematic = true;
         magnet.GetComponent<CircleCollider2D>().radius = 4f;
         magnet.GetComponent<CircleCollider2D>().isTrigger = true;
         magnet.SetActive(false);
@@ -227,12 +228,12 @@ public static class Scene
         return g;
     }
 
-    // two towers with the lava gap between them, under the floor line
+    // two towers with the lava gap between them, its top just under the floor line
     static GameObject Tesla(int line)
     {
         GameObject g = Prefab("Tesla_" + line);
         Point("TowerRight", g.transform, TeslaLength);
-        Box("Lava", g.transform, TeslaLength / 2, -Half - 1.1f, TeslaLength, 1, true, "Lava");
+        Box("Lava", g.transform, TeslaLength / 2, -Half - 0.6f, TeslaLength, 1, true, "Lava");
         return g;
     }
 

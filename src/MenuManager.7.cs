@@ -577,6 +577,7 @@ public partial class MenuManager : MonoBehaviour {
         goPausePanel.GetComponent<CanvasGroup>().interactable = true;
         goPausePanel.SetActive(true);
 
+        MenuPanelFadeOut.Remove(goPausePanel);
         MenuPanelFadeIn.Add(goPausePanel);
     }
 
@@ -665,7 +666,7 @@ public partial class MenuManager : MonoBehaviour {
 
         MenuPanelFadeIn.Remove(sceneSelectLevel);
         MenuPanelFadeOut.Add(sceneSelectLevel);
-        sceneMainMenu.GetComponent<CanvasGroup>().interactable = false;
+        sceneSelectLevel.GetComponent<CanvasGroup>().interactable = false;
 
         // The camera and hero fly to the skins positions only in idle game. The start positions
         // are saved for the flight, and the timer is reset.

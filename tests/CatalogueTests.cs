@@ -22,11 +22,35 @@ public class CatalogueTests : Play
         Restart();
         Do("run 5");
         Assert.Equal(333, Om.getCurPriceSkin("2"));
-        File.WriteAllText(saved, edited.Replace("<root ver=\"1\">", "<root ver=\"0\">"));
+        File.WriteAllText(saved, edited.Replace("<root ver=\"2\">", "<root ver=\"1\">"));
         Restart();
         Do("run 5");
         Assert.Equal(300, Om.getCurPriceSkin("2"));
         Assert.Equal(bundled, File.ReadAllText(saved));
+    }
+
+    // a wall's colour slots hold the ball's first target colours (cycled with ign, others drawn at random), shuffled: a
+    // wall that names every slot holds them all, and the hero leaves a ball set with a colour of its last column
+    [Fact]
+    public void EveryWallFillsItsPrefabAndEveryBallSetEndsInAColourOfEachWallThatMayFollow()
+    {
+        Do("run 5");
+        ObjectsManager om = Om;
+        ObjectPool walls = Resources.Load<GameObject>("GameSpawners/BlockWalls/BlockWalls_0").GetComponent<ObjectPool>();
+        foreach (NorvoraObjectBlocks set in om.ObjectsBlocks.Values)
+        {
+            foreach (NorvoraObjectBlock lob in set.list_block)
+            {
+                Transform prefab = walls.startupPools.First(p => p.prefab.name == "WallBlock_0_" + lob.type).prefab.transform;
+                int blocks = prefab.Cast<Transform>().Count(t => t.name.StartsWith("Block_"));
+                Assert.True(lob.count_wall == blocks && lob.data_colors.Length >= blocks, "set " + set.id + ": " + lob.data_colors);
+            }
+            var named = set.list_block.SelectMany(b => b.data_colors.Take(b.count_wall).Select(c => c - '0')).Concat(set.list_teleport.Select(t => t.data_color));
+            Assert.All(Enumerable.Range(0, set.count_colors), slot => Assert.Contains(slot, named));
+        }
+        foreach (NorvoraObjectColorBall ball in om.ObjectsColorBalls.Values.SelectMany(t => t.dict_colorsBalls.Values))
+            foreach (NorvoraObjectBlocks set in om.ObjectsBlocks.Values.Where(s => s.is_bls_ignore || s.count_colors >= ball.target_colors))
+                Assert.True(ball.colors_by_column.Last().Any(c => c - '0' < System.Math.Min(set.count_colors, ball.target_colors)), "ball " + ball.id + ", wall set " + set.id);
     }
 
     static HashSet<string> Draws(System.Func<string> draw)

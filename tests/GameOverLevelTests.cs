@@ -9,8 +9,8 @@ public class GameOverLevelTests : Play
 
     static string Text(string path) => Find<Text>(path).text;
 
-    // the training run: jump the lava, then jump into the first wall's second block, whose colour is not the one the
-    // hero has from the ball before it (the floor block's); without the jump the lava ends it
+    // the training run: jump the lava, then run into a half of the first wall that is not the hero's colour: the floor
+    // half, or the top half with a double jump; without the jump the lava ends it
     void Die(bool jump)
     {
         Do("run 180", "tap", "run 40", "tap");
@@ -19,7 +19,9 @@ public class GameOverLevelTests : Play
             Do("run 53", "tap");
             for (int i = 0; i < 2000 && WallAhead() > 3.3f; i++)
                 Do(gc.MsgM.isShowingMessage && gc.MsgM.isFadeComplete ? "tap" : "run 1");
-            Do("tap");
+            WallBlock floor = Host.All<WallBlock>().OrderBy(w => w.transform.position.x).ThenBy(w => w.transform.position.y).First();
+            if (floor.type_color == gc.Hero.GetComponent<HeroController>().currentTypeColor)
+                Do("tap", "run 8", "tap");
         }
         for (int i = 0; i < 100 && !gc.isContinueGameOver; i++)
             Do("run 9");

@@ -13,7 +13,7 @@ public class PauseBackTests : Play
     }
 
     [Fact]
-    public void PauseHoldsTheRunAndResumeGoesOn()
+    public void PauseHoldsTheRunAndResumeGoesOnAlsoWhenPausedAgainWhileThePanelFadesOut()
     {
         MainMenu();
         StartRun();
@@ -23,6 +23,11 @@ public class PauseBackTests : Play
         Assert.Equal(x, X);
         Assert.Contains("panel Canvas/PausePanel", Host.Screen());
         Assert.Contains("sound: unpause music_0", Do("press MenuManager.UnPause", "run 10"));
+        Assert.True(X > x);
+        Do("press MenuManager.Pause", "run 50");
+        Assert.Contains("panel Canvas/PausePanel", Host.Screen());
+        x = X;
+        Do("press MenuManager.UnPause", "run 10");
         Assert.True(X > x);
         Do("run 50");
         Assert.DoesNotContain("PausePanel", Host.Screen());

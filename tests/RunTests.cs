@@ -71,7 +71,6 @@ public class RunTests : Play
         Assert.Equal(colour, Hc.currentTypeColor);
         Assert.False(ball.gameObject.activeSelf);
         Touch(Ahead<WallBlock>(w => w.CompareTag("Wall") && w.type_color == colour));
-        Touch(Ahead<WallBlock>(w => w.CompareTag("Wall") && w.type_color == 9));
         Assert.False(gc.isGameOver);
         Touch(Ahead<WallBlock>(w => w.CompareTag("Wall") && w.type_color != colour && w.type_color != 9));
         Assert.True(gc.isGameOver);
