@@ -228,12 +228,12 @@ public static class Scene
         return g;
     }
 
-    // two towers with the lava gap between them, its top just under the floor line
+    // two towers with the lava between them, solid with the floor's top: the shield runs on it
     static GameObject Tesla(int line)
     {
         GameObject g = Prefab("Tesla_" + line);
         Point("TowerRight", g.transform, TeslaLength);
-        Box("Lava", g.transform, TeslaLength / 2, -Half - 0.6f, TeslaLength, 1, true, "Lava");
+        Box("Lava", g.transform, TeslaLength / 2, -Half - 0.5f, TeslaLength, 1, false, "Lava");
         return g;
     }
 

@@ -24,6 +24,14 @@ public class RunTests : Play
         return Do("run 2");
     }
 
+    // lays the next lava gap at the floor line just ahead of the hero, who runs into it
+    string IntoLava()
+    {
+        Transform lava = Ahead<Transform>(t => t.CompareTag("Lava") && t.position.x > gc.Hero.transform.position.x + 1);
+        lava.position = new Vector3(gc.Hero.transform.position.x + 1.6f, lava.position.y, 0);
+        return Do("run 5");
+    }
+
     static T Ahead<T>(System.Func<T, bool> ok = null) where T : Component
     {
         return Host.All<T>().Where(c => ok == null || ok(c))
@@ -52,10 +60,17 @@ public class RunTests : Play
     {
         RunFrom(19);
         gc.isLavaIgnore = true;
-        Touch(Ahead<Transform>(t => t.CompareTag("Lava")));
+        float gap = Ahead<Transform>(t => t.CompareTag("Lava") && t.position.x > gc.Hero.transform.position.x).position.x, low = 0;
+        for (int i = 0; i < 100 && gc.Hero.transform.position.x < gap + 1.5f; i++)
+        {
+            Do("run 2");
+            low = Mathf.Min(low, gc.Hero.transform.position.y);
+        }
+        Assert.InRange(gc.Hero.transform.position.x, gap + 1.5f, gap + 2.5f);
+        Assert.Equal(-3.5f, low, 0.01f);
         Assert.False(gc.isGameOver);
         gc.isLavaIgnore = false;
-        string o = Touch(Ahead<Transform>(t => t.CompareTag("Lava") && t.position.x > gc.Hero.transform.position.x + 1));
+        string o = IntoLava();
         Assert.True(gc.isGameOver);
         Assert.Contains("achievement ACHIEVEMENT_FIRST_DEATH_IN_LAVA_ID", o);
     }
@@ -135,7 +150,7 @@ public class RunTests : Play
         o = Touch(Ahead<EdgeCollider2D>(e => e.CompareTag("Stage")));
         Assert.DoesNotContain("error:", o);
         Assert.Equal(101, gc.PM.getLevelMax(0));
-        o = Touch(Ahead<Transform>(t => t.CompareTag("Lava") && t.position.x > gc.Hero.transform.position.x + 1)) + Do("run 100");
+        o = IntoLava() + Do("run 100");
         Assert.DoesNotContain("error:", o);
     }
 
