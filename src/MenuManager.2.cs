@@ -24,7 +24,7 @@ using PubnativeLite;
 
 public partial class MenuManager : MonoBehaviour
 {
-    void FixedUpdate()
+    void Update()
     {
         // fade MenuPanelFadeOut
         if (MenuPanelFadeOut.Count > 0)

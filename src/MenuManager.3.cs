@@ -95,6 +95,14 @@ public partial class MenuManager : MonoBehaviour
 				{
 					trNewLevel.Find("Text").GetComponent<Text>().text = "COMING SOON";
 				}
+				// The button is reused once its level is unlocked, so it takes its listener now.
+				int tmp_lvl = arr[i];
+				trNewLevel.GetComponent<Button>().onClick.AddListener(
+					delegate {
+						setSelectLevel(tmp_lvl);
+						snapScriptScrollLevel.setScroll(tmp_lvl.ToString());
+					}
+				);
 				lg.listLevelsBtns.Add(trNewLevel.name, trNewLevel);
 			}
 
@@ -686,6 +694,11 @@ public partial class MenuManager : MonoBehaviour
 			{
 				gc.Hero.GetComponent<HeroController>().setSide(false);
 				flyPositionHero = posSkinsHero;
+			}
+			else if (BackupStateMenu == StateMenu.DailyChallenge)
+			{
+				gc.Hero.GetComponent<HeroController>().setSide(false);
+				flyPositionHero = posDailyChallengeHero;
 			}
 			flyLastPositionHero = gc.Hero.transform.position;
 			timerFly = 0;

@@ -600,6 +600,15 @@ public partial class MenuManager : MonoBehaviour
     {
         string screenShotPath = Application.persistentDataPath + "/" + this.ScreenshotName;
         Application.CaptureScreenshot(ScreenshotName);
+        StartCoroutine(shareScreenshotWithTextCo(text, screenShotPath));
+    }
+
+    public IEnumerator shareScreenshotWithTextCo(string text, string screenShotPath)
+    {
+        // The same waits as shareDefaultCo for the asynchronous screenshot write.
+        yield return new WaitForEndOfFrame();
+        yield return new WaitForSeconds(0.5f);
+
         Share(text, screenShotPath, string.Empty, string.Empty);
     }
 

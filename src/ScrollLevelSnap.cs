@@ -181,10 +181,12 @@ public class ScrollLevelSnap : MonoBehaviour
     }
 
     /// <summary>
-    /// Forgets the last pick, so the next setScroll always scrolls even when the id is unchanged.
+    /// Forgets the last pick, so the next setScroll always scrolls even when the id is unchanged,
+    /// and the next snap only centres.
     /// </summary>
     public void refreshSelect()
     {
         last_tr_select = null;
+        is_init_select = true;
     }
 }

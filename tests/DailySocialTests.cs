@@ -147,6 +147,9 @@ public class DailySocialTests : Play
         Assert.Equal(money + 500, gc.PM.CurMoney);
         Do("press MenuManager.ShareFB");
         Assert.StartsWith("share: https://play.google.com/store/apps/details?id=", FB.posts.Last());
+        // a screenshot is handed to the share dialog once it is written
+        Assert.DoesNotContain("startActivity", Do("press MenuManager.ShareScreenshotWithText hello"));
+        Assert.Contains("startActivity", Do("run 40"));
         // the SDK's session ends with the app; the saved login signs in again
         FB.LogOut();
         Restart();

@@ -102,6 +102,10 @@ public class GameOverLevelTests : Play
         Assert.Equal(level, gc.curLevel);
         Assert.Matches(@"text Stages/Stage\(Clone\)#\d/Text: " + (level + 1) + "\n", Host.Screen());
         Assert.False(gc.isIdleGame);
+        // the checkpoint shown locked above, unlocked: its button takes the player there
+        gc.saveLevelBuy(0, 10, 0);
+        Do("press MenuManager.Pause", "press MenuManager.goToMainMenuFromPausePanel", "run 60", "click " + Content + "Level_0_" + level, "run 50", "click " + Content + "Level_0_10", "run 50");
+        Assert.Equal("10", Text("MenuScenes/SceneSelectLevel/ScrollLine/BlockLevel/Top/Text"));
     }
 
     [Fact]

@@ -52,6 +52,11 @@ public class SkinsWorldsTests : Play
         Do("press MenuManager.goToMainMenuFromSkins", "run 60", "press MenuManager.goToSkinsFromMainMenu", "run 60", "click " + Skins + "Skin_4", "run 30", "click " + Skins + "Skin_4/PanelMain/BtnBuy", "run 10");
         Assert.Equal(3850, gc.PM.CurMoney);
         Assert.Equal("4", gc.PM.getActiveSkin());
+        // a free level of a skin is claimed
+        gc.ObjectsM.ObjectsSkins["3"].arSkills[0].price = 0;
+        Do("press MenuManager.goToMainMenuFromSkins", "run 60", "press MenuManager.goToSkinsFromMainMenu", "run 60", "click " + Skins + "Skin_3", "run 30", "click " + Skins + "Skin_3/PanelMain/BtnBuy", "run 10");
+        Assert.Equal(1, gc.ObjectsM.ObjectsSkins["3"].countSkill);
+        Assert.Equal(3850, gc.PM.CurMoney);
     }
 
     [Fact]
