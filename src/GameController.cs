@@ -1877,7 +1877,7 @@ public class GameController : MonoBehaviour
                 GameObject go_cb = ObjPoolColorBlock.Spawn(colorsBlocks[0], new Vector3(last_generate_pos, 0, 0)); // расположение шара
                 // Training levels 1–4 use fixed balls from ObjectsColorBalls rather than
                 // selectColorBall. Level 1 has the ball and borders only, with no walls.
-                NorvoraObjectColorBall lovCB = ObjectsM.ObjectsColorBalls["101"].dict_colorsBalls["111"]; // выбираем объект шаров
+                NorvoraObjectColorBall lovCB = ObjectsM.ObjectsColorBalls["101"].dict_colorsBalls["1-1-1"]; // выбираем объект шаров
                 go_cb.GetComponent<ColorsController>().InitTypeBalls(lovCB);
                 go_cb.GetComponent<ColorsController>().ColorInit();
                 listColorsBlocks.Add(go_cb);
@@ -1907,7 +1907,7 @@ public class GameController : MonoBehaviour
 
                 // добавление цвета шара + расположение
                 GameObject go_cb = ObjPoolColorBlock.Spawn(colorsBlocks[0], new Vector3(last_generate_pos, 0, 0));
-                NorvoraObjectColorBall lovCB = ObjectsM.ObjectsColorBalls["101"].dict_colorsBalls["111"]; // выбираем объект шаров
+                NorvoraObjectColorBall lovCB = ObjectsM.ObjectsColorBalls["101"].dict_colorsBalls["1-1-1"]; // выбираем объект шаров
                 go_cb.GetComponent<ColorsController>().InitTypeBalls(lovCB);
                 go_cb.GetComponent<ColorsController>().ColorInit();
                 listColorsBlocks.Add(go_cb);
@@ -2031,7 +2031,7 @@ public class GameController : MonoBehaviour
                 // This branch handles level 3 always, and level 5 when the best level already
                 // reached it; a first pass of level 5 gets the bonus level below instead.
                 GameObject go_cb = ObjPoolColorBlock.Spawn(colorsBlocks[0], new Vector3(last_generate_pos, 0, 0)); // расположение шара
-                NorvoraObjectColorBall lovCB = ObjectsM.ObjectsColorBalls["101"].dict_colorsBalls["111"]; // выбираем объект шаров
+                NorvoraObjectColorBall lovCB = ObjectsM.ObjectsColorBalls["101"].dict_colorsBalls["1-1-1"]; // выбираем объект шаров
                 go_cb.GetComponent<ColorsController>().InitTypeBalls(lovCB);
                 go_cb.GetComponent<ColorsController>().ColorInit();
                 listColorsBlocks.Add(go_cb);
@@ -2155,7 +2155,7 @@ public class GameController : MonoBehaviour
             else if (last_generate_level < 5)
             {
                 GameObject go_cb = ObjPoolColorBlock.Spawn(colorsBlocks[0], new Vector3(last_generate_pos, 0, 0)); // расположение шара
-                NorvoraObjectColorBall lovCB = ObjectsM.ObjectsColorBalls["101"].dict_colorsBalls["443"]; // выбираем объект шаров
+                NorvoraObjectColorBall lovCB = ObjectsM.ObjectsColorBalls["101"].dict_colorsBalls["4-4-3"]; // выбираем объект шаров
                 go_cb.GetComponent<ColorsController>().InitTypeBalls(lovCB);
                 go_cb.GetComponent<ColorsController>().ColorInit();
                 listColorsBlocks.Add(go_cb);
@@ -4461,8 +4461,8 @@ public class GameController : MonoBehaviour
         if (counterEasyLevel > 0)
         {
             // The easy-level booster spends one charge per generated wall. The draw is limited to
-            // the first half of the candidates in table order, with at least two: 5 candidates
-            // give 2 and 7 give 3.
+            // the first half of the candidates in table order, with at least two where there are
+            // two: 5 candidates give 2, 7 give 3 and a single one stays alone.
             counterEasyLevel--;
 
             //- оставляем только первую половину списка (но не меньше двух)
@@ -4472,7 +4472,7 @@ public class GameController : MonoBehaviour
                 cur_cnt = 2;
             }
             max_count = 0;
-            for (int i = 0; i < cur_cnt; i++)
+            for (int i = 0; i < cur_cnt && i < list_add.Count; i++)
             {
                 max_count += list_add[i][0];
             }
@@ -4904,7 +4904,7 @@ public class GameController : MonoBehaviour
     {
         foreach (KeyValuePair<Transform, Vector3> kv in boomPositionsEnemy)
         {
-            Color c = colors[HeroHC.currentTypeColor];
+            Color c = colors[HeroEnemyHC.currentTypeColor];
             c.a = 0.8f;
             kv.Key.GetComponent<SpriteRenderer>().color = c;
         }

@@ -242,7 +242,7 @@ public class LineGameManager : MonoBehaviour {
             }
         }
 
-        int plus = 0;
+        int plus = from;
         if (ii > 0)
         {
             plus = levels[ii - 1];

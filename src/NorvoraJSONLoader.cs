@@ -463,7 +463,7 @@ public class NorvoraObjectColorBalls {
             dict_by_target_colors[obj.target_colors].Add(obj.colors);
         }
 
-        // This key uses a dash, unlike the id key below, so "1-12" and "11-2" stay distinct.
+        // This key uses a dash, as the id key below does, so "1-12" and "11-2" stay distinct.
         // getCount builds the same format, and the two must stay in step.
         string sANtg = obj.colors + "-" + obj.target_colors;
         if (dict_counts.ContainsKey(sANtg)) {
@@ -472,15 +472,12 @@ public class NorvoraObjectColorBalls {
         else { 
             dict_counts[sANtg] = 1;
         }
-        // The key joins the three numbers with no separator, so different puzzles can produce the
-        // same key. For example colors 1, target 12, num 3 gives "1123", and so does colors 11,
-        // target 2, num 3. Dictionary.Add then throws, and list_ids already holds the key from the
-        // line above.
-        string s = "" + obj.colors + obj.target_colors + obj.num;
+        // The key joins the three numbers with dashes, so different puzzles give different keys:
+        // colors 1, target 12, num 3 gives "1-12-3", and colors 11, target 2, num 3 "11-2-3".
+        string s = obj.colors + "-" + obj.target_colors + "-" + obj.num;
         list_ids.Add(s);
 
-        // Add throws on a duplicate key. At that point list_ids has grown but count_all has not,
-        // so the two counts stop matching.
+        // Add throws on a duplicate key, that is on the same puzzle given twice.
         dict_colorsBalls.Add(s, obj);
         count_all = count_all + 1;
     }

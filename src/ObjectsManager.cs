@@ -1053,10 +1053,9 @@ public class ObjectsManager : MonoBehaviour
 
             if (count > 0)
             {
-                // This key is built without convertToCbsId, so it finds a ball only if
-                // dict_colorsBalls uses this unpadded colour+target+number form. Example: colour
-                // 3, target 2 and number 5 give "325".
-                return cball.dict_colorsBalls[string.Empty + ball_color + key + UnityEngine.Random.Range(1, count + 1)];
+                // This key is built without convertToCbsId, in the colour-target-number form that
+                // dict_colorsBalls uses. Example: colour 3, target 2 and number 5 give "3-2-5".
+                return cball.dict_colorsBalls[ball_color + "-" + key + "-" + UnityEngine.Random.Range(1, count + 1)];
             }
             else
             {

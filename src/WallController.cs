@@ -109,7 +109,7 @@ public class WallController : MonoBehaviour
 					}
 				}
 				
-				if(curChildBlock < objInner.data_separator.Length)
+				if(curChildBlock <= objInner.data_separator.Length)
 				{
 					Transform trSeparator = gameObject.transform.Find("Separator_" + curChildBlock.ToString());
 					if(trSeparator != null)

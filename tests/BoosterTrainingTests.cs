@@ -108,6 +108,10 @@ public class BoosterTrainingTests : Play
         }
         Assert.Equal(new[] { 1 - 2 / 3f, 0, 0 }, fills);
         Assert.False(Find<Button>(Item).interactable);
+        // easy levels with a single wall set to draw from
+        gc.diffKoefWalls = new int[gc.diffKoefWalls.Length];
+        gc.diffKoefWalls[0] = 2;
+        Assert.Same(gc.ObjectsM.ObjectsBlocks.Values.First(), gc.getDiffRandomWallBlock(1));
     }
 
     [Fact]

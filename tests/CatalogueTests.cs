@@ -51,6 +51,21 @@ public class CatalogueTests : Play
         foreach (NorvoraObjectColorBall ball in om.ObjectsColorBalls.Values.SelectMany(t => t.dict_colorsBalls.Values))
             foreach (NorvoraObjectBlocks set in om.ObjectsBlocks.Values.Where(s => s.is_bls_ignore || s.count_colors >= ball.target_colors))
                 Assert.True(ball.colors_by_column.Last().Any(c => c - '0' < System.Math.Min(set.count_colors, ball.target_colors)), "ball " + ball.id + ", wall set " + set.id);
+
+        // inner blocks show or hide each separator, the last one too
+        NorvoraObjectBlock outer = new NorvoraObjectBlock(201, 2, 2, 0, 0, false, false, ModeMove.None, 0, 0, 0, 0, 0, "", "");
+        for (int i = 0; i < 2; i++)
+            outer.list_inner.Add(new NorvoraObjectBlock(0, 2, 1, 0, 0, false, false, ModeMove.None, 0, 0, 0, 0, 0, "0", "10"));
+        WallController wall = Object.Instantiate(walls.startupPools.First(p => p.prefab.name == "WallBlock_0_201").prefab, null).GetComponent<WallController>();
+        wall.InitTypesWall(outer);
+        Assert.True(wall.transform.Find("Separator_1").gameObject.activeSelf);
+        Assert.False(wall.transform.Find("Separator_2").gameObject.activeSelf);
+
+        // puzzles whose numbers run together are all kept
+        NorvoraObjectColorBalls balls = new NorvoraObjectColorBalls("101", 1);
+        balls.Add(new NorvoraObjectColorBall("1", "101", 1, new[] { 1 }, 1, 1, 11, new[] { "0" }));
+        balls.Add(new NorvoraObjectColorBall("2", "101", 1, new[] { 1 }, 11, 1, 1, new[] { "0" }));
+        Assert.Equal(2, balls.dict_colorsBalls.Count);
     }
 
     static HashSet<string> Draws(System.Func<string> draw)
