@@ -2706,6 +2706,8 @@ public class GameController : MonoBehaviour
 
         yield return loadBackgroundsAsync();
         LoadC.incCurProgress();
+
+        MM.setSelectLevel(curLineGame.saveLevelMax, false);
     }
 
     public void redesignBorders()
@@ -3472,7 +3474,9 @@ public class GameController : MonoBehaviour
             saveLevelBuy(curLine, selLevel, 0);
             curLineGame.RefreshLine(true);
         }
-        repaintLevelsButtons(selLevel, true);
+        // A lower level that was never saved has no button: the selection goes to the saved
+        // maximum.
+        repaintLevelsButtons(curLineGame.saveLevels.Contains(selLevel) ? selLevel : curLineGame.saveLevelMax, true);
 
         //- перерисовываем игровое оркужение (если он было > 0)
         redesignLineGame(-1, false);

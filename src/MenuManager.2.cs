@@ -33,6 +33,12 @@ public partial class MenuManager : MonoBehaviour
             while (iCountFadeOut < MenuPanelFadeOut.Count)
             {
                 GameObject goCur = MenuPanelFadeOut[iCountFadeOut] as GameObject;
+                // A panel brought back before it has faded out fades in again instead.
+                if (MenuPanelFadeIn.Contains(goCur))
+                {
+                    MenuPanelFadeOut.RemoveAt(iCountFadeOut);
+                    continue;
+                }
                 float fCurAlpha = goCur.GetComponent<CanvasGroup>().alpha;
                 fCurAlpha = fCurAlpha - Time.deltaTime * speedFadeMenu;
                 if (fCurAlpha > 0.01f)

@@ -179,6 +179,7 @@ public partial class MenuManager : MonoBehaviour
 
 		sceneMainMenu.SetActive(false);
 		sceneShop.SetActive(false);
+		isShoping = false;
 		sceneSettings.SetActive(false);
 		sceneFacebook.SetActive(false);
 		sceneSkins.SetActive(false);
@@ -700,6 +701,11 @@ public partial class MenuManager : MonoBehaviour
 				gc.Hero.GetComponent<HeroController>().setSide(false);
 				flyPositionHero = posDailyChallengeHero;
 			}
+			else if (BackupStateMenu == StateMenu.Facebook)
+			{
+				gc.Hero.GetComponent<HeroController>().setSide(false);
+				flyPositionHero = posFacebookHero;
+			}
 			flyLastPositionHero = gc.Hero.transform.position;
 			timerFly = 0;
 		}
@@ -751,6 +757,10 @@ public partial class MenuManager : MonoBehaviour
 					is_need_back_btn = true;
 				}
 				else if (BackupStateMenu == StateMenu.DailyChallenge)
+				{
+					is_need_back_btn = true;
+				}
+				else if (BackupStateMenu == StateMenu.Facebook)
 				{
 					is_need_back_btn = true;
 				}

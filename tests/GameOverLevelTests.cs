@@ -82,6 +82,9 @@ public class GameOverLevelTests : Play
         Assert.Equal(new[] { 0 }, gc.PM.getSaveLevels(0));
         Do("run 60");
         Assert.Contains("panel MenuScenes/SceneShop\n", Host.Screen());
+        // the app paused over the shop, the menu from the pause panel: the shop opens again
+        Do("background", "run 30", "press MenuManager.goToMainMenuFromPausePanel", "run 100", "key Escape", "run 60", "press MenuManager.goToShop", "run 60");
+        Assert.Contains("panel MenuScenes/SceneShop\n", Host.Screen());
     }
 
     [Fact]

@@ -36,7 +36,7 @@ public class PauseBackTests : Play
     [Fact]
     public void MenuFromPauseEndsTheRunAtLevelSelect()
     {
-        MainMenu();
+        MainMenu(pm => { pm.setEnabledLocations("1"); pm.setActiveLocation("1"); pm.setSaveLevels(1, 13); });
         StartRun();
         Do("press MenuManager.Pause", "press MenuManager.goToMainMenuFromPausePanel", "run 60");
         Assert.Equal(StateMenu.SelectLevel, mm.stateMenuManager);
@@ -53,6 +53,11 @@ public class PauseBackTests : Play
         Assert.Equal(StateMenu.Main, mm.stateMenuManager);
         Assert.True(gc.isIdleGame);
         Assert.Contains("panel MenuScenes/SceneMainMenu", Host.Screen());
+        // the challenge ran in world 0: made the active world, its level select opens on its own levels
+        string o = Do("press MenuManager.goToSkinsFromMainMenu", "run 60", "press MenuManager.tabLocations", "run 60", "click MenuScenes/SceneSkins/LocationsSelect/ScrollViewLocations/Viewport/Content/Location_0", "run 30",
+            "press MenuManager.btnSkinLocationChange", "run 60", "press MenuManager.goToSelectLevelFromMainMenu", "run 60");
+        Assert.DoesNotContain("error:", o);
+        Assert.Contains("panel MenuScenes/SceneSelectLevel", Host.Screen());
     }
 
     [Fact]
@@ -74,6 +79,13 @@ public class PauseBackTests : Play
             Assert.Contains("panel MenuScenes/SceneMainMenu", screen);
             Assert.DoesNotContain(panel, screen);
         }
+        // a screen left before it has faded in brings the main menu back
+        Do("press MenuManager.goToSettingsFromMainMenu", "run 10", "key Escape", "run 100");
+        Assert.Contains("panel MenuScenes/SceneMainMenu", Host.Screen());
+        // the shop closed over Facebook leaves the way back
+        Do("press MenuManager.goToFacebookFromMainMenu", "run 55", "press MenuManager.goToShop", "run 55", "press MenuManager.closeShop", "run 55");
+        Assert.True(Host.Find("Canvas/Top/BackGeneral").activeSelf);
+        Do("key Escape", "run 55");
         // skins opened from level select go back there
         Do("press MenuManager.goToSelectLevelFromMainMenu", "run 55", "press MenuManager.goToSkinsFromSelectLevel", "run 55", "key Escape", "run 55");
         Assert.Equal(StateMenu.SelectLevel, mm.stateMenuManager);

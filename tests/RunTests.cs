@@ -155,9 +155,10 @@ public class RunTests : Play
     }
 
     [Fact]
-    public void PortalTakesTheRunToAnotherWorld()
+    public void PortalTakesTheRunToAnotherWorldAndBack()
     {
-        RunFrom(24);
+        gc.PM.setSaveLevels(0, 30);
+        RunFrom(24, 35);
         Touch(Ahead<PortalController>());
         for (int i = 0; i < 40 && !gc.isPreStartGame; i++)
             Do("run 10");
@@ -165,5 +166,12 @@ public class RunTests : Play
         Assert.Equal(0, gc.curLevel);
         Assert.True(gc.isPreStartGame);
         Assert.Contains("MessageWorld/TextMsgWorld", Host.Screen());
+        // the portal back (as it calls it at the end of the world's levels) lands on level 25, below the best saved one
+        gc.changeWorldInGame(null, true);
+        string o = Do("run 150");
+        Assert.DoesNotContain("error:", o);
+        Assert.Equal(0, gc.curLine);
+        Assert.Equal(25, gc.curLevel);
+        Assert.True(gc.isPreStartGame);
     }
 }
