@@ -57,13 +57,7 @@ public partial class MenuManager : MonoBehaviour
 				{
 					trNewLevel.Find("Text").GetComponent<Text>().text = "" + lg.saveLevels [i];
 				}
-				int tmp_lvl = lg.saveLevels [i];
-				trNewLevel.GetComponent<Button>().onClick.AddListener(
-					delegate {
-						setSelectLevel(tmp_lvl);
-						snapScriptScrollLevel.setScroll(tmp_lvl.ToString());
-					}
-				);
+				addSelectLevelListener(trNewLevel, lg.saveLevels [i]);
                 lg.listLevelsBtns.Add(trNewLevel.name, trNewLevel);
             }
 
@@ -96,13 +90,7 @@ public partial class MenuManager : MonoBehaviour
 					trNewLevel.Find("Text").GetComponent<Text>().text = "COMING SOON";
 				}
 				// The button is reused once its level is unlocked, so it takes its listener now.
-				int tmp_lvl = arr[i];
-				trNewLevel.GetComponent<Button>().onClick.AddListener(
-					delegate {
-						setSelectLevel(tmp_lvl);
-						snapScriptScrollLevel.setScroll(tmp_lvl.ToString());
-					}
-				);
+				addSelectLevelListener(trNewLevel, arr[i]);
 				lg.listLevelsBtns.Add(trNewLevel.name, trNewLevel);
 			}
 
@@ -114,6 +102,16 @@ public partial class MenuManager : MonoBehaviour
 		((RectTransform)trLevelContent).sizeDelta = new Vector2(widthSelectLevelLineContentHalf * 2.0f + (widthSelectLevelBtn + SeparatorSelectLevelBtn) * (lg.saveLevels.Length - 1) * 10.0f, oldSize.y);
 
 		snapScriptScrollLevel.refreshBtns();
+	}
+
+	void addSelectLevelListener(Transform trLevelBtn, int lvl)
+	{
+		trLevelBtn.GetComponent<Button>().onClick.AddListener(
+			delegate {
+				setSelectLevel(lvl);
+				snapScriptScrollLevel.setScroll(lvl.ToString());
+			}
+		);
 	}
 
 	public void setSelectLevel(int lvl, bool with_scroll = false)

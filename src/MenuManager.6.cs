@@ -193,9 +193,9 @@ public partial class MenuManager : MonoBehaviour {
                 bool isAvailable = false;
                 int curPrice = gc.ObjectsM.getCurPriceSkin(los.id);
 
-                if (curPrice > 0) {
+                if (curPrice >= 0) {
                        los.trBtnBuy.gameObject.SetActive(true);
-                       los.txtPrice.text = ""+curPrice;
+                       los.txtPrice.text = curPrice > 0 ? ""+curPrice : lang["free"].ToUpper();
 
                        if (los.available_level <= 0 || los.available_level <= highLvl) {
                                 if (los.available_HiScore <= 0 || los.available_HiScore <= gc.ScoreM.highscore) {
@@ -207,13 +207,6 @@ public partial class MenuManager : MonoBehaviour {
 
 
 
-                } else if (curPrice == 0) {
-                       los.trBtnBuy.gameObject.SetActive(true);
-                       los.txtPrice.text = lang["free"].ToUpper();
-                       // A free skin is claimed under the same unlock rules as a priced one.
-                       isAvailable = (los.available_level <= 0 || los.available_level <= highLvl)
-                               && (los.available_HiScore <= 0 || los.available_HiScore <= gc.ScoreM.highscore)
-                               && (los.available_SumScore <= 0 || los.available_SumScore <= gc.ScoreM.sum_score);
                 }
                 else {
                       // A negative price hides the buy button entirely.

@@ -577,7 +577,6 @@ public partial class MenuManager : MonoBehaviour {
         goPausePanel.GetComponent<CanvasGroup>().interactable = true;
         goPausePanel.SetActive(true);
 
-        MenuPanelFadeOut.Remove(goPausePanel);
         MenuPanelFadeIn.Add(goPausePanel);
     }
 
