@@ -1,6 +1,6 @@
 // Stand-in for SDK names that src imports without using any member: the ad-network namespaces of
-// src/MenuManager.2.cs (PubnativeLite / HyBid, bn.Models.*, GameAppEvents) and the alias target
-// Facebook.Unity.Event of src/MenuManager.5.cs: one empty type each so the imports resolve.
+// src/MenuManager.Update.cs (PubnativeLite / HyBid, bn.Models.*, GameAppEvents) and the alias target
+// Facebook.Unity.Event of src/MenuManager.BoostersLocations.cs: one empty type each so the imports resolve.
 
 namespace PubnativeLite
 {
