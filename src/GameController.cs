@@ -543,7 +543,7 @@ public class GameController : MonoBehaviour
     /// <summary>
     /// Последнее установленное окружение игры
     /// </summary>
-    private int lastSetGOLIneGame = -1;
+    private int lastSetGOLineGame = -1;
 
     /// <summary>
     /// Флаг нахождения в мире портала
@@ -727,9 +727,9 @@ public class GameController : MonoBehaviour
     /// <param name="idx_lg"></param>
     public void setGOLineGame(int idx_lg)
     {
-        if (lastSetGOLIneGame != idx_lg)
+        if (lastSetGOLineGame != idx_lg)
         {
-            lastSetGOLIneGame = idx_lg;
+            lastSetGOLineGame = idx_lg;
             if (idx_lg == 3)
             {
                 idx_lg = 1;
@@ -3312,7 +3312,7 @@ public class GameController : MonoBehaviour
         {
             ListBG background = listBackground[lg_idx];
 
-            int rnd_lg = curLineGame.IndexesBGLineGame[last_idx_bg_change];
+            int idx = curLineGame.IndexesBGLineGame[last_idx_bg_change];
             int sdx = UnityEngine.Random.Range(0, 2);
 
             GameObject tmpGO = ObjPoolBackground.Spawn(ObjPoolBackground.startupPools[lg_idx].prefab, Vector3.zero);
@@ -3343,7 +3343,7 @@ public class GameController : MonoBehaviour
             }
             else
             {
-                sr.sprite = listSpriteBG[rnd_lg];
+                sr.sprite = listSpriteBG[idx];
 
                 if (lg_idx == 0)
                 {
@@ -4222,34 +4222,34 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void checkAvailableObjects()
     {
-        foreach (NorvoraObjectBooster bOjb in ObjectsM.ObjectsItemBooster.Values)
+        foreach (NorvoraObjectBooster bObj in ObjectsM.ObjectsItemBooster.Values)
         {
             // A threshold of 0 or less means no requirement. Each item is announced once, when it
             // first qualifies while the player owns none.
-            if (!bOjb.cur_available_buy
-                && bOjb.count <= 0
-                && (bOjb.available_level <= 0 || (bOjb.available_level > 0 && bOjb.available_level <= curLevel))
-                && (bOjb.available_HiScore <= 0 || (bOjb.available_HiScore > 0 && bOjb.available_HiScore <= ScoreM.highscore))
-                && (bOjb.available_SumScore <= 0 || (bOjb.available_SumScore > 0 && bOjb.available_SumScore <= ScoreM.sum_score)))
+            if (!bObj.cur_available_buy
+                && bObj.count <= 0
+                && (bObj.available_level <= 0 || (bObj.available_level > 0 && bObj.available_level <= curLevel))
+                && (bObj.available_HiScore <= 0 || (bObj.available_HiScore > 0 && bObj.available_HiScore <= ScoreM.highscore))
+                && (bObj.available_SumScore <= 0 || (bObj.available_SumScore > 0 && bObj.available_SumScore <= ScoreM.sum_score)))
             {
-                bOjb.cur_available_buy = true;
+                bObj.cur_available_buy = true;
                 MM.repaintBoostersCount();
 
-                MM.showToastAvailableItemBooster(bOjb);
+                MM.showToastAvailableItemBooster(bObj);
             }
         }
 
-        foreach (NorvoraObjectSkin sOjb in ObjectsM.ObjectsSkins.Values)
+        foreach (NorvoraObjectSkin sObj in ObjectsM.ObjectsSkins.Values)
         {
-            if (!sOjb.cur_available_buy
-                && sOjb.countSkill <= 0
-                && (sOjb.available_level <= 0 || (sOjb.available_level > 0 && sOjb.available_level <= curLevel))
-                && (sOjb.available_HiScore <= 0 || (sOjb.available_HiScore > 0 && sOjb.available_HiScore <= ScoreM.highscore))
-                && (sOjb.available_SumScore <= 0 || (sOjb.available_SumScore > 0 && sOjb.available_SumScore <= ScoreM.sum_score)))
+            if (!sObj.cur_available_buy
+                && sObj.countSkill <= 0
+                && (sObj.available_level <= 0 || (sObj.available_level > 0 && sObj.available_level <= curLevel))
+                && (sObj.available_HiScore <= 0 || (sObj.available_HiScore > 0 && sObj.available_HiScore <= ScoreM.highscore))
+                && (sObj.available_SumScore <= 0 || (sObj.available_SumScore > 0 && sObj.available_SumScore <= ScoreM.sum_score)))
             {
-                sOjb.cur_available_buy = true;
+                sObj.cur_available_buy = true;
 
-                MM.showToastAvailableSkin(sOjb);
+                MM.showToastAvailableSkin(sObj);
             }
         }
     }

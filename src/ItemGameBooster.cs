@@ -322,7 +322,7 @@ public class ItemGameBooster : MonoBehaviour
 
 	public void applyItemBooster()
 	{
-		bool isActionSkin = false;
+		bool isActionBooster = false;
 		if(!gc.isPreStartGame)
 		{
 			// The skin's charge is tried first and does not consume lob.count. The regular booster
@@ -338,7 +338,7 @@ public class ItemGameBooster : MonoBehaviour
 				}
 				timersBoosterSkin.stateFade = StateFade.FadeOut;
 				btnItemBooster.interactable = false;
-				isActionSkin = true;
+				isActionBooster = true;
 			}
 			else if(timersBooster.stateFade == StateFade.None && lob.count > 0)
 			{
@@ -357,11 +357,11 @@ public class ItemGameBooster : MonoBehaviour
 					timersBooster.stateFade = StateFade.FadeOut;
 				}
 				btnItemBooster.interactable = false;
-				isActionSkin = true;
+				isActionBooster = true;
 			}
 		}
 		// The parent GameBoosters is notified only when a booster was actually used.
-		if (isActionSkin)
+		if (isActionBooster)
 			transform.parent.parent.GetComponent<GameBoosters> ().clickItemBooster ();
 	}
 

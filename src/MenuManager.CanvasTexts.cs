@@ -174,7 +174,7 @@ public partial class MenuManager : MonoBehaviour {
                 // 120.
                 rtScrollViewPlayersContent.sizeDelta = new Vector2(rtScrollViewPlayersContent.sizeDelta.x, (-(yPlayer - 50)));
 
-                Button goMission = trMission.GetComponent<Button>();
+                Button btnMission = trMission.GetComponent<Button>();
                 // Playable rounds get warm colors, colored rain and a click handler. Locked rounds
                 // get gray colors, gray rain, a grayscale material and a disabled button.
                 if (canPlay)
@@ -193,12 +193,12 @@ public partial class MenuManager : MonoBehaviour {
                     tr.Find("TeslaLeft").Find("Tesla1").Find("Image_2").GetComponent<Image>().color = color2;
                     tr.Find("TeslaLeft").Find("Tesla2").Find("Image_2").GetComponent<Image>().color = color2;
 
-                    goMission.interactable = true;
+                    btnMission.interactable = true;
 
                     // Copy the id into a local first, so each button's listener keeps its own
                     // round's id.
                     string tmp_id_mission = mission.id;
-                    goMission.onClick.AddListener(() => DailyChallengeGame(tmp_id_mission));
+                    btnMission.onClick.AddListener(() => DailyChallengeGame(tmp_id_mission));
                 }
                 else
                 {
@@ -216,8 +216,8 @@ public partial class MenuManager : MonoBehaviour {
                     tr.Find("TeslaLeft").Find("Tesla1").Find("Image_2").GetComponent<Image>().color = color2;
                     tr.Find("TeslaLeft").Find("Tesla2").Find("Image_2").GetComponent<Image>().color = color2;
 
-                    goMission.GetComponent<Image>().material = materialGrayscale;
-                    goMission.interactable = false;
+                    btnMission.GetComponent<Image>().material = materialGrayscale;
+                    btnMission.interactable = false;
                 }
 
                 // From here on, canPlay describes the next round. A round unlocks only when the

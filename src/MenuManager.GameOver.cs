@@ -292,13 +292,13 @@ public partial class MenuManager : MonoBehaviour
 
 
         //hidden some
-        Transform tr_natf = txtGameOverRetryCurLevel.transform.parent;
+        Transform tr_retry = txtGameOverRetryCurLevel.transform.parent;
         // These children are switched to the daily challenge look here and back in
         // ContinueGameOver; both methods must toggle the same set.
-        tr_natf.Find("Text").gameObject.SetActive(false);
-        tr_natf.Find("TextLevel").gameObject.SetActive(false);
-        tr_natf.Find("Image").gameObject.SetActive(false);
-        tr_natf.Find("ImageDC").gameObject.SetActive(true);
+        tr_retry.Find("Text").gameObject.SetActive(false);
+        tr_retry.Find("TextLevel").gameObject.SetActive(false);
+        tr_retry.Find("Image").gameObject.SetActive(false);
+        tr_retry.Find("ImageDC").gameObject.SetActive(true);
     }
 
     public void ContinueGameOver(bool can_save)
@@ -313,16 +313,16 @@ public partial class MenuManager : MonoBehaviour
 
         btnGameOverSaveLevel.GetComponent<Button>().interactable = can_save;
 
-        int koef_gift_count = 0;
+        int extra_save_price = 0;
         if (gc.curLevel >= 100)
         {
             // The save-level price grows by one moneySaveLevelStep for every 50 levels from level
             // 100 on, using integer division. Level 100 or 149 gives 1 step, level 150 gives 2,
             // and levels below 100 add nothing.
-            koef_gift_count = ((gc.curLevel / 50) - 1) * gc.moneySaveLevelStep;
+            extra_save_price = ((gc.curLevel / 50) - 1) * gc.moneySaveLevelStep;
         }
 
-        txtGameOverSaveLevelMoney.text = "" + (gc.moneySaveLevel + koef_gift_count);
+        txtGameOverSaveLevelMoney.text = "" + (gc.moneySaveLevel + extra_save_price);
         txtGameOverSaveLevelCurLevel.text = "" + gc.curLevel;
         txtGameOverRetryCurLevel.text = "" + selectLevel;
 
@@ -366,11 +366,11 @@ public partial class MenuManager : MonoBehaviour
         gc.showToastGameOverNextAutoSave();
 
         //hidden some
-        Transform tr_natf = txtGameOverRetryCurLevel.transform.parent;
-        tr_natf.Find("Text").gameObject.SetActive(true);
-        tr_natf.Find("TextLevel").gameObject.SetActive(true);
-        tr_natf.Find("Image").gameObject.SetActive(true);
-        tr_natf.Find("ImageDC").gameObject.SetActive(false);
+        Transform tr_retry = txtGameOverRetryCurLevel.transform.parent;
+        tr_retry.Find("Text").gameObject.SetActive(true);
+        tr_retry.Find("TextLevel").gameObject.SetActive(true);
+        tr_retry.Find("Image").gameObject.SetActive(true);
+        tr_retry.Find("ImageDC").gameObject.SetActive(false);
     }
 
     public void setRedesignADSPanel(Color clr, Material mat)
@@ -385,18 +385,18 @@ public partial class MenuManager : MonoBehaviour
     {
         playFXButton();
 
-        int koef_gift_count = 0;
+        int extra_save_price = 0;
         if (gc.curLevel >= 100)
         {
             // This must stay identical to the price shown in ContinueGameOver, or the displayed
             // cost and the charged cost will differ.
-            koef_gift_count = ((gc.curLevel / 50) - 1) * gc.moneySaveLevelStep;
+            extra_save_price = ((gc.curLevel / 50) - 1) * gc.moneySaveLevelStep;
         }
 
-        if (gc.PM.CurMoney >= gc.moneySaveLevel + koef_gift_count)
+        if (gc.PM.CurMoney >= gc.moneySaveLevel + extra_save_price)
         {
             playFX(FXBuy);
-            gc.buyCustomSaveLevel(gc.moneySaveLevel + koef_gift_count);
+            gc.buyCustomSaveLevel(gc.moneySaveLevel + extra_save_price);
             // After the purchase, the retry label shows the saved level and the button is locked,
             // so one game-over screen cannot buy the save twice.
             txtGameOverRetryCurLevel.text = txtGameOverSaveLevelCurLevel.text;

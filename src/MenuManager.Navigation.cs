@@ -640,10 +640,10 @@ public partial class MenuManager : MonoBehaviour
 				int next_sum = ScoreM.getNextSumScoreLevel(ss);
 				txtRouletteSumscore.text = ss + "  /  " + next_sum;
 				Vector2 vpos = goRouletteProgressFront.transform.GetComponent<RectTransform>().anchorMax;
-				float sss = 1f - (next_sum - ss) / (float)ScoreM.koef_gift_by_score;
+				float target_xAnchorMax = 1f - (next_sum - ss) / (float)ScoreM.koef_gift_by_score;
 
 				txtRouletteCount.text = "x " + ScoreM.count_gift;
-				goRouletteProgressFront.transform.GetComponent<RectTransform>().anchorMax = new Vector2(sss, vpos.y);
+				goRouletteProgressFront.transform.GetComponent<RectTransform>().anchorMax = new Vector2(target_xAnchorMax, vpos.y);
 				btnGameOverRoulette.GetComponent<Button>().interactable = ScoreM.count_gift > 0;
 				btnGameOverRoulette.GetComponent<Animator>().SetInteger("CountGift", ScoreM.count_gift);
 			}

@@ -39,8 +39,8 @@ public partial class MenuManager : MonoBehaviour {
 
                 float posySkin = 400f;                
 
-                float oneSkinOddingY = 770f;
-                float heightY = oneSkinOddingY;
+                float oneSkinPaddingY = 770f;
+                float heightY = oneSkinPaddingY;
 
                 int indexSkin = 1;
 
@@ -130,19 +130,19 @@ public partial class MenuManager : MonoBehaviour {
                 list_skins_sortid = null;
 
                 Vector2 sizeContent0 = ((RectTransform)templateSkin.parent).sizeDelta;
-                ((RectTransform)templateSkin.parent).sizeDelta = new Vector2(sizeContent0.x, oneSkinOddingY*2 + (gc.ObjectsM.ObjectsSkins.Values.Count-1) * posySkin);
+                ((RectTransform)templateSkin.parent).sizeDelta = new Vector2(sizeContent0.x, oneSkinPaddingY*2 + (gc.ObjectsM.ObjectsSkins.Values.Count-1) * posySkin);
 
                // Runs after all rows exist, so the snap scroller sees the finished list.
                snapScriptScrollSkin.refreshBtns();
         }
         public void initSkinsSkill() {
 
-                string[] booster_skins = gc.PM.getBuySkins();
-                for (int i=0; i<booster_skins.Length; i++) {
+                string[] buy_skins = gc.PM.getBuySkins();
+                for (int i=0; i<buy_skins.Length; i++) {
                     // Each entry is expected as "skinId-count". Entries that do not split into
                     // exactly two parts are ignored. A non-numeric count makes int.Parse throw,
                     // and an unknown skin id throws on the dictionary lookup.
-                    string[] tmp_b_skin = booster_skins[i].Split('-');
+                    string[] tmp_b_skin = buy_skins[i].Split('-');
                     if (tmp_b_skin.Length == 2) {
                             gc.ObjectsM.ObjectsSkins[tmp_b_skin[0]].countSkill = int.Parse(tmp_b_skin[1]);
                     }
@@ -234,11 +234,11 @@ public partial class MenuManager : MonoBehaviour {
                 }
 
                 for (int i=0; i<los.arImgSkills.Length; i++) {
-                        Image imgSkin = los.arImgSkills[i];
+                        Image imgSkill = los.arImgSkills[i];
                         if (i < los.countSkill) {
-                               imgSkin.sprite = gc.ObjectsM.spriteSkillBySkin; 
+                               imgSkill.sprite = gc.ObjectsM.spriteSkillBySkin; 
                         } else {
-                               imgSkin.sprite = gc.ObjectsM.spriteNoSkillBySkin; 
+                               imgSkill.sprite = gc.ObjectsM.spriteNoSkillBySkin; 
                         }
                 }      
                 

@@ -397,7 +397,7 @@ public class NorvoraObjectColorBall {
                                 , int iColors
                                 ,int iTgtColors
                                 ,int iNum
-                                ,string[] asColors_by_cloumn
+                                ,string[] asColors_by_column
         ) {
         id = sId;
         type = sType;
@@ -406,7 +406,7 @@ public class NorvoraObjectColorBall {
                 colors= iColors;
                 target_colors= iTgtColors;
         num = iNum;
-        colors_by_column = asColors_by_cloumn;
+        colors_by_column = asColors_by_column;
     }
 
 }
@@ -465,12 +465,12 @@ public class NorvoraObjectColorBalls {
 
         // This key uses a dash, as the id key below does, so "1-12" and "11-2" stay distinct.
         // getCount builds the same format, and the two must stay in step.
-        string sANtg = obj.colors + "-" + obj.target_colors;
-        if (dict_counts.ContainsKey(sANtg)) {
-            dict_counts[sANtg] = dict_counts[sANtg] + 1;
+        string count_key = obj.colors + "-" + obj.target_colors;
+        if (dict_counts.ContainsKey(count_key)) {
+            dict_counts[count_key] = dict_counts[count_key] + 1;
         }
         else { 
-            dict_counts[sANtg] = 1;
+            dict_counts[count_key] = 1;
         }
         // The key joins the three numbers with dashes, so different puzzles give different keys:
         // colors 1, target 12, num 3 gives "1-12-3", and colors 11, target 2, num 3 "11-2-3".

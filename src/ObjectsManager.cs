@@ -248,26 +248,26 @@ public class ObjectsManager : MonoBehaviour
                 int _color = var_color;
                 int group_count = int.Parse(NodeTitle.Attributes["cnt"].Value);
 
-                string _speller = string.Empty;
+                string _separator = string.Empty;
                 try
                 {
-                    _speller = NodeTitle.Attributes["s"].Value;
+                    _separator = NodeTitle.Attributes["s"].Value;
                 }
                 catch { }
 
                 // Missing st and sb default to true, unlike the other flags, which default to
                 // false.
-                bool speller_top = true;
+                bool separator_top = true;
                 try
                 {
-                    speller_top = int.Parse(NodeTitle.Attributes["st"].Value) > 0;
+                    separator_top = int.Parse(NodeTitle.Attributes["st"].Value) > 0;
                 }
                 catch { }
 
-                bool speller_bottom = true;
+                bool separator_bottom = true;
                 try
                 {
-                    speller_bottom = int.Parse(NodeTitle.Attributes["sb"].Value) > 0;
+                    separator_bottom = int.Parse(NodeTitle.Attributes["sb"].Value) > 0;
                 }
                 catch { }
 
@@ -309,28 +309,28 @@ public class ObjectsManager : MonoBehaviour
                 {
                     try
                     {
-                        string speller = NodeTitle.Attributes["mm"].Value;
-                        if (speller == "D")
+                        string move_code = NodeTitle.Attributes["mm"].Value;
+                        if (move_code == "D")
                         {
                             _move_mode = ModeMove.Down;
                         }
-                        else if (speller == "U")
+                        else if (move_code == "U")
                         {
                             _move_mode = ModeMove.Up;
                         }
-                        else if (speller == "L")
+                        else if (move_code == "L")
                         {
                             _move_mode = ModeMove.Left;
                         }
-                        else if (speller == "R")
+                        else if (move_code == "R")
                         {
                             _move_mode = ModeMove.Right;
                         }
-                        else if (speller == "ED")
+                        else if (move_code == "ED")
                         {
                             _move_mode = ModeMove.ElevatorDown;
                         }
-                        else if (speller == "EU")
+                        else if (move_code == "EU")
                         {
                             _move_mode = ModeMove.ElevatorUp;
                         }
@@ -376,7 +376,7 @@ public class ObjectsManager : MonoBehaviour
                     chars = NodeTitle.InnerText;
                 }
 
-                NorvoraObjectBlock tCO = new NorvoraObjectBlock(_type, _color, group_count, _x, _y, _ignoreMatch, _move, _move_mode, _move_speed, _move_max_y, _move_min_y, _move_max_x, _move_min_x, chars, _speller, speller_top, speller_bottom);
+                NorvoraObjectBlock tCO = new NorvoraObjectBlock(_type, _color, group_count, _x, _y, _ignoreMatch, _move, _move_mode, _move_speed, _move_max_y, _move_min_y, _move_max_x, _move_min_x, chars, _separator, separator_top, separator_bottom);
 
                 if (_inner)
                 {
@@ -397,12 +397,12 @@ public class ObjectsManager : MonoBehaviour
                             in_y = Single.Parse(NodeInner.Attributes["y"].Value, CultureInfo.InvariantCulture);
                         }
                         catch { }
-                        string in_speller = string.Empty;
+                        string in_separator = string.Empty;
                         try
                         {
                             // This reads s from the parent type node, not from the inner node, so
-                            // every inner part shares the parent's speller.
-                            in_speller = NodeTitle.Attributes["s"].Value;
+                            // every inner part shares the parent's separator.
+                            in_separator = NodeTitle.Attributes["s"].Value;
                         }
                         catch { }
                         bool in_move = false;
@@ -421,28 +421,28 @@ public class ObjectsManager : MonoBehaviour
                         {
                             try
                             {
-                                string speller = NodeInner.Attributes["mm"].Value;
-                                if (speller == "D")
+                                string move_code = NodeInner.Attributes["mm"].Value;
+                                if (move_code == "D")
                                 {
                                     inner_move_mode = ModeMove.Down;
                                 }
-                                else if (speller == "U")
+                                else if (move_code == "U")
                                 {
                                     inner_move_mode = ModeMove.Up;
                                 }
-                                else if (speller == "L")
+                                else if (move_code == "L")
                                 {
                                     inner_move_mode = ModeMove.Left;
                                 }
-                                else if (speller == "R")
+                                else if (move_code == "R")
                                 {
                                     inner_move_mode = ModeMove.Right;
                                 }
-                                else if (speller == "ED")
+                                else if (move_code == "ED")
                                 {
                                     inner_move_mode = ModeMove.ElevatorDown;
                                 }
-                                else if (speller == "EU")
+                                else if (move_code == "EU")
                                 {
                                     inner_move_mode = ModeMove.ElevatorUp;
                                 }
@@ -476,7 +476,7 @@ public class ObjectsManager : MonoBehaviour
                         }
                         string in_chars = NodeInner.InnerText;
 
-                        tCO.list_inner.Add(new NorvoraObjectBlock(0, in_color, in_count, in_x, in_y, false, in_move, inner_move_mode, inner_move_speed, inner_move_max_y, inner_move_min_y, inner_move_max_x, inner_move_min_x, in_chars, in_speller, true, true));
+                        tCO.list_inner.Add(new NorvoraObjectBlock(0, in_color, in_count, in_x, in_y, false, in_move, inner_move_mode, inner_move_speed, inner_move_max_y, inner_move_min_y, inner_move_max_x, inner_move_min_x, in_chars, in_separator, true, true));
                     }
                 }
 
@@ -531,28 +531,28 @@ public class ObjectsManager : MonoBehaviour
                 {
                     try
                     {
-                        string speller = NodeInner.Attributes["mm"].Value;
-                        if (speller == "D")
+                        string move_code = NodeInner.Attributes["mm"].Value;
+                        if (move_code == "D")
                         {
                             _move_mode = ModeMove.Down;
                         }
-                        else if (speller == "U")
+                        else if (move_code == "U")
                         {
                             _move_mode = ModeMove.Up;
                         }
-                        else if (speller == "L")
+                        else if (move_code == "L")
                         {
                             _move_mode = ModeMove.Left;
                         }
-                        else if (speller == "R")
+                        else if (move_code == "R")
                         {
                             _move_mode = ModeMove.Right;
                         }
-                        else if (speller == "ED")
+                        else if (move_code == "ED")
                         {
                             _move_mode = ModeMove.ElevatorDown;
                         }
-                        else if (speller == "EU")
+                        else if (move_code == "EU")
                         {
                             _move_mode = ModeMove.ElevatorUp;
                         }
@@ -600,28 +600,28 @@ public class ObjectsManager : MonoBehaviour
                 {
                     try
                     {
-                        string speller = NodeInner.Attributes["mm_to"].Value;
-                        if (speller == "D")
+                        string move_code = NodeInner.Attributes["mm_to"].Value;
+                        if (move_code == "D")
                         {
                             _move_mode_to = ModeMove.Down;
                         }
-                        else if (speller == "U")
+                        else if (move_code == "U")
                         {
                             _move_mode_to = ModeMove.Up;
                         }
-                        else if (speller == "L")
+                        else if (move_code == "L")
                         {
                             _move_mode_to = ModeMove.Left;
                         }
-                        else if (speller == "R")
+                        else if (move_code == "R")
                         {
                             _move_mode_to = ModeMove.Right;
                         }
-                        else if (speller == "ED")
+                        else if (move_code == "ED")
                         {
                             _move_mode_to = ModeMove.ElevatorDown;
                         }
-                        else if (speller == "EU")
+                        else if (move_code == "EU")
                         {
                             _move_mode_to = ModeMove.ElevatorUp;
                         }
@@ -757,27 +757,27 @@ public class ObjectsManager : MonoBehaviour
         }
         //end BOOSTERS
 
-        Sprite[] TmpSpritesBoosterced = Resources.LoadAll<Sprite>("Boosters/boosted");
-        foreach (Sprite childSprite in TmpSpritesBoosterced)
+        Sprite[] TmpSpritesBoosters = Resources.LoadAll<Sprite>("Boosters/boosted");
+        foreach (Sprite childSprite in TmpSpritesBoosters)
         {
             // Sprite names are expected as three '_'-separated parts: the middle part is an index
             // and the last is the booster name.
-            string[] nnarr = childSprite.name.Split('_');
-            if (nnarr.Length == 3)
+            string[] name_parts = childSprite.name.Split('_');
+            if (name_parts.Length == 3)
             {
-                if (ObjectsItemBooster.ContainsKey(nnarr[2]))
+                if (ObjectsItemBooster.ContainsKey(name_parts[2]))
                 {
-                    int numnn = int.Parse(nnarr[1]);
+                    int image_idx = int.Parse(name_parts[1]);
                     // Index 0 fills both slot 0 and slot 4. A middle part that is not a number
                     // throws, and an index past spritesImage's length throws too.
-                    if (numnn == 0)
+                    if (image_idx == 0)
                     {
-                        ObjectsItemBooster[nnarr[2]].spritesImage[0] = childSprite;
-                        ObjectsItemBooster[nnarr[2]].spritesImage[4] = childSprite;
+                        ObjectsItemBooster[name_parts[2]].spritesImage[0] = childSprite;
+                        ObjectsItemBooster[name_parts[2]].spritesImage[4] = childSprite;
                     }
                     else
                     {
-                        ObjectsItemBooster[nnarr[2]].spritesImage[numnn] = childSprite;
+                        ObjectsItemBooster[name_parts[2]].spritesImage[image_idx] = childSprite;
                     }
                 }
             }
@@ -869,28 +869,28 @@ public class ObjectsManager : MonoBehaviour
         Sprite[] TmpSpritesSkins_shop = Resources.LoadAll<Sprite>("Skins/skins_shop");
         foreach (Sprite childSprite in TmpSpritesSkins_shop)
         {
-            string[] nnarr = childSprite.name.Split('_');
-            if (nnarr.Length == 3)
+            string[] name_parts = childSprite.name.Split('_');
+            if (name_parts.Length == 3)
             {
                 // Unlike the booster loop, this looks up the skin without checking the key, so a
                 // sprite whose name matches no skin throws KeyNotFoundException.
-                ObjectsSkins[nnarr[2]].sprite_shop = childSprite;
+                ObjectsSkins[name_parts[2]].sprite_shop = childSprite;
             }
         }
 		
 		Sprite[] TmpSpritesSkins = Resources.LoadAll<Sprite>("Skins/skins");
         foreach (Sprite childSprite in TmpSpritesSkins)
         {
-            string[] nnarr = childSprite.name.Split('_');
-            if (nnarr.Length == 3)
+            string[] name_parts = childSprite.name.Split('_');
+            if (name_parts.Length == 3)
             {
-                if (nnarr[1] == "front")
+                if (name_parts[1] == "front")
                 {
-                    ObjectsSkins[nnarr[2]].sprite_front = childSprite;
+                    ObjectsSkins[name_parts[2]].sprite_front = childSprite;
                 }
-                else if (nnarr[1] == "rear")
+                else if (name_parts[1] == "rear")
                 {
-                    ObjectsSkins[nnarr[2]].sprite_rear = childSprite;
+                    ObjectsSkins[name_parts[2]].sprite_rear = childSprite;
                 }
             }
         }
@@ -934,43 +934,43 @@ public class ObjectsManager : MonoBehaviour
         Sprite[] TmpSpritesLocations = Resources.LoadAll<Sprite>("Locations/buttons_worlds");
         foreach (Sprite childSprite in TmpSpritesLocations)
         {
-            string[] nnarr = childSprite.name.Split('_');
+            string[] name_parts = childSprite.name.Split('_');
             // Location sprite names put the location name in the middle part and the role last,
             // the reverse of the skin naming. Unknown roles are ignored, but unknown locations
             // throw.
-            if (nnarr.Length == 3)
+            if (name_parts.Length == 3)
             {
-                if (nnarr[2] == "panel")
+                if (name_parts[2] == "panel")
                 {
-                    ObjectsLocations[nnarr[1]].sprite_panel = childSprite;
+                    ObjectsLocations[name_parts[1]].sprite_panel = childSprite;
                 }
-                else if (nnarr[2] == "buy")
+                else if (name_parts[2] == "buy")
                 {
-                    ObjectsLocations[nnarr[1]].sprite_buy = childSprite;
+                    ObjectsLocations[name_parts[1]].sprite_buy = childSprite;
                 }
-                else if (nnarr[2] == "play")
+                else if (name_parts[2] == "play")
                 {
-                    ObjectsLocations[nnarr[1]].sprite_play = childSprite;
+                    ObjectsLocations[name_parts[1]].sprite_play = childSprite;
                 }
-                else if (nnarr[2] == "top")
+                else if (name_parts[2] == "top")
                 {
-                    ObjectsLocations[nnarr[1]].sprite_podium_top = childSprite;
+                    ObjectsLocations[name_parts[1]].sprite_podium_top = childSprite;
                 }
-                else if (nnarr[2] == "bottom")
+                else if (name_parts[2] == "bottom")
                 {
-                    ObjectsLocations[nnarr[1]].sprite_podium_bottom = childSprite;
+                    ObjectsLocations[name_parts[1]].sprite_podium_bottom = childSprite;
                 }
-                else if (nnarr[2] == "head")
+                else if (name_parts[2] == "head")
                 {
-                    ObjectsLocations[nnarr[1]].sprite_podium_lamp = childSprite;
+                    ObjectsLocations[name_parts[1]].sprite_podium_lamp = childSprite;
                 }
-                else if (nnarr[2] == "cube")
+                else if (name_parts[2] == "cube")
                 {
-                    ObjectsLocations[nnarr[1]].sprite_podium_cube = childSprite;
+                    ObjectsLocations[name_parts[1]].sprite_podium_cube = childSprite;
                 }
-                else if (nnarr[2] == "cb")
+                else if (name_parts[2] == "cb")
                 {
-                    ObjectsLocations[nnarr[1]].sprite_podium_cb = childSprite;
+                    ObjectsLocations[name_parts[1]].sprite_podium_cb = childSprite;
                 }
             }
         }
@@ -1099,20 +1099,20 @@ public class ObjectsManager : MonoBehaviour
     {
         List<NorvoraObjectBooster> available_boosters = new List<NorvoraObjectBooster>();
         float summ_diff = 0f;
-        foreach (var cur_booset in ObjectsItemBooster.Values)
+        foreach (var cur_booster in ObjectsItemBooster.Values)
         {
-            if (cur_booset.available_random)
+            if (cur_booster.available_random)
             {
                 // A threshold of zero or less means no requirement; otherwise the player's best
                 // level must reach it. The same pattern follows for high score and total score.
-                if (cur_booset.available_level <= 0 || (cur_booset.available_level > 0 && gc.levelMax >= cur_booset.available_level))
+                if (cur_booster.available_level <= 0 || (cur_booster.available_level > 0 && gc.levelMax >= cur_booster.available_level))
                 {
-                    if (cur_booset.available_HiScore <= 0 || (cur_booset.available_HiScore > 0 && gc.ScoreM.highscore >= cur_booset.available_HiScore))
+                    if (cur_booster.available_HiScore <= 0 || (cur_booster.available_HiScore > 0 && gc.ScoreM.highscore >= cur_booster.available_HiScore))
                     {
-                        if (cur_booset.available_SumScore <= 0 || (cur_booset.available_SumScore > 0 && gc.ScoreM.sum_score >= cur_booset.available_SumScore))
+                        if (cur_booster.available_SumScore <= 0 || (cur_booster.available_SumScore > 0 && gc.ScoreM.sum_score >= cur_booster.available_SumScore))
                         {
-                            summ_diff += cur_booset.available_random_diff;
-                            available_boosters.Add(cur_booset);
+                            summ_diff += cur_booster.available_random_diff;
+                            available_boosters.Add(cur_booster);
                         }
                     }
                 }
