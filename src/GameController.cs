@@ -2620,7 +2620,7 @@ public class GameController : MonoBehaviour
     public void refreshGameBg()
     {
         // Example: level 25, step 10 and 3 indexes give 25 / 10 = 2 and 2 % 3 = 2.
-        last_idx_bg_change = ((int)(last_generate_level / curLineGame.stepLevelChangeBg)) % curLineGame.IndexesBGLineGame.Length;
+        last_idx_bg_change = (last_generate_level / curLineGame.stepLevelChangeBg) % curLineGame.IndexesBGLineGame.Length;
     }
 
     public void loadingSelectLevelForFirstestGame()
@@ -3931,7 +3931,7 @@ public class GameController : MonoBehaviour
                 // <---
                 //- запись текущего значение
                 curLine = tmp_line;
-                curGOLineGame = (GameObject)Instantiate(Resources.Load<GameObject>("Lines/LineGame_" + idx_line), goManagers.transform);
+                curGOLineGame = Instantiate(Resources.Load<GameObject>("Lines/LineGame_" + idx_line), goManagers.transform);
                 curLineGame = curGOLineGame.GetComponent<LineGame>();
 
                 curLineGame.Init(true);
@@ -3943,7 +3943,7 @@ public class GameController : MonoBehaviour
         {
             //- запись текущего значение
             curLine = tmp_line;
-            curGOLineGame = (GameObject)Instantiate(Resources.Load<GameObject>("Lines/LineGame_" + idx_line), goManagers.transform);
+            curGOLineGame = Instantiate(Resources.Load<GameObject>("Lines/LineGame_" + idx_line), goManagers.transform);
             curLineGame = curGOLineGame.GetComponent<LineGame>();
 
             curLineGame.Init(true);

@@ -40,7 +40,7 @@ public partial class MenuManager : MonoBehaviour {
             bool canPlay = true;
             foreach (NorvoraObjectDailyMission mission in gc.ObjectsM.ObjectDailyChallenge.list_mission.Values)
             {
-                Transform tr = (Instantiate(trDCMMetaMission, trDCMContent) as Transform);
+                Transform tr = Instantiate(trDCMMetaMission, trDCMContent);
                 tr.localPosition = new Vector3(x, trDCMMetaMission.localPosition.y);
                 tr.gameObject.SetActive(true);
 
@@ -110,7 +110,7 @@ public partial class MenuManager : MonoBehaviour {
                 float stepYPlayer = 0 -110;
                 foreach (NorvoraObjectDailyPlayer player in mission.list_players.Values)
                 {
-                    Transform trPlayer = Instantiate(firstMetaPlayer, ScrollViewPlayersContent) as Transform;
+                    Transform trPlayer = Instantiate(firstMetaPlayer, ScrollViewPlayersContent);
                     trPlayer.localPosition = new Vector3(firstMetaPlayer.localPosition.x, yPlayer);
                     trPlayer.gameObject.SetActive(true);
 
@@ -359,10 +359,10 @@ public partial class MenuManager : MonoBehaviour {
         traSettings.Find("BtnLogout").Find("Text").GetComponent<Text>().text = lang["sign_out"].ToUpper();
 
         Transform traSettingsRateUs = traSettings.Find("BtnRateUs");
-        ((Text)traSettingsRateUs.Find("Text").GetComponent<Text>()).text = lang["rate_us"].ToUpper();
+        traSettingsRateUs.Find("Text").GetComponent<Text>().text = lang["rate_us"].ToUpper();
 
         Transform traSettingsRestore = traSettings.Find("BtnRestore");
-        ((Text)traSettingsRestore.Find("Text").GetComponent<Text>()).text = lang["restore_buy"].ToUpper();
+        traSettingsRestore.Find("Text").GetComponent<Text>().text = lang["restore_buy"].ToUpper();
         // The restore-purchases button appears only on iPhone and the macOS editor. Elsewhere it
         // is hidden and the rate button is centered at x = 0.
         if (

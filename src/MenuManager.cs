@@ -111,7 +111,7 @@ public partial class MenuManager : MonoBehaviour
 
 		// MenuScenes holds every full-screen menu view; the scene objects below are all looked up
 		// under it, not under the canvas.
-		MainScenes = GameObject.Find ("MenuScenes").transform as Transform;
+		MainScenes = GameObject.Find ("MenuScenes").transform;
 
 
 		// Top is cached first because the top-bar buttons and the money text further down are

@@ -184,7 +184,7 @@ public class WallController : MonoBehaviour
 				int workColorIndex = 0;
 				for(int i = 0; i < colors.Length; i++)
 				{
-					typeColors[i] = (int)cc.type_colors[workColorIndex];
+					typeColors[i] = cc.type_colors[workColorIndex];
 					if(workColorIndex + 1 >= cc.workColorsCount)
 						workColorIndex = 0;
 					else
@@ -197,7 +197,7 @@ public class WallController : MonoBehaviour
 				// IndexOutOfRangeException.
 				for(int i = 0; i < cc.workColorsCount; i++)
 				{
-					typeColors[i] = (int)cc.type_colors[i];
+					typeColors[i] = cc.type_colors[i];
 				}
 			}
 			
