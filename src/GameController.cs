@@ -1105,7 +1105,7 @@ public class GameController : MonoBehaviour
                 {
                     // With timerFadeColorLeft at 0 or below one frame (no-fade case), the colours
                     // snap straight to the target and the fade ends.
-                    for (int clrIdx = 0; clrIdx < 2; clrIdx++)
+                    for (int clrIdx = 0; clrIdx < listBackground.Length; clrIdx++)
                     {
                         foreach (SpriteRenderer sr in listBackground[clrIdx].listSR)
                         {
@@ -1132,7 +1132,7 @@ public class GameController : MonoBehaviour
                     // Each frame covers deltaTime / remaining of the gap to the target, then the
                     // remaining time shrinks, so the colour reaches the target when time runs out.
                     // Example: 0.5 s left and a 0.1 s frame close 20 % of the remaining gap.
-                    for (int clrIdx = 0; clrIdx < 2; clrIdx++)
+                    for (int clrIdx = 0; clrIdx < listBackground.Length; clrIdx++)
                     {
                         //- новый цвет для блоков
                         Color clr = Color.Lerp(bgLastColor[clrIdx], bgColorTarget[clrIdx], Time.deltaTime / timerFadeColorLeft);
@@ -1569,10 +1569,9 @@ public class GameController : MonoBehaviour
                         }
 
                         //- применяем к новому фонову прошлые параметры цвета
-                        Color c = bgLastColor[i];
                         // A new tile starts from the colour the running fade last set, so it
                         // matches the tiles already on screen.
-                        sr.color = c;
+                        sr.color = bgLastColor[i];
 
                         background.listGO.Add(tmpGO);
                         background.listSR.Add(sr);
@@ -2888,8 +2887,7 @@ public class GameController : MonoBehaviour
         // reads the newest ball.
         while (listWallBlocks.Count > 1 && (listWallBlocks[0] as GameObject).transform.position.x < last_x)
         {
-            GameObject go = listWallBlocks[0] as GameObject;
-            ObjPoolWallBlock.Recycle(go);
+            ObjPoolWallBlock.Recycle(listWallBlocks[0] as GameObject);
             listWallBlocks.RemoveAt(0);
         }
 

@@ -397,9 +397,9 @@ public class LangManager : MonoBehaviour {
     /// </summary>
     public void addKeyLang(string slang, string key, string value)
     {
-        int idlang = 0;
+        int idlang = (int)LangType.en;
         if (slang == "ru")
-            idlang = 1;
+            idlang = (int)LangType.ru;
         Dictionary<string, string> lang = langs[idlang];
         lang.Add(key, value);
     }

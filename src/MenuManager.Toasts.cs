@@ -228,14 +228,11 @@ public partial class MenuManager : MonoBehaviour
         Dictionary<string, string> lang = gc.LM.langs[(int)gc.LM.currentLanguage];
         string strToast = lang["not_available_skin"].ToUpper() + "\n";
 
-        string message_add;
-
         if (los.available_level >= 0)
         {
             if(los.available_level > max_level)
             {
-                message_add = strToast;
-                strToast = message_add + "\n" + lang["msg_available_level_before"].ToUpper() + los.available_level + lang["msg_available_level_after"].ToUpper();
+                strToast = strToast + "\n" + lang["msg_available_level_before"].ToUpper() + los.available_level + lang["msg_available_level_after"].ToUpper();
             }
         }
 
@@ -243,8 +240,7 @@ public partial class MenuManager : MonoBehaviour
         {
             if(los.available_HiScore > gc.ScoreM.highscore)
             {
-                message_add = strToast;
-                strToast = message_add + "\n" + lang["msg_available_hiscore_before"].ToUpper() + los.available_HiScore + lang["msg_available_hiscore_after"].ToUpper();
+                strToast = strToast + "\n" + lang["msg_available_hiscore_before"].ToUpper() + los.available_HiScore + lang["msg_available_hiscore_after"].ToUpper();
             }
         }
 
@@ -252,8 +248,7 @@ public partial class MenuManager : MonoBehaviour
         {
             if(los.available_SumScore > gc.ScoreM.sum_score)
             {
-                message_add = strToast;
-                strToast = message_add + "\n" + lang["msg_available_sumscore_before"].ToUpper() + los.available_SumScore + lang["msg_available_sumscore_after"].ToUpper();
+                strToast = strToast + "\n" + lang["msg_available_sumscore_before"].ToUpper() + los.available_SumScore + lang["msg_available_sumscore_after"].ToUpper();
             }
         }
 
@@ -273,14 +268,11 @@ public partial class MenuManager : MonoBehaviour
         Dictionary<string, string> lang = gc.LM.langs[(int)gc.LM.currentLanguage];
         string strToast = lang["not_available_booster"].ToUpper() + "\n";
 
-        string message_add;
-
         if (lob.available_level >= 0)
         {
             if (lob.available_level > max_level)
             {
-                message_add = strToast;
-                strToast = message_add + "\n" + lang["msg_available_level_before"].ToUpper() + lob.available_level + lang["msg_available_level_after"].ToUpper();
+                strToast = strToast + "\n" + lang["msg_available_level_before"].ToUpper() + lob.available_level + lang["msg_available_level_after"].ToUpper();
             }
         }
 
@@ -288,8 +280,7 @@ public partial class MenuManager : MonoBehaviour
         {
             if (lob.available_HiScore > gc.ScoreM.highscore)
             {
-                message_add = strToast;
-                strToast = message_add + "\n" + lang["msg_available_hiscore_before"].ToUpper() + lob.available_HiScore + lang["msg_available_hiscore_after"].ToUpper();
+                strToast = strToast + "\n" + lang["msg_available_hiscore_before"].ToUpper() + lob.available_HiScore + lang["msg_available_hiscore_after"].ToUpper();
             }
         }
 
@@ -297,8 +288,7 @@ public partial class MenuManager : MonoBehaviour
         {
             if (lob.available_SumScore > gc.ScoreM.sum_score)
             {
-                message_add = strToast;
-                strToast = message_add + "\n" + lang["msg_available_sumscore_before"].ToUpper() + lob.available_SumScore + lang["msg_available_sumscore_after"].ToUpper();
+                strToast = strToast + "\n" + lang["msg_available_sumscore_before"].ToUpper() + lob.available_SumScore + lang["msg_available_sumscore_after"].ToUpper();
             }
         }
 

@@ -602,8 +602,7 @@ public partial class MenuManager : MonoBehaviour
 
         foreach (Transform tr in curGameLine.listLevelsBtns.Values)
         {
-            GameObject go = tr.gameObject;
-            Destroy(go);
+            Destroy(tr.gameObject);
         }
         curGameLine.listLevelsBtns.Clear();
     }
